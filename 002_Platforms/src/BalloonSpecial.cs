@@ -1,0 +1,34 @@
+/*
+ * Makes a NavMesh agent chase the player, re-targeting every frame. Its speed depends on distance:
+ * it stops within 7 units, moves at 8 between 7 and 50 units, and moves at 40 from 50 units out,
+ * so a far-off balloon catches up fast.
+ */
+using UnityEngine;
+using UnityEngine.AI;
+
+public class BalloonSpecial : MonoBehaviour
+{
+    public NavMeshAgent agent;
+    public Transform playerTransform;
+
+    public void Update()
+    {
+        TargetPlayer();
+        if ((double) Vector3.Distance(transform.position, playerTransform.position) <= 7.0)
+        {
+            agent.speed = 0.0f;
+        }
+        else if ((double) Vector3.Distance(transform.position, playerTransform.position) > 7.0 && (double) Vector3.Distance(transform.position, playerTransform.position) < 50.0)
+        {
+            agent.speed = 8f;
+        }
+        else
+        {
+            if ((double) Vector3.Distance(transform.position, playerTransform.position) < 50.0)
+                return;
+            agent.speed = 40f;
+        }
+    }
+
+    public void TargetPlayer() => agent.SetDestination(playerTransform.position);
+}

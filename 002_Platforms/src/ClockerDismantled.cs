@@ -1,0 +1,17 @@
+using UnityEngine;
+using GameJolt.API;
+public class ClockerDismantled : MonoBehaviour
+{
+    public GameController gc;
+
+    public void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Player")
+        {
+            if (gc == null && Core.MonoSingleton<GameJoltAPI>.Instance != null && !Core.MonoSingleton<GameJoltAPI>.Instance.HasSignedInUser && PlayerPrefs.GetInt("GamejoltGuestNotfications") == 0)
+            {
+                Core.MonoSingleton<GameJolt.UI.GameJoltUI>.Instance.QueueNotification("Sign into a GameJolt account to unlock this trophy!");
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+/*
+ * Declares KeyBindEditorMode, a class with no members.
+ */
+namespace Platforms{
+    public class KeyBindEditorMode
+    {
+    }
+}

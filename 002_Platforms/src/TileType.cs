@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum TileType
+{
+    Open, Single, Straight, Corner, End, Full
+}
