@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using TMPro;
 using GameJolt.API;
+using Core = GameJolt.API.Core;
 public class CampingManager : MonoBehaviour
 {
     public Transform playerTransform;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using GameJolt.API;
+using Core = GameJolt.API.Core;
 
 public class ClassicModeWin : MonoBehaviour
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using GameJolt.API;
+using Core = GameJolt.API.Core;
 public class ClockerDismantled : MonoBehaviour
 {
     public GameController gc;

@@ -21,7 +21,7 @@ namespace Platforms.HandheldDevice.Mobile
             if(!started)
                 SetupVibration();
 
-            if (CurrentDevice.currentPlatform == PFPlatform.Mobile)
+            if (CurrentDevice.currentPlatform == PFPlatform.Android)
                 vibrator.Call("vibrate");
         }
 
@@ -34,7 +34,7 @@ namespace Platforms.HandheldDevice.Mobile
             if (!started)
                 SetupVibration();
 
-            if (CurrentDevice.currentPlatform == PFPlatform.Mobile)
+            if (CurrentDevice.currentPlatform == PFPlatform.Android)
                 vibrator.Call("vibrate",milliseconds);
         }
 
@@ -43,14 +43,14 @@ namespace Platforms.HandheldDevice.Mobile
             if (!started)
                 SetupVibration();
 
-            if (CurrentDevice.currentPlatform == PFPlatform.Mobile)
+            if (CurrentDevice.currentPlatform == PFPlatform.Android)
                 vibrator.Call("vibrate",pattern,repeat);
         }
 
         public static void SetupVibration()
         {
-            CurrentDevice.CheckDevice(warn: false);
-            if (CurrentDevice.currentPlatform == PFPlatform.Mobile)
+            CurrentDevice.CheckDevice(log: false);
+            if (CurrentDevice.currentPlatform == PFPlatform.Android)
             {
 
                 unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

@@ -40,17 +40,17 @@ namespace Platforms
 
             if (Input.GetMouseButtonDown(0))
             {
-                mouseButton = (int)MouseButton.LeftMouse;
+                mouseButton = (int)MouseButton.Left;
                 waitingForKey = false;
             }
             else if (Input.GetMouseButtonDown(1))
             {
-                mouseButton = (int)MouseButton.RightMouse;
+                mouseButton = (int)MouseButton.Right;
                 waitingForKey = false;
             }
             else if (Input.GetMouseButtonDown(2))
             {
-                mouseButton = (int)MouseButton.MiddleMouse;
+                mouseButton = (int)MouseButton.Middle;
                 waitingForKey = false;
             }
             else if (Input.GetMouseButtonDown(3))

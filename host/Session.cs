@@ -1,0 +1,179 @@
+// One run of the game under the host: sets the engine stand-in up, starts the "Warning" scene and
+// carries out the typed commands. Tests drive it the same way the program does.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using TMPro;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public class Session
+    {
+        private readonly Action<string> output;
+        public bool Ended { get; private set; }
+
+        public Session(string dataFolder, string platform, Action<string> output)
+        {
+            this.output = output;
+            EngineLoop.Reset();
+            EngineLoop.Output = output;
+            if (dataFolder != null) Application.persistentDataPath = System.IO.Path.GetFullPath(dataFolder);
+            Application.platform = platform == null ? RuntimePlatform.LinuxPlayer : (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), platform, true);
+            Scenes.RegisterAll();
+            SceneManager.LoadScene("Warning");
+            EngineLoop.Step();
+        }
+
+        public void Execute(string line)
+        {
+            int hash = line.IndexOf('#');
+            if (hash >= 0 && !InQuotes(line, hash)) line = line.Substring(0, hash);
+            List<string> words = Split(line);
+            if (words.Count == 0 || Ended) return;
+            output("> " + string.Join(" ", words));
+            try { Run(words[0], words.Skip(1).ToArray()); }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is InvalidOperationException)
+            {
+                output("[host] " + e.Message);
+            }
+            if (EngineLoop.QuitRequested) Ended = true;
+        }
+
+        private void Run(string command, string[] a)
+        {
+            switch (command)
+            {
+                case "wait": EngineLoop.Run(Num(a[0])); break;
+                case "call": Call(a[0], a.Skip(1).ToArray()); EngineLoop.Step(); break;
+                case "press": Input.Press(Key(a[0])); EngineLoop.Step(); break;
+                case "hold": Hold(Key(a[0]), Num(a[1])); break;
+                case "click": Input.Press(KeyCode.Mouse0 + (a.Length > 0 ? (int)Num(a[0]) : 0)); EngineLoop.Step(); break;
+                case "holdclick": Hold(KeyCode.Mouse0 + (int)Num(a[0]), Num(a[1])); break;
+                case "turn": Input.MoveMouse(Num(a[0]), a.Length > 1 ? Num(a[1]) : 0); EngineLoop.Step(); break;
+                case "scroll": Input.Scroll(Num(a[0])); EngineLoop.Step(); break;
+                case "type": TypeText(string.Join(" ", a)); EngineLoop.Step(); break;
+                case "slide": Slide(a[0], Num(a[1])); EngineLoop.Step(); break;
+                case "pad": Pad(a); break;
+                case "look": Look(); break;
+                case "quit": Ended = true; break;
+                default: output("[host] unknown command: " + command); break;
+            }
+        }
+
+        private static float Num(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+        private static KeyCode Key(string s) => (KeyCode)Enum.Parse(typeof(KeyCode), s, true);
+
+        private static void Hold(KeyCode key, float seconds)
+        {
+            Input.SetHeld(key, true);
+            EngineLoop.Run(seconds);
+            Input.SetHeld(key, false);
+        }
+
+        /// <summary>What a UI button or toggle does: the public method on the scene's active component of that type.</summary>
+        private void Call(string target, string[] args)
+        {
+            int dot = target.LastIndexOf('.');
+            if (dot < 0) throw new ArgumentException("call takes Type.Method");
+            string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
+            Type type = typeof(Warning).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName || t.FullName == typeName)
+                        ?? throw new ArgumentException("no type " + typeName);
+            var component = UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault() ?? throw new ArgumentException("no active " + typeName + " in the scene");
+            MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length)
+                ?? throw new ArgumentException(typeName + " has no public method " + methodName + " taking " + args.Length + " argument(s)");
+            object[] values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+            try
+            {
+                if (method.Invoke(component, values) is System.Collections.IEnumerator routine && component is MonoBehaviour mb) mb.StartCoroutine(routine);
+            }
+            catch (TargetInvocationException e) { output("[exception] " + e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
+        }
+
+        private static object Convert(string arg, Type type)
+        {
+            if (type == typeof(string)) return arg;
+            if (type == typeof(bool)) return bool.Parse(arg);
+            if (type.IsEnum) return Enum.Parse(type, arg, true);
+            return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+        }
+
+        private static void TypeText(string text)
+        {
+            InputField field = UnityEngine.Object.FindObjectsOfType<InputField>().FirstOrDefault(f => f.interactable)
+                               ?? throw new InvalidOperationException("no active input field");
+            field.Type(text);
+            Input.Press(KeyCode.Return);
+        }
+
+        private static void Slide(string name, float value)
+        {
+            GameObject go = GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
+            Slider slider = go.GetComponent<Slider>() ?? throw new ArgumentException(name + " has no slider");
+            slider.value = value;
+        }
+
+        private void Pad(string[] a)
+        {
+            switch (a[0])
+            {
+                case "connect": Gamepad.ConnectVirtual(); EngineLoop.Step(); break;
+                case "disconnect": Gamepad.DisconnectVirtual(); EngineLoop.Step(); break;
+                case "stick":
+                    (Gamepad.current ?? throw new InvalidOperationException("no pad connected")).SetStick(a[1] == "left", new Vector2(Num(a[2]), Num(a[3])));
+                    EngineLoop.Step();
+                    break;
+                default:
+                    (Gamepad.current ?? throw new InvalidOperationException("no pad connected")).Press(a[0]);
+                    EngineLoop.Step();
+                    break;
+            }
+        }
+
+        /// <summary>Prints the screen: the scene, the player, what the centre of the screen aims at, every active text.</summary>
+        private void Look()
+        {
+            var sb = new StringBuilder();
+            sb.Append("scene: ").Append(SceneManager.GetActiveScene().name);
+            GameObject player = GameObject.FindWithTag("Player");
+            if (player != null)
+                sb.Append(" | player at ").Append(player.transform.position).Append(" heading ").Append(Mathf.RoundToInt(player.transform.eulerAngles.y));
+            Camera cam = Camera.main;
+            if (cam != null && Physics.Raycast(cam.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out RaycastHit hit))
+                sb.Append(" | aiming at ").Append(hit.collider.name).Append(" (").Append(hit.distance.ToString("0.0", CultureInfo.InvariantCulture)).Append(')');
+            output(sb.ToString());
+            foreach (GameObject go in EngineLoop.AllObjects().Where(g => g.activeInHierarchy))
+            {
+                foreach (Component c in go.GetComponents<Component>())
+                {
+                    string text = c is TMP_Text t && t.enabled ? t.text : c is Text u && u.enabled ? u.text : null;
+                    if (!string.IsNullOrEmpty(text)) output("  " + go.name + ": " + text.Replace("\n", "\\n"));
+                }
+            }
+        }
+
+        private static bool InQuotes(string line, int index) => line.Take(index).Count(ch => ch == '"') % 2 == 1;
+
+        private static List<string> Split(string line)
+        {
+            var words = new List<string>();
+            var current = new StringBuilder();
+            bool quoted = false, any = false;
+            foreach (char ch in line)
+            {
+                if (ch == '"') { quoted = !quoted; any = true; }
+                else if (char.IsWhiteSpace(ch) && !quoted) { if (any) words.Add(current.ToString()); current.Clear(); any = false; }
+                else { current.Append(ch); any = true; }
+            }
+            if (any) words.Add(current.ToString());
+            return words;
+        }
+    }
+}

@@ -1,0 +1,45 @@
+// Stand-in for Photon Realtime (Photon PUN's client types): the player, the room, room options and
+// disconnect causes, as the discussion area uses them. Everything lives on the in-process server
+// of PhotonNetwork.cs, where the local player is the only one.
+namespace Photon.Realtime
+{
+    public enum DisconnectCause { None, DisconnectByClientLogic }
+
+    public class Player
+    {
+        public string NickName = "";
+        public int ActorNumber { get; internal set; } = -1;
+        public bool IsLocal { get; }
+        public bool IsMasterClient => Photon.Pun.PhotonNetwork.MasterClient == this;
+
+        internal Player(bool isLocal) { IsLocal = isLocal; }
+
+        public override string ToString() => "#" + ActorNumber.ToString("00") + " '" + NickName + "'";
+    }
+
+    public class RoomOptions
+    {
+        public bool IsVisible = true;
+        public bool IsOpen = true;
+        public int MaxPlayers;
+        public int PlayerTtl;
+        public int EmptyRoomTtl;
+    }
+
+    public class Room
+    {
+        public string Name { get; }
+        public int MaxPlayers { get; }
+        public int PlayerTtl { get; }
+        public int EmptyRoomTtl { get; }
+        public bool IsVisible { get; }
+        public bool IsOpen { get; }
+        public int PlayerCount => 1;
+
+        internal Room(string name, RoomOptions o)
+        {
+            Name = name; MaxPlayers = o.MaxPlayers; PlayerTtl = o.PlayerTtl; EmptyRoomTtl = o.EmptyRoomTtl;
+            IsVisible = o.IsVisible; IsOpen = o.IsOpen;
+        }
+    }
+}

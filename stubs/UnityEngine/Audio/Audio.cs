@@ -1,0 +1,79 @@
+// Stand-in for UnityEngine's AudioSource, AudioClip and AudioListener: nothing is heard; each
+// play is printed, and a source counts as playing for the clip's length over |pitch| of real
+// time, which stands still while the listener is paused.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public sealed class AudioClip : Object
+    {
+        /// <summary>The length that clips made as placeholders get.</summary>
+        public const float PlaceholderLength = 2f;
+        public float length { get; private set; }
+        public int samples => (int)(length * frequency);
+        public int frequency { get; private set; } = 44100;
+        public int channels { get; private set; } = 1;
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
+            new AudioClip { name = name, length = (float)lengthSamples / frequency, channels = channels, frequency = frequency };
+    }
+
+    public static class AudioListener
+    {
+        public static bool pause { get; set; }
+        public static float volume { get; set; } = 1f;
+    }
+
+    public sealed class AudioSource : Behaviour
+    {
+        internal static readonly List<AudioSource> playing = new List<AudioSource>();
+        private readonly List<float> voices = new List<float>(); // seconds left of each sounding play
+        private bool paused;
+        public AudioClip clip;
+        public bool loop, mute, playOnAwake = true, ignoreListenerPause;
+        public float volume = 1f, pitch = 1f, spatialBlend, time, panStereo, minDistance = 1f, maxDistance = 500f;
+        public int priority = 128;
+
+        public bool isPlaying => voices.Count > 0 && !paused && !destroyed;
+
+        private void Awake() { if (playOnAwake && clip != null) Play(); }
+
+        private void Sound(AudioClip c, bool looping)
+        {
+            if (c == null) return;
+            EngineLoop.Print("[sound] " + c.name + (looping ? " (loop)" : "") + " on " + name);
+            voices.Add(looping ? float.PositiveInfinity : c.length / Math.Max(Math.Abs(pitch), 0.01f));
+            if (!playing.Contains(this)) playing.Add(this);
+        }
+
+        public void Play()
+        {
+            voices.Clear();
+            paused = false;
+            Sound(clip, loop);
+        }
+        public void Play(ulong delay) => Play();
+        public void PlayDelayed(float delay) => Play();
+        public void PlayOneShot(AudioClip c) => Sound(c, false);
+        public void PlayOneShot(AudioClip c, float volumeScale) => Sound(c, false);
+        public void Stop() { voices.Clear(); paused = false; playing.Remove(this); }
+        public void Pause() => paused = true;
+        public void UnPause() => paused = false;
+        public static void PlayClipAtPoint(AudioClip c, Vector3 position) { if (c != null) EngineLoop.Print("[sound] " + c.name + " at " + position); }
+
+        private void OnDisable() => Stop();
+
+        internal static void Advance(float dt)
+        {
+            foreach (AudioSource s in playing.ToArray())
+            {
+                if (s.destroyed) { playing.Remove(s); continue; }
+                if (s.paused || (AudioListener.pause && !s.ignoreListenerPause)) continue;
+                for (int i = s.voices.Count - 1; i >= 0; i--)
+                    if ((s.voices[i] -= dt) <= 0) s.voices.RemoveAt(i);
+                if (s.voices.Count == 0) playing.Remove(s);
+            }
+        }
+    }
+}

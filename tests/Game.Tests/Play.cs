@@ -1,0 +1,39 @@
+// Runs the host as a player would: a fresh data folder, typed commands, and what was printed.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Host;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    public sealed class Play : IDisposable
+    {
+        public readonly string Data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        public readonly List<string> Output = new List<string>();
+        public Session Session { get; private set; }
+
+        public Play(string platform = null) { Restart(platform); }
+
+        /// <summary>Starts the program again on the same data folder.</summary>
+        public void Restart(string platform = null)
+        {
+            Output.Clear();
+            Session = new Session(Data, platform, Output.Add);
+        }
+
+        /// <summary>Runs the commands; returns what they printed.</summary>
+        public string Run(params string[] commands)
+        {
+            int from = Output.Count;
+            foreach (string c in commands) Session.Execute(c);
+            return string.Join("\n", Output.GetRange(from, Output.Count - from));
+        }
+
+        public string SaveFile => File.ReadAllText(Path.Combine(Data, "BFNSRSaveFile.txt"));
+
+        public void Dispose() { if (Directory.Exists(Data)) Directory.Delete(Data, true); }
+    }
+}
