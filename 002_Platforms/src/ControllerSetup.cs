@@ -173,6 +173,7 @@ public class ControllerSetup : MonoBehaviour
         // Activate virtual mouse and don't destroy
         cInput.virtualMouse.SetActive(true);
         DontDestroyOnLoad(cInput.gameObject);
+        cInput.CheckIfControllerDisconnected();
 
         // Close Setup Screen
         setupScreen.SetActive(false);

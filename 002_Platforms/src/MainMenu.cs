@@ -327,14 +327,14 @@ public class MainMenu : MonoBehaviour
             this.modeButtons[10].SetActive(true);
             this.modeButtons[11].SetActive(true);
             this.modeButtons[12].SetActive(true);
-            this.modeButtons[17].SetActive(true);
+            this.modeButtons[13].SetActive(true);
         }
         else if (this.gamemodePage == 2)
         {
-            this.modeButtons[13].SetActive(true);
             this.modeButtons[14].SetActive(true);
             this.modeButtons[15].SetActive(true);
             this.modeButtons[16].SetActive(true);
+            this.modeButtons[17].SetActive(true);
         }
         for (int i = 0; i < playerButtons.Length; i++)
         {

@@ -20,15 +20,18 @@ namespace Host
             menu.showDelay = 1f;
             menu.menuCamAnim = camera.gameObject.AddComponent<Animator>();
 
-            // Screens: 0 main, 1 play, 2 customizer, 3 achievements and item almanac, 4 settings, 5 loading.
+            // Screens: 0 main, 1 play (a part of the main screen), 2 customizer, 3 achievements and item almanac, 4 settings, 5 loading.
             string[] screenNames = { "MainScreen", "PlayScreen", "CustomizerScreen", "AchievementsScreen", "SettingsScreen", "LoadingScreenPanel" };
             menu.mainMenuScreens = new GameObject[screenNames.Length];
             for (int i = 0; i < screenNames.Length; i++)
-                menu.mainMenuScreens[i] = Build.Obj(screenNames[i], null, i <= 1);
+                menu.mainMenuScreens[i] = Build.Obj(screenNames[i], i == 1 ? menu.mainMenuScreens[0].transform : null, i <= 1);
             Transform play = menu.mainMenuScreens[1].transform;
             menu.chooseText = Build.Text("ChooseText", play, "Select A Gamemode!");
             menu.modeButtons = Buttons("ModeButton", 18, play);
+            for (int i = 0; i < 18; i++) Label(menu.modeButtons[i], "Gamemode " + i);
             menu.playerButtons = Buttons("PlayerButton", 4, play);
+            string[] players = { "Johnny", "Jake", "Joseph", "Kyle" };
+            for (int i = 0; i < 4; i++) Label(menu.playerButtons[i], players[i]);
             foreach (GameObject b in menu.playerButtons) b.SetActive(false);
             menu.optionButtons = Buttons("OptionButton", 8, menu.mainMenuScreens[4].transform);
             for (int i = 1; i < 7; i++) menu.optionButtons[i].SetActive(false);
@@ -36,6 +39,7 @@ namespace Host
             menu.transitionText = Build.Text("TransitionText", menu.transitionScreen.transform, "");
             menu.transitionImage = Build.Comp<RawImage>("TransitionImage", menu.transitionScreen.transform);
             menu.halloweenDecor = Build.Obj("HalloweenDecor");
+            Label(menu.halloweenDecor, "Halloween decorations");
             menu.mainMenuMusic = AudioClip.Create("mainMenuMusic", 120 * 44100, 1, 44100, false);
             Build.Fill(menu, 0, ("logoSprites", 8), ("cameraTransforms", 5));
 
@@ -64,7 +68,7 @@ namespace Host
 
             var customizer = Build.Comp<MainMenuBaldiCustomizer>("BaldiCustomizer", menu.mainMenuScreens[2].transform);
             customizer.playerDataMan = data;
-            customizer.bcValues = new int[4];
+            customizer.bcValues = new[] { 0, 1, 2, -1 };
             Build.Fill(customizer, 0, ("bcRenderers", 13), ("bcColorMats", 10), ("bcShirtDecals", 7), ("bcDecalSprites", 8));
             foreach (GameObject decal in customizer.bcShirtDecals) decal.SetActive(false);
 
@@ -112,6 +116,9 @@ namespace Host
             for (int i = 0; i < count; i++) buttons[i] = Build.Comp<Button>(name + i, parent).gameObject;
             return buttons;
         }
+
+        /// <summary>Stands in for what a button or model shows, so that look can see it.</summary>
+        private static void Label(GameObject go, string text) => go.AddComponent<TMPro.TextMeshProUGUI>().text = text;
 
         private static Slider Slider(string name, Transform parent, float min, float max)
         {

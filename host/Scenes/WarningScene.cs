@@ -20,6 +20,7 @@ namespace Host
             warning.warningText.text = "<color=red><size=65>WARNING!</size></color>\nYou are about to play a remastered version of <color=green> Baldi's Fun New School</color>. If you have <color=red>not</color> played the original mod yet, I recommend you play it first. When your ready, <color=blue>click</color> the button below to start playing!";
             warning.setupControllerText.text = "Set Up A Controller";
             warning.setupControllerButton.gameObject.name = "SetupControllerButton";
+            Label(warning.jackOLantern, "Jack-o'-lantern");
 
             var cInput = Build.Comp<ControllerInput>("ControllerInput");
             cInput.virtualMouse = Build.Obj("VirtualMouse", cInput.transform, false);

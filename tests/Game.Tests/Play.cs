@@ -32,6 +32,14 @@ namespace Game.Tests
             return string.Join("\n", Output.GetRange(from, Output.Count - from));
         }
 
+        /// <summary>Runs half seconds until the scene has loaded (at most a minute); returns what was printed.</summary>
+        public string WaitForScene(string scene)
+        {
+            string printed = "";
+            for (int i = 0; i < 120 && !printed.Contains("[scene] " + scene); i++) printed += Run("wait 0.5") + "\n";
+            return printed;
+        }
+
         public string SaveFile => File.ReadAllText(Path.Combine(Data, "BFNSRSaveFile.txt"));
 
         public void Dispose() { if (Directory.Exists(Data)) Directory.Delete(Data, true); }

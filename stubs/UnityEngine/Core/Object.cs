@@ -170,7 +170,7 @@ namespace UnityEngine
         {
             if (!activeInHierarchy) return;
             foreach (Component c in components.ToArray())
-                if (c is Behaviour b && b.enabled && !b.destroyed) EngineLoop.Call(c, method, arg);
+                if (c is Behaviour b && b.enabled && !b.destroyed) EngineLoop.Send(c, method, arg);
         }
 
         public static GameObject Find(string name)

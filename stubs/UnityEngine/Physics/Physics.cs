@@ -131,10 +131,16 @@ namespace UnityEngine
         private static void Contacts()
         {
             Poses.NewPass();
+            // Each collider's body is the nearest live rigidbody above it (deeper bodies written last).
+            var bodyOf = new Dictionary<Collider, Rigidbody>(ReferenceEqualityComparer.Instance);
+            var liveBodies = Rigidbody.all.FindAll(r => r.Live);
+            liveBodies.Sort((a, b) => Depth(a.transform).CompareTo(Depth(b.transform)));
+            foreach (Rigidbody rb in liveBodies)
+                foreach (Collider c in rb.GetComponentsInChildren<Collider>()) bodyOf[c] = rb;
             var live = new List<Collider>();
             var bodies = new List<Rigidbody>();
             foreach (Collider c in Collider.all)
-                if (c.Live) { live.Add(c); bodies.Add(c.attachedRigidbody); }
+                if (c.Live) { live.Add(c); bodies.Add(bodyOf.TryGetValue(c, out Rigidbody rb) ? rb : null); }
             int n = live.Count;
             var box = new Bounds[n];
             for (int i = 0; i < n; i++) box[i] = live[i].WorldBounds();
@@ -201,6 +207,8 @@ namespace UnityEngine
         private static float At(Vector3 v, int i) => i == 0 ? v.x : i == 1 ? v.y : v.z;
         private static Vector3 Axis(int i, float f) => i == 0 ? new Vector3(f, 0f, 0f) : i == 1 ? new Vector3(0f, f, 0f) : new Vector3(0f, 0f, f);
 
+        private static int Depth(Transform t) { int d = 0; for (; t.parent != null; t = t.parent) d++; return d; }
+
         private static bool Movable(Rigidbody rb) => rb != null && !rb.isKinematic;
 
         private static (Collider, Collider) Key(Collider a, Collider b) => a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a);
@@ -239,8 +247,7 @@ namespace UnityEngine
             points = new[] { new ContactPoint { contactPoint = point, contactNormal = normal, self = self, other = other } }
         };
 
-        // A message goes to the collider's object and to its rigidbody's object; as in Unity, disabled
-        // scripts receive it too.
+        // A message goes to the enabled scripts of the collider's object and of its rigidbody's object.
         private static void Deliver(Collider self, string message, object arg)
         {
             if (self.destroyed || self.gameObject == null) return;
@@ -250,11 +257,6 @@ namespace UnityEngine
             if (rb != null && rb.gameObject != go) Deliver(rb.gameObject, message, arg);
         }
 
-        private static void Deliver(GameObject go, string message, object arg)
-        {
-            if (go == null || !go.activeInHierarchy) return;
-            foreach (Component c in go.components.ToArray())
-                if (c is MonoBehaviour mb && !mb.destroyed && go.activeInHierarchy) EngineLoop.Send(mb, message, arg);
-        }
+        private static void Deliver(GameObject go, string message, object arg) => go?.Message(message, arg);
     }
 }
