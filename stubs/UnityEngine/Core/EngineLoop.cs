@@ -22,6 +22,7 @@ namespace UnityEngine
         internal static string pendingScene, activeScene = "";
         internal static List<AsyncOperation> pendingLoads = new List<AsyncOperation>();
         private static double fixedAccumulator;
+        private static bool building;
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>Where printed lines go (the console unless the host or a test says otherwise).</summary>
@@ -50,7 +51,7 @@ namespace UnityEngine
             pendingScene = null; activeScene = ""; fixedAccumulator = 0; QuitRequested = false;
             Time.Reset(); Input.Reset(); AudioSource.playing.Clear(); AudioListener.pause = false; AudioListener.volume = 1f;
             Cursor.visible = true; Cursor.lockState = CursorLockMode.None; Resources.registered.Clear(); PlayerPrefs.Reset();
-            UnityEngine.InputSystem.Gamepad.Reset(); GameJolt.API.Scores.Reset();
+            UnityEngine.InputSystem.Gamepad.Reset(); GameJolt.API.Scores.Reset(); Photon.Pun.PhotonNetwork.ResetLocalServer();
         }
 
         /// <summary>Runs one frame of the game.</summary>
@@ -118,7 +119,12 @@ namespace UnityEngine
             destroys.RemoveAll(d => d.obj == null);
             activeScene = name;
             Print("[scene] " + name);
-            scenes[name]();
+            // As when Unity loads a scene, Awake and OnEnable come once every object is built and wired.
+            int kept = objects.Count;
+            building = true;
+            try { scenes[name](); }
+            finally { building = false; }
+            foreach (GameObject go in objects.Skip(kept).ToArray()) Activated(go);
             foreach (AsyncOperation op in pendingLoads) op.finished = () => true;
             pendingLoads.Clear();
         }
@@ -164,7 +170,7 @@ namespace UnityEngine
 
         internal static void Wake(Component c)
         {
-            if (!(c is Behaviour b) || b.destroyed || !c.gameObject.activeInHierarchy) return;
+            if (building || !(c is Behaviour b) || b.destroyed || !c.gameObject.activeInHierarchy) return;
             if (!b.awakened) { b.awakened = true; Send(b, "Awake", null); }
             if (b.enabled && !b.destroyed && c.gameObject.activeInHierarchy) Send(b, "OnEnable", null);
         }

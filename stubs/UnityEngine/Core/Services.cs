@@ -101,8 +101,12 @@ namespace UnityEngine
     public static class Resources
     {
         internal static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
-        /// <summary>Lets the host hand out a prefab (or other asset) under a Resources path.</summary>
-        public static void Register(string path, Object asset) => registered[path] = asset;
+        /// <summary>Lets the host hand out a prefab (or other asset) under a Resources path; it outlives scene loads.</summary>
+        public static void Register(string path, Object asset)
+        {
+            registered[path] = asset;
+            if (asset is GameObject go) Object.DontDestroyOnLoad(go);
+        }
 
         public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;

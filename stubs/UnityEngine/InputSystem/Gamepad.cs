@@ -110,14 +110,6 @@ namespace UnityEngine.InputSystem
             pending.Add(() => { control.Set(1f); pressedForOneFrame.Add(control); });
         }
 
-        // A button held down from the next frame until it is let go.
-        public void Hold(string button, bool down)
-        {
-            var control = Find(button);
-            Ticking();
-            pending.Add(() => control.Set(down ? 1f : 0f));
-        }
-
         // A stick held at this value (kept within the unit circle) from the next frame until changed.
         public void SetStick(bool left, Vector2 value)
         {
