@@ -390,7 +390,7 @@ namespace UnityEngine
         private static bool Serialized(FieldInfo f)
         {
             if (f.DeclaringType.Assembly == typeof(Object).Assembly) return true;
-            if (f.IsNotSerialized || f.IsInitOnly) return false;
+            if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly) return false;
             return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
         }
 
@@ -420,7 +420,7 @@ namespace UnityEngine
                 foreach (object item in list) n.Add(CloneValue(item, map));
                 return n;
             }
-            if (type.IsSerializable || type.Assembly == typeof(Object).Assembly) return CloneMembers(v, map);
+            if (type.IsDefined(typeof(SerializableAttribute)) || type.Assembly == typeof(Object).Assembly) return CloneMembers(v, map);
             return v;
         }
     }

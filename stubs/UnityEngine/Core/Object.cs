@@ -75,7 +75,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true, keptOnLoad;
-        internal bool awakened, isPrefab;
+        internal bool isPrefab;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public Transform transform { get; private set; }
