@@ -64,9 +64,7 @@ namespace Host
 
         private static readonly Dictionary<Type, Type> concrete = new Dictionary<Type, Type>
         {
-            [typeof(TMP_Text)] = typeof(TextMeshProUGUI), [typeof(Graphic)] = typeof(Image), [typeof(MaskableGraphic)] = typeof(Image),
-            [typeof(Renderer)] = typeof(MeshRenderer), [typeof(Collider)] = typeof(BoxCollider), [typeof(Behaviour)] = typeof(Image),
-            [typeof(Texture)] = typeof(Texture2D), [typeof(UnityEngine.Object)] = typeof(GameObject), [typeof(Component)] = typeof(Transform),
+            [typeof(TMP_Text)] = typeof(TextMeshProUGUI), [typeof(Collider)] = typeof(BoxCollider), [typeof(Texture)] = typeof(Texture2D),
         };
 
         public static UnityEngine.Object Placeholder(Type type, string name, Transform parent)

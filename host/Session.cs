@@ -94,7 +94,7 @@ namespace Host
             {
                 if (method.Invoke(component, values) is System.Collections.IEnumerator routine && component is MonoBehaviour mb) mb.StartCoroutine(routine);
             }
-            catch (TargetInvocationException e) { output("[exception] " + e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
         private static object Convert(string arg, Type type)

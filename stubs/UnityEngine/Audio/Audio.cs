@@ -12,11 +12,8 @@ namespace UnityEngine
         /// <summary>The length that clips made as placeholders get.</summary>
         public const float PlaceholderLength = 2f;
         public float length { get; private set; }
-        public int samples => (int)(length * frequency);
-        public int frequency { get; private set; } = 44100;
-        public int channels { get; private set; } = 1;
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, length = (float)lengthSamples / frequency, channels = channels, frequency = frequency };
+            new AudioClip { name = name, length = (float)lengthSamples / frequency };
     }
 
     public static class AudioListener
@@ -31,9 +28,8 @@ namespace UnityEngine
         private readonly List<float> voices = new List<float>(); // seconds left of each sounding play
         private bool paused;
         public AudioClip clip;
-        public bool loop, mute, playOnAwake = true, ignoreListenerPause;
-        public float volume = 1f, pitch = 1f, spatialBlend, time, panStereo, minDistance = 1f, maxDistance = 500f;
-        public int priority = 128;
+        public bool loop, playOnAwake = true;
+        public float volume = 1f, pitch = 1f, time;
 
         public bool isPlaying => voices.Count > 0 && !paused && !destroyed;
 
@@ -54,13 +50,10 @@ namespace UnityEngine
             Sound(clip, loop);
         }
         public void Play(ulong delay) => Play();
-        public void PlayDelayed(float delay) => Play();
         public void PlayOneShot(AudioClip c) => Sound(c, false);
         public void PlayOneShot(AudioClip c, float volumeScale) => Sound(c, false);
         public void Stop() { voices.Clear(); paused = false; playing.Remove(this); }
         public void Pause() => paused = true;
-        public void UnPause() => paused = false;
-        public static void PlayClipAtPoint(AudioClip c, Vector3 position) { if (c != null) EngineLoop.Print("[sound] " + c.name + " at " + position); }
 
         private void OnDisable() => Stop();
 
@@ -69,7 +62,7 @@ namespace UnityEngine
             foreach (AudioSource s in playing.ToArray())
             {
                 if (s.destroyed) { playing.Remove(s); continue; }
-                if (s.paused || (AudioListener.pause && !s.ignoreListenerPause)) continue;
+                if (s.paused || AudioListener.pause) continue;
                 for (int i = s.voices.Count - 1; i >= 0; i--)
                     if ((s.voices[i] -= dt) <= 0) s.voices.RemoveAt(i);
                 if (s.voices.Count == 0) playing.Remove(s);

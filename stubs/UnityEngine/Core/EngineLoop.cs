@@ -90,7 +90,6 @@ namespace UnityEngine
                 destroys.Remove(d);
                 DestroyNow(d.obj);
             }
-            Input.EndFrame();
         }
 
         /// <summary>Runs frames for the given seconds of unscaled time (at least one frame).</summary>
@@ -220,7 +219,7 @@ namespace UnityEngine
                 EndComponent(c, c.gameObject.activeInHierarchy);
                 c.gameObject.components.Remove(c);
             }
-            else obj.destroyed = true;
+            else if (!(obj is Transform)) obj.destroyed = true;
         }
 
         private static void EndComponent(Component c, bool active)

@@ -16,15 +16,11 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
-        public static float smoothDeltaTime => deltaTime;
         public static double timeAsDouble { get; private set; }
         public static double unscaledTimeAsDouble { get; private set; }
         public static float time => (float)timeAsDouble;
         public static float unscaledTime => (float)unscaledTimeAsDouble;
         public static float realtimeSinceStartup => (float)unscaledTimeAsDouble;
-        public static float timeSinceLevelLoad => (float)(timeAsDouble - levelLoadTime);
-        internal static double levelLoadTime;
         public static int frameCount { get; private set; }
         public static float timeScale
         {
@@ -43,7 +39,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            scale = 1f; deltaTime = unscaledDeltaTime = 0; timeAsDouble = unscaledTimeAsDouble = levelLoadTime = 0; frameCount = 0;
+            scale = 1f; deltaTime = unscaledDeltaTime = 0; timeAsDouble = unscaledTimeAsDouble = 0; frameCount = 0;
             fixedDeltaTime = 0.02f;
         }
     }
@@ -59,12 +55,6 @@ namespace UnityEngine
         public static void LogError(object message) => EngineLoop.Print("[error] " + message);
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception) => EngineLoop.LogException(exception);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static bool isDebugBuild => false;
     }
 
     public enum RuntimePlatform
@@ -80,7 +70,6 @@ namespace UnityEngine
         public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
         public static bool isConsolePlatform => platform == RuntimePlatform.PS4 || platform == RuntimePlatform.XboxOne || platform == RuntimePlatform.Switch;
         public static bool isEditor => false;
-        public static bool isPlaying => true;
         /// <summary>Set by the host (--data); the folder is made when first read.</summary>
         public static string persistentDataPath
         {
@@ -90,9 +79,6 @@ namespace UnityEngine
         private static string dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "game-host");
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
         public static string version => "1.0";
-        public static string productName => "Game";
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static void Quit() { EngineLoop.Print("[quit]"); EngineLoop.QuitRequested = true; }
         public static void Quit(int exitCode) => Quit();
         public static void OpenURL(string url) => EngineLoop.Print("[url] " + url);
@@ -188,18 +174,10 @@ namespace UnityEngine
         }
     }
 
-    public struct Resolution { public int width, height, refreshRate; }
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
-
     public static class Screen
     {
         public static int width { get; set; } = 1920;
         public static int height { get; set; } = 1080;
-        public static bool fullScreen { get; set; } = true;
-        public static FullScreenMode fullScreenMode { get; set; }
-        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
-        public static float dpi => 96f;
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
     public enum CursorLockMode { None, Locked, Confined }
@@ -213,28 +191,21 @@ namespace UnityEngine
         public static void SetCursor(Texture2D tex, Vector2 hotspot, CursorMode mode) => texture = tex;
     }
 
-    public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
-
     public static class RenderSettings
     {
         public static Material skybox { get; set; }
         public static bool fog { get; set; }
         public static float fogDensity { get; set; } = 0.01f;
         public static Color fogColor { get; set; } = Color.gray;
-        public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
         public static Color ambientLight { get; set; } = Color.gray;
         public static Color ambientSkyColor { get => ambientLight; set => ambientLight = value; }
         public static Color ambientEquatorColor { get; set; } = Color.gray;
         public static Color ambientGroundColor { get; set; } = Color.gray;
-        public static float ambientIntensity { get; set; } = 1f;
     }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier => Environment.MachineName;
-        public static string deviceModel => "Host";
-        public static string operatingSystem => Environment.OSVersion.ToString();
-        public static bool supportsVibration => Application.isMobilePlatform;
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
@@ -262,22 +233,14 @@ namespace UnityEngine.SceneManagement
     {
         internal string sceneName;
         public string name => sceneName;
-        public int buildIndex => EngineLoop.scenes.Keys.ToList().IndexOf(sceneName);
-        public bool isLoaded => sceneName == EngineLoop.activeScene;
-        public bool IsValid() => sceneName != null;
     }
-
-    public enum LoadSceneMode { Single, Additive }
 
     public static class SceneManager
     {
         public static Scene GetActiveScene() => new Scene { sceneName = EngineLoop.activeScene };
-        public static int sceneCount => 1;
-        public static int sceneCountInBuildSettings => EngineLoop.scenes.Count;
 
         /// <summary>Takes effect at the start of the next frame, as in Unity.</summary>
-        public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
+        public static void LoadScene(string sceneName)
         {
             if (!EngineLoop.scenes.ContainsKey(sceneName))
             {
@@ -286,13 +249,11 @@ namespace UnityEngine.SceneManagement
             }
             EngineLoop.pendingScene = sceneName;
         }
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(EngineLoop.scenes.Keys.ElementAtOrDefault(sceneBuildIndex) ?? sceneBuildIndex.ToString());
 
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             bool known = EngineLoop.scenes.ContainsKey(sceneName);
-            LoadScene(sceneName, mode);
+            LoadScene(sceneName);
             if (!known) return null;
             var op = new AsyncOperation { finished = () => false };
             EngineLoop.pendingLoads.Add(op);

@@ -37,7 +37,6 @@ namespace UnityEngine
             mouseDelta = pendingMouse; scrollDelta = pendingScroll;
             pendingMouse = Vector2.zero; pendingScroll = 0;
         }
-        internal static void EndFrame() { }
         /// <summary>The IMGUI event of this frame: the first key that went down, if any.</summary>
         internal static Event CurrentEvent()
         {
@@ -64,7 +63,6 @@ namespace UnityEngine
         public static bool anyKey => held.Count > 0;
         public static bool anyKeyDown => down.Count > 0;
         public static Vector3 mousePosition => new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
-        public static Vector2 mouseScrollDelta => new Vector2(0, scrollDelta);
         public static int touchCount => 0;
         public static bool touchSupported => Application.isMobilePlatform;
         public static string[] GetJoystickNames() => UnityEngine.InputSystem.Gamepad.ConnectedNames();

@@ -11,24 +11,19 @@ namespace UnityEngine
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
-    public class RenderTexture : Texture { }
     public sealed class Sprite : Object
     {
         public Texture2D texture;
         public Rect rect;
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, name = texture?.name };
     }
-    public sealed class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
+    public sealed class Shader : Object { }
     public class Material : Object
     {
         public Color color = Color.white;
         public Texture mainTexture;
         public Vector2 mainTextureOffset;
-        public Shader shader;
-        public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { color = source.color; mainTexture = source.mainTexture; shader = source.shader; name = source.name; }
-        public void SetColor(string property, Color value) { if (property == "_Color") color = value; }
-        public void SetTexture(string property, Texture value) { if (property == "_MainTex") mainTexture = value; }
+        public Material(Shader shader) { }
     }
     public sealed class Mesh : Object { }
     public sealed class AnimationClip : Object { public float length = 1f; }
@@ -45,7 +40,6 @@ namespace UnityEngine
         public bool isVisible => enabled && !destroyed && gameObject.activeInHierarchy && Camera.allCameras.Any(c => c.Sees(transform.position));
     }
     public sealed class MeshRenderer : Renderer { }
-    public sealed class SkinnedMeshRenderer : Renderer { }
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite;
@@ -54,17 +48,10 @@ namespace UnityEngine
     }
     public sealed class MeshFilter : Component { public Mesh mesh, sharedMesh; }
 
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public sealed class Camera : Behaviour
     {
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f, depth;
-        public bool orthographic;
+        public float fieldOfView = 60f, farClipPlane = 1000f;
         public Rect rect = new Rect(0, 0, 1, 1);
-        public Color backgroundColor = Color.black;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public int cullingMask = -1;
-        public RenderTexture targetTexture;
 
         internal static IEnumerable<Camera> allCameras => Object.FindObjectsOfType<Camera>();
         public static Camera main => allCameras.FirstOrDefault(c => c.CompareTag("MainCamera"));
@@ -75,13 +62,6 @@ namespace UnityEngine
             float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad), aspect = (float)Screen.width / Screen.height;
             float x = (pos.x / Screen.width * 2f - 1f) * tan * aspect, y = (pos.y / Screen.height * 2f - 1f) * tan;
             return new Ray(transform.position, transform.rotation * new Vector3(x, y, 1f));
-        }
-        public Vector3 WorldToScreenPoint(Vector3 world)
-        {
-            Vector3 local = Quaternion.Inverse(transform.rotation) * (world - transform.position);
-            float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad), aspect = (float)Screen.width / Screen.height;
-            if (local.z == 0) return new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-            return new Vector3((local.x / (local.z * tan * aspect) + 1f) / 2f * Screen.width, (local.y / (local.z * tan) + 1f) / 2f * Screen.height, local.z);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 pos)
@@ -99,12 +79,10 @@ namespace UnityEngine
         }
     }
 
-    public enum LightType { Spot, Directional, Point, Area }
     public sealed class Light : Behaviour
     {
-        public float intensity = 1f, range = 10f, spotAngle = 30f;
+        public float intensity = 1f, range = 10f;
         public Color color = Color.white;
-        public LightType type = LightType.Point;
     }
 
     public class RuntimeAnimatorController : Object { }
@@ -119,12 +97,8 @@ namespace UnityEngine
         public void Play(string stateName, int layer) => state = stateName;
         public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
         public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters.Remove(name);
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
     }
 }
