@@ -23,22 +23,21 @@ namespace UnityEngine
         // The shape in the transform's space: its centre and its half size already scaled by the scale.
         internal abstract void Shape(Vector3 scale, out Vector3 localCenter, out Vector3 scaledHalf);
 
-        public Bounds bounds { get { Poses.NewPass(); return WorldBounds(); } }
+        public Bounds bounds => WorldBounds();
 
-        // The world box from the pose checked in the current physics query.
+        // The world box that encloses the shape as the transform places it.
         internal Bounds WorldBounds()
         {
-            Poses.Pose pose = Poses.Of(transform);
-            Vector3 s = pose.scale;
-            Quaternion r = pose.rotation;
+            Vector3 s = transform.lossyScale, p = transform.position;
+            Quaternion r = transform.rotation;
             Shape(Abs(s), out Vector3 c, out Vector3 h);
-            if (r.x == 0f && r.y == 0f && r.z == 0f) return new Bounds(pose.position + Vector3.Scale(s, c), h * 2f);
+            if (r.x == 0f && r.y == 0f && r.z == 0f) return new Bounds(p + Vector3.Scale(s, c), h * 2f);
             Vector3 ax = r * Vector3.right, ay = r * Vector3.up, az = r * Vector3.forward;
             var ext = new Vector3(
                 Math.Abs(ax.x) * h.x + Math.Abs(ay.x) * h.y + Math.Abs(az.x) * h.z,
                 Math.Abs(ax.y) * h.x + Math.Abs(ay.y) * h.y + Math.Abs(az.y) * h.z,
                 Math.Abs(ax.z) * h.x + Math.Abs(ay.z) * h.y + Math.Abs(az.z) * h.z);
-            return new Bounds(pose.position + r * Vector3.Scale(s, c), ext * 2f);
+            return new Bounds(p + r * Vector3.Scale(s, c), ext * 2f);
         }
 
         internal static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));

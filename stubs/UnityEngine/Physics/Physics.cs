@@ -78,7 +78,6 @@ namespace UnityEngine
             bool triggers = queryTriggerInteraction != QueryTriggerInteraction.Ignore;
             bool found = false;
             float best = maxDistance;
-            Poses.NewPass();
             foreach (Collider c in Collider.all.ToArray())
             {
                 if (!c.Live || (c.isTrigger && !triggers) || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
@@ -130,7 +129,6 @@ namespace UnityEngine
 
         private static void Contacts()
         {
-            Poses.NewPass();
             // Each collider's body is the nearest live rigidbody above it (deeper bodies written last).
             var bodyOf = new Dictionary<Collider, Rigidbody>(ReferenceEqualityComparer.Instance);
             var liveBodies = Rigidbody.all.FindAll(r => r.Live);
@@ -237,7 +235,6 @@ namespace UnityEngine
             rb.transform.position += normal * distance;
             float into = Vector3.Dot(rb.velocity, normal);
             if (into < 0f) rb.velocity -= normal * into;
-            Poses.NewPass();
             for (int k = 0; k < live.Count; k++) if (bodies[k] == rb) box[k] = live[k].WorldBounds();
         }
 
