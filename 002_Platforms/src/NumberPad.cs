@@ -69,6 +69,7 @@ public class NumberPad : MonoBehaviour
         // Submitting is blocked while the field is not interactable.
         if(mathGame.answerInput.interactable)
         {
+            mathGame.questionInProgress = false;
             mathGame.CheckAnswer();
         }
     }

@@ -43,13 +43,7 @@ namespace Host
             menu.mainMenuMusic = AudioClip.Create("mainMenuMusic", 120 * 44100, 1, 44100, false);
             Build.Fill(menu, 0, ("logoSprites", 8), ("cameraTransforms", 5));
 
-            var achievement = Build.Comp<Achievement>("Achievement");
-            achievement.playerDataMan = data;
-            achievement.achievementPopup = Build.Obj("AchievementPopup", achievement.transform, false);
-            achievement.achievementTitle = Build.Text("AchievementTitle", achievement.achievementPopup.transform, "");
-            achievement.achievementDescription = Build.Text("AchievementDescription", achievement.achievementPopup.transform, "");
-            Build.Fill(achievement, 9);
-            menu.achievementManager = achievement;
+            menu.achievementManager = AchievementPopup(data);
 
             var cursorMan = Build.Comp<CursorManager>("CursorManager");
             cursorMan.cursorCon = cursor;

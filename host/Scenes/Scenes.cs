@@ -9,6 +9,7 @@ namespace Host
         {
             EngineLoop.RegisterScene("Warning", Warning);
             EngineLoop.RegisterScene("Main Menu", MainMenu);
+            SchoolScenes();
         }
 
         /// <summary>The save file's manager, on the object named "PlayerDataManager" that CursorController looks for.</summary>
@@ -47,6 +48,17 @@ namespace Host
             Build.Fill(cursor, 8);
             cursor.playerCursor.AddComponent<UnityEngine.UI.RawImage>();
             return cursor;
+        }
+
+        /// <summary>The pop-up that shows an earned achievement.</summary>
+        private static Achievement AchievementPopup(PlayerDataManager data)
+        {
+            var achievement = Build.Comp<Achievement>("Achievement");
+            achievement.playerDataMan = data;
+            achievement.achievementPopup = Build.Obj("AchievementPopup", achievement.transform, false);
+            achievement.achievementTitle = Build.Text("AchievementTitle", achievement.achievementPopup.transform, "");
+            achievement.achievementDescription = Build.Text("AchievementDescription", achievement.achievementPopup.transform, "");
+            return Build.Fill(achievement, 9);
         }
 
         /// <summary>The sign-in and trophy service's objects, which stay across scenes.</summary>

@@ -17,7 +17,7 @@ namespace Host
             warning.playerDataMan = data;
             warning.loadingScreen = LoadingScreen(cursor, music);
             Build.Fill(warning);
-            warning.warningText.text = "<color=red><size=65>WARNING!</size></color>\nYou are about to play a remastered version of <color=green> Baldi's Fun New School</color>. If you have <color=red>not</color> played the original mod yet, I recommend you play it first. When your ready, <color=blue>click</color> the button below to start playing!";
+            warning.warningText.text = "<color=red><size=65>WARNING!</size></color>\nThis game has chases, sudden sounds and flashing lights. When you're ready, <color=blue>click</color> the button below to start playing!";
             warning.setupControllerText.text = "Set Up A Controller";
             warning.setupControllerButton.gameObject.name = "SetupControllerButton";
             Label(warning.jackOLantern, "Jack-o'-lantern");
