@@ -52,13 +52,13 @@ namespace Host
             {
                 case "wait": EngineLoop.Run(Num(a[0])); break;
                 case "call": Call(a[0], a.Skip(1).ToArray()); EngineLoop.Step(); break;
-                case "press": Input.Press(Key(a[0])); EngineLoop.Step(); break;
-                case "hold": Hold(Key(a[0]), Num(a[1])); break;
-                case "click": Input.Press(KeyCode.Mouse0 + (a.Length > 0 ? (int)Num(a[0]) : 0)); EngineLoop.Step(); break;
-                case "holdclick": Hold(KeyCode.Mouse0 + (int)Num(a[0]), Num(a[1])); break;
+                case "press": Press(Key(a[0])); break;
+                case "hold": Hold(a[0].Split('+').Select(Key).ToArray(), Num(a[1])); break;
+                case "click": Press(KeyCode.Mouse0 + (a.Length > 0 ? (int)Num(a[0]) : 0)); break;
+                case "holdclick": Hold(new[] { KeyCode.Mouse0 + (int)Num(a[0]) }, Num(a[1])); break;
                 case "turn": Input.MoveMouse(Num(a[0]), a.Length > 1 ? Num(a[1]) : 0); EngineLoop.Step(); break;
                 case "scroll": Input.Scroll(Num(a[0])); EngineLoop.Step(); break;
-                case "type": TypeText(string.Join(" ", a)); EngineLoop.Step(); break;
+                case "type": TypeText(string.Join(" ", a)); break;
                 case "slide": Slide(a[0], Num(a[1])); EngineLoop.Step(); break;
                 case "pad": Pad(a); break;
                 case "look": Look(); break;
@@ -70,11 +70,19 @@ namespace Host
         private static float Num(string s) => float.Parse(s, CultureInfo.InvariantCulture);
         private static KeyCode Key(string s) => (KeyCode)Enum.Parse(typeof(KeyCode), s, true);
 
-        private static void Hold(KeyCode key, float seconds)
+        /// <summary>Down for one frame and up in the next, so that a second press is a new one.</summary>
+        private static void Press(KeyCode key)
         {
-            Input.SetHeld(key, true);
+            Input.Press(key);
+            EngineLoop.Step();
+            EngineLoop.Step();
+        }
+
+        private static void Hold(KeyCode[] keys, float seconds)
+        {
+            foreach (KeyCode key in keys) Input.SetHeld(key, true);
             EngineLoop.Run(seconds);
-            Input.SetHeld(key, false);
+            foreach (KeyCode key in keys) Input.SetHeld(key, false);
         }
 
         /// <summary>What a UI button or toggle does: the public method on the scene's active component of that type.</summary>
@@ -110,7 +118,7 @@ namespace Host
             InputField field = UnityEngine.Object.FindObjectsOfType<InputField>().FirstOrDefault(f => f.interactable)
                                ?? throw new InvalidOperationException("no active input field");
             field.Type(text);
-            Input.Press(KeyCode.Return);
+            Press(KeyCode.Return);
         }
 
         private static void Slide(string name, float value)

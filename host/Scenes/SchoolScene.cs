@@ -133,13 +133,16 @@ namespace Host
             gc.officeDoor = DoorAt("OfficeDoor", gc, player);
             player.officeDoor = gc.officeDoor;
             DoorAt("ClassroomDoor", gc, player);
-            var swing = Build.Fill(Solid(Build.Comp<SwingingDoor>("SwingingDoor"), East("SwingingDoor"), new Vector3(1, 6, 4)), 3, ("doorRenderers", 2));
+            var swing = Solid(Build.Comp<SwingingDoor>("SwingingDoor"), East("SwingingDoor"), new Vector3(1, 6, 4));
+            swing.doorAudioClips = new[] { Clip("doorSwing", 1), Clip("doorLocked", 1), Clip("doorUnlocked", 1) };
+            Build.Fill(swing, 3, ("doorRenderers", 2));
             swing.tag = "SwingingDoor";
             swing.GetComponent<BoxCollider>().isTrigger = true;
             swing.lockBarrier.enabled = false;
             swing.baldi = gc.baldi;
             var poster = Build.Comp<ClickablePoster>("PosterScript");
-            Solid(Build.Obj("Poster"), East("Poster"), new Vector3(0.2f, 3, 3));
+            // The poster opens its page within 6 units, so it hangs nearer the hall.
+            Solid(Build.Obj("Poster"), East("Poster") + new Vector3(-2.5f, 0, 0), new Vector3(0.2f, 3, 3));
             poster.objectName = "Poster";
             poster.urlToOpen = "https://gamejolt.com";
             poster.playerTransform = player.transform;
@@ -211,6 +214,7 @@ namespace Host
             Label(gc.pauseScreen, "Paused: press Y to quit, N to resume");
             gc.cursorHand = Build.Obj("CursorHand", hud, false);
             gc.cursorHand.AddComponent<RawImage>();
+            Label(gc.cursorHand, "Hand cursor");
             gc.hackerText = Build.Obj("HackerText", hud, false);
             Label(gc.hackerText, "Playing as the hacker");
             gc.bannedPrincipalIcon = Build.Obj("BannedPrincipalIcon", hud, false);
@@ -339,6 +343,7 @@ namespace Host
             door.player = player.transform;
             door.openingDistance = 10;
             door.baldi = gc.baldi;
+            door.doorAudioClips = new[] { Clip("doorOpen", 1), Clip("doorClose", 1) };
             Build.Fill(door, 2);
             return door;
         }
@@ -366,11 +371,11 @@ namespace Host
                 balloon.gameController = gc;
                 balloon.mathMachine = machine;
                 Build.Fill(balloon);
-                Label(balloon.gameObject, v.ToString());
                 machine.mmBalloons[v] = balloon;
             }
             machine.problemTexts = Enumerable.Range(0, 4).Select(i => Build.Text(name + "Display" + i, machine.transform, "")).ToArray();
-            Build.Fill(machine, 2, ("mmAudioClips", 10));
+            machine.mmAudioClips = new[] { "correct", "incorrect", "tutorSad" }.Concat(Enumerable.Range(0, 7).Select(i => "praise" + i)).Select(n => Clip(n, 1)).ToArray();
+            Build.Fill(machine, 2);
             return machine;
         }
 
@@ -387,7 +392,8 @@ namespace Host
             var elevator = Solid(Build.Comp<Elevator>(name), position, new Vector3(4, 8, 4));
             elevator.GetComponent<BoxCollider>().isTrigger = true;
             elevator.gameController = gc;
-            Build.Fill(elevator, 2, ("elevatorDoorMats", 5), ("elevatorClips", 3));
+            elevator.elevatorClips = new[] { Clip("elevatorOpen", 1), Clip("elevatorClose", 1), Clip("shutterLower", 1) };
+            Build.Fill(elevator, 2, ("elevatorDoorMats", 5));
             elevator.elevatorShutter.transform.position = new Vector3(position.x, 0, position.z);
             foreach (BoxCollider barrier in elevator.elevatorBarriers) barrier.enabled = false;
             return elevator;
