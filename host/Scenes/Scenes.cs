@@ -1,4 +1,5 @@
 // The scenes the host can load, by the names the game's code loads them with.
+using System.Linq;
 using UnityEngine;
 
 namespace Host
@@ -48,6 +49,15 @@ namespace Host
             Build.Fill(cursor, 8);
             cursor.playerCursor.AddComponent<UnityEngine.UI.RawImage>();
             return cursor;
+        }
+
+        /// <summary>The input library's axes, by name, read through PlatTools.GetPlatformPlayer (the mobile controls feed them).</summary>
+        private static void InputAxes(params string[] names)
+        {
+            var axes = Build.Comp<Platforms.PlatformAxisInput>("PlatformInput");
+            axes.logLoadedAxises = false;
+            axes.axises = names.Select(n => new Platforms.PlatformAxises { AxisName = n }).ToArray();
+            axes.gameObject.AddComponent<Platforms.GetAxisScript>();
         }
 
         /// <summary>The pop-up that shows an earned achievement.</summary>

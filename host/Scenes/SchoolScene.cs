@@ -69,6 +69,7 @@ namespace Host
             gc.playerCamScript = camRig;
             var keybinds = Build.Comp<KeybindManager>("KeybindManager");
             keybinds.player = player;
+            InputAxes("Turn X", "Forward", "Strafe");
             Hud(gc, player);
 
             // Sounds: 0 effects, 1 school music, 2 maths music.

@@ -173,6 +173,7 @@ namespace Game.Tests
             Assert.Contains("ItemText: Bsoda", play.Run("look"));
             string printed = play.Run("click 1", "press Alpha1", "click 1", "wait 16");
             Assert.Contains("[sound] bsodaSpray", printed);
+            Assert.Equal("Drink", Player.guiltType);
             Assert.Contains("[sound] ringClip", printed);
             Assert.Equal(new[] { 0, 0, 0, 0, 0 }, Gc.item);
         }
@@ -319,7 +320,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePadsNorthButtonPauses()
+        public void ThePadTurnsInteractsAndPauses()
         {
             using var play = new Play();
             play.Run("pad connect", "call ControllerSetup.UpdateText 1", "wait 11", "call ControllerSetup.UpdateText 2", "press Return", "call ControllerSetup.FinishSetup");
@@ -327,7 +328,11 @@ namespace Game.Tests
             play.WaitForScene("Main Menu");
             play.Run("call MainMenu.SetGamemode Story", "call MainMenu.SetPlayer Johnny", "call MainMenu.LoadLevel \"School Remastered\"");
             play.WaitForScene("School Remastered");
-            play.Run("wait 0.5", "pad buttonNorth");
+            play.Run("wait 0.5", "pad stick right 1 0", "wait 0.75", "pad stick right 0 0");
+            Assert.Contains("aiming at Notebook1", play.Run("look"));
+            play.Run("pad buttonEast");
+            Assert.Equal(1, Gc.currentNotebooks);
+            play.Run("wait 0.1", "pad buttonNorth");
             Assert.True(Gc.gamePaused);
         }
     }
