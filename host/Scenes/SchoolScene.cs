@@ -166,8 +166,16 @@ namespace Host
             gc.studentRaceObjects = new[] { "RaceRival", "RaceHud", "RaceIntroScreen", "RaceStartGate", "RaceTrack" }.Select(n => Build.Obj(n, null, false)).ToArray();
             gc.specialBalloon = Build.Obj("SpecialBalloon", null, false);
             gc.cafeteriaCakes = Enumerable.Range(0, 4).Select(i => Build.Obj("MiniCake" + i, null, false)).ToArray();
+            CharacterParts(gc, player);
+            EventParts(gc, player);
             Build.Fill(gc, 0, ("skyboxMaterials", 6), ("playerSprites", 6), ("cursorTextures", 8), ("itemTextures", 16), ("eventSystems", 0));
         }
+
+        /// <summary>Wires the hostile phase's characters 2, 3, 5-10 (SchoolCharacters.cs).</summary>
+        static partial void CharacterParts(GameController gc, Player player);
+
+        /// <summary>Wires the random events, portals, balloons, evil students, the race and the faculty room (SchoolEvents.cs).</summary>
+        static partial void EventParts(GameController gc, Player player);
 
         private static Player PlayerObject(PlayerDataManager data, GameController gc)
         {
