@@ -69,10 +69,12 @@ public class FirstPrize : MonoBehaviour
             return;
         }
 
-        Vector3 sightTarget = player.position - transform.position;
+        // Looking from above its body, so a player it is touching is still seen.
+        Vector3 eye = transform.position + new Vector3(0f, 3f, 0f);
+        Vector3 sightTarget = player.position - eye;
         bool sawPlayer = seesPlayer;
 
-        seesPlayer = Physics.Raycast(transform.position, sightTarget, out RaycastHit hit, float.PositiveInfinity, 3, QueryTriggerInteraction.Ignore) && hit.transform.tag == "Player";
+        seesPlayer = Physics.Raycast(eye, sightTarget, out RaycastHit hit, float.PositiveInfinity, 3, QueryTriggerInteraction.Ignore) && hit.transform.tag == "Player";
 
         if (seesPlayer)
         {

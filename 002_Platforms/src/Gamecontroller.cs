@@ -374,6 +374,9 @@ public class GameController : MonoBehaviour{
 		// notebook text, item text and lighting that were drawn above with the saved value.
 		CheckIfHalloweenMode();
 
+		// The player's own Start reads the chosen character, so the check waits for it.
+		Invoke("CheckIfHacker", 0.01f);
+
 	}
 
 	/// <summary>
@@ -2122,7 +2125,7 @@ public class GameController : MonoBehaviour{
 			// elevatorsReached is already 1 here, so CheckTheTime picks the alternate skybox and
 			// colours.
 			CheckTheTime();
-			for(int i = 0; i < ceilingLamps.Length - 1; i++)
+			for(int i = 0; i < ceilingLamps.Length; i++)
             {
 				ceilingLamps[i].UpdateColorAndSprite(Color.red, ceilingLamps[i].lampSprites[2]);
             }

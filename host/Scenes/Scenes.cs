@@ -11,6 +11,7 @@ namespace Host
             EngineLoop.RegisterScene("Warning", Warning);
             EngineLoop.RegisterScene("Main Menu", MainMenu);
             SchoolScenes();
+            EngineLoop.RegisterScene("Game Over", GameOver);
         }
 
         /// <summary>The save file's manager, on the object named "PlayerDataManager" that CursorController looks for.</summary>

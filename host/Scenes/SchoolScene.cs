@@ -73,6 +73,7 @@ namespace Host
             Hud(gc, player);
 
             // Sounds: 0 effects, 1 school music, 2 maths music.
+            gc.gameOverDelay = 2;
             gc.gcAudioSources = new[] { Source("GameAudio", false), Source("SchoolMusic", true), Source("MathMusic", true) };
             gc.gcAudioSources[1].clip = Clip("schoolMusic", 60);
             gc.gcAudioSources[2].clip = Clip("mathMusic", 60);
@@ -474,7 +475,6 @@ namespace Host
             prize.wanderTarget = gc.aiLocSelector.wanderTarget;
             prize.pushSpeed = 20;
             prize.spinSpeed = 180;
-            prize.crazyTime = 15;
             prize.fpAudioClips = new[] { Clip("iSeeYou"), Clip("wiresCut") };
             return Build.Fill(prize, 2);
         }

@@ -268,6 +268,7 @@ namespace Game.Tests
         {
             using var play = AtSchool();
             Gc.ActivateSpoopMode();
+            foreach (GameObject character in Gc.characters.Skip(1).Where(c => c.name != "Principal")) character.SetActive(false);
             Gc.CollectItem(15);
             play.Run("click 1");
             Assert.False(Gc.characters[3].activeSelf);
@@ -281,6 +282,7 @@ namespace Game.Tests
             play.Run("click 1");
             Assert.True(Gc.baldi.eatingApple);
             Gc.firstPrize.transform.position = Player.transform.position + new Vector3(5, 0, 0);
+            Gc.firstPrize.gameObject.SetActive(true);
             Gc.CollectItem(7);
             play.Run("click 1");
             Assert.Equal(0, Gc.item[0]);
