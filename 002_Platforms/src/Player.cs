@@ -216,6 +216,33 @@ public class Player : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The mystery room's trigger marks the player inside it. Reaching the tutor with all seven
+    /// notebooks before the student race has finished wins the race (the ending's tutor has no
+    /// game controller).
+    /// </summary>
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.name == "MysteryRoom")
+        {
+            inMysteryRoom = true;
+        }
+        TutorBaldi tutor = other.GetComponent<TutorBaldi>();
+        if (tutor != null && tutor.gameController != null && tutor.gameController.mode == "Student Race" && tutor.gameController.currentNotebooks >= 7 && !tutor.gameController.studentRaceFinished)
+        {
+            tutor.playerReachedBaldi = true;
+            tutor.gameController.StartCoroutine(tutor.gameController.StudentRaceOutro(true));
+        }
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.name == "MysteryRoom")
+        {
+            inMysteryRoom = false;
+        }
+    }
+
     public void ToggleMobileLook(int num)
     {
         mobileLook = num == 0;

@@ -1,6 +1,7 @@
 /*
  * Shows or hides a portal at random. While shown, it warps any Player- or NPC-tagged collider that
- * enters to one of its warp points, keeping the entrant's height and changing only X and Z.
+ * enters, but Cloudy Copter and Gotta Sweep, to one of its warp points, keeping the entrant's height
+ * and changing only X and Z.
  */
 using UnityEngine;
 
@@ -53,11 +54,7 @@ public class Portal : MonoBehaviour
             other.transform.position = new Vector3(warpLocs[locToWarp].position.x, other.transform.position.y, warpLocs[locToWarp].position.z);
         }else if(other.tag == "NPC" && portalActive == true) //Bully anyone !!!! 
         {
-            if(other.transform.name != "Cloudy Copter"){
-                portalAudio.PlayOneShot(portalClips[1]);
-                locToWarp = Random.Range(0, 9);
-                other.transform.position = new Vector3(warpLocs[locToWarp].position.x, other.transform.position.y, warpLocs[locToWarp].position.z);
-            }else if(other.transform.name != "Gotta Sweep"){
+            if(other.transform.name != "Cloudy Copter" && other.transform.name != "Gotta Sweep"){
                 portalAudio.PlayOneShot(portalClips[1]);
                 locToWarp = Random.Range(0, 9);
                 other.transform.position = new Vector3(warpLocs[locToWarp].position.x, other.transform.position.y, warpLocs[locToWarp].position.z);

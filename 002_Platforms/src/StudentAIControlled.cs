@@ -90,6 +90,7 @@ public class StudentAIControlled : MonoBehaviour
 				return;
 			}
 			aiStudentWon = true;
+			gameController.StartCoroutine(gameController.StudentRaceOutro(false));
 		}
 	}
 

@@ -12,6 +12,7 @@ namespace Host
             EngineLoop.RegisterScene("Main Menu", MainMenu);
             SchoolScenes();
             EngineLoop.RegisterScene("Game Over", GameOver);
+            EndingScenes();
         }
 
         /// <summary>The save file's manager, on the object named "PlayerDataManager" that CursorController looks for.</summary>

@@ -53,22 +53,10 @@ namespace Host
             Player player = PlayerObject(data, gc);
             gc.playerScript = player;
             gc.playerTransform = player.transform;
-            var camRig = Build.Comp<PlayerCamera>("PlayerCamera");
-            camRig.transform.position = player.transform.position + new Vector3(0, 1, 0);
-            camRig.playerObject = player.gameObject;
-            camRig.playerScript = player;
-            camRig.lockMouse = true;
-            gc.mainCamera = Build.Comp<Camera>("Main Camera", camRig.transform);
-            gc.mainCamera.tag = "MainCamera";
-            camRig.playerCam = gc.mainCamera.gameObject;
-            gc.cameraTransform = camRig.transform;
-            gc.gameOverCam = Build.Comp<Camera>("GameOverCamera", null, false);
-            gc.gameOverCam.tag = "MainCamera";
-            gc.gameOverCam.transform.position = new Vector3(0, 5, -10);
-            camRig.gameOverCam = gc.gameOverCam.gameObject;
-            gc.playerCamScript = camRig;
-            var keybinds = Build.Comp<KeybindManager>("KeybindManager");
-            keybinds.player = player;
+            gc.playerCamScript = CameraRig(player);
+            gc.mainCamera = gc.playerCamScript.playerCam.GetComponent<Camera>();
+            gc.cameraTransform = gc.playerCamScript.transform;
+            gc.gameOverCam = gc.playerCamScript.gameOverCam.GetComponent<Camera>();
             InputAxes("Turn X", "Forward", "Strafe");
             Hud(gc, player);
 
@@ -81,7 +69,7 @@ namespace Host
             {
                 "bsodaSpray", "noSqueeSpray", "gameOverJingle", "spoopModeStart", "teleport", "elevatorAlarm", "achievementJingle",
                 "prizeLineMobile", "itemFoundJingle", "raceIntro", "raceMusic", "raceAllNotebooks", "raceWon", "raceLost",
-                "prizeLineController", "principalBanned", "principalBack", "unusedClip", "halloweenMusic",
+                "prizeLineController", "principalBanned", "principalBack", "partyHatFound", "halloweenMusic",
             }.Select(n => Clip(n)).ToArray();
             gc.baldiPrize = Clip("prizeLineKeyboard", 7);
             gc.baldiAllNotebooks = Clip("allNotebooksLine", 4);
@@ -167,6 +155,7 @@ namespace Host
             gc.studentRaceObjects = new[] { "RaceRival", "RaceHud", "RaceIntroScreen", "RaceStartGate", "RaceTrack" }.Select(n => Build.Obj(n, null, false)).ToArray();
             gc.specialBalloon = Build.Obj("SpecialBalloon", null, false);
             gc.cafeteriaCakes = Enumerable.Range(0, 4).Select(i => Build.Obj("MiniCake" + i, null, false)).ToArray();
+            FinaleParts(gc, player);
             CharacterParts(gc, player);
             EventParts(gc, player);
             Build.Fill(gc, 0, ("skyboxMaterials", 6), ("playerSprites", 6), ("cursorTextures", 8), ("itemTextures", 16), ("eventSystems", 0));
@@ -190,8 +179,28 @@ namespace Host
             player.runSpeed = 16;
             player.maxStamina = 100;
             player.staminaRate = 10;
-            gc.playerModel = Build.Comp<SpriteRenderer>("PlayerModel", player.transform);
+            if (gc != null) gc.playerModel = Build.Comp<SpriteRenderer>("PlayerModel", player.transform);
             return player;
+        }
+
+        /// <summary>
+        /// The camera that follows the player (tagged MainCamera), the game-over camera (inactive) and
+        /// the global KeybindManager that applies the saved keys to the player.
+        /// </summary>
+        private static PlayerCamera CameraRig(Player player)
+        {
+            var camRig = Build.Comp<PlayerCamera>("PlayerCamera");
+            camRig.transform.position = player.transform.position + new Vector3(0, 1, 0);
+            camRig.playerObject = player.gameObject;
+            camRig.playerScript = player;
+            camRig.lockMouse = true;
+            camRig.playerCam = Build.Obj("Main Camera", camRig.transform);
+            camRig.playerCam.AddComponent<Camera>().tag = "MainCamera";
+            camRig.gameOverCam = Build.Obj("GameOverCamera", null, false);
+            camRig.gameOverCam.AddComponent<Camera>().tag = "MainCamera";
+            camRig.gameOverCam.transform.position = player.transform.position + new Vector3(0, 1, -10);
+            Build.Comp<KeybindManager>("KeybindManager").player = player;
+            return camRig;
         }
 
         private static void Hud(GameController gc, Player player)
@@ -367,6 +376,8 @@ namespace Host
             machine.numbers = new int[2];
             machine.tutorBaldi = gc.baldiTutor;
             machine.associatedNotebook = notebook.gameObject;
+            // Hidden from the start, so the notebook starts (and checks the save) when the machine shows it.
+            notebook.gameObject.SetActive(false);
             // One balloon for each answer 0-9, west of the hall 4 units apart, so each is reached alone.
             machine.mmBalloons = new MathMachineBalloon[10];
             for (int v = 0; v < 10; v++)
