@@ -61,6 +61,7 @@ namespace Host
                 case "type": TypeText(string.Join(" ", a)); break;
                 case "slide": Slide(a[0], Num(a[1])); EngineLoop.Step(); break;
                 case "pad": Pad(a); break;
+                case "server": Photon.Pun.PhotonNetwork.ServerEvent(a[0], string.Join(" ", a.Skip(1))); EngineLoop.Step(); break;
                 case "look": Look(); break;
                 case "quit": Ended = true; break;
                 default: output("[host] unknown command: " + command); break;

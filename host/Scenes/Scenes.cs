@@ -11,8 +11,11 @@ namespace Host
             EngineLoop.RegisterScene("Warning", Warning);
             EngineLoop.RegisterScene("Main Menu", MainMenu);
             SchoolScenes();
+            DiscussAreaScenes();
+            FieldTripScenes();
             EngineLoop.RegisterScene("Game Over", GameOver);
             EndingScenes();
+            EngineLoop.RegisterScene("Spinner Boss", Bossfight);
         }
 
         /// <summary>The save file's manager, on the object named "PlayerDataManager" that CursorController looks for.</summary>

@@ -1,8 +1,9 @@
 // Stand-in for Photon PUN's PhotonNetwork: one local server inside this process with a single
 // client, the local player. Connecting, joining and leaving take effect on the next frame
 // (EngineLoop.FrameStarted), where the registered MonoBehaviourPunCallbacks hear of them.
-// There are never other rooms or players, so JoinRandomRoom always fails and the local player
-// is the master client of the room it creates.
+// There are never other rooms, so JoinRandomRoom always fails and the local player is the master
+// client of the room it creates. Other people are only what the host says of them: someone joining
+// or leaving that room, or the connection being lost (ServerEvent).
 using System;
 using System.Collections.Generic;
 using Photon.Realtime;
@@ -43,6 +44,24 @@ namespace Photon.Pun
         {
             state = State.Disconnected; room = null; epoch++; pending.Clear(); targets.Clear();
             LocalPlayer.NickName = ""; LocalPlayer.ActorNumber = -1; AutomaticallySyncScene = false;
+        }
+
+        // Not PUN: what happens outside this client, from the host's `server` command: another
+        // player joins or leaves the current room, or the connection is lost.
+        public static void ServerEvent(string what, string nickName = "")
+        {
+            if (what == "drop" && state != State.Disconnected)
+            {
+                epoch++;
+                state = State.Disconnected; room = null; LocalPlayer.ActorNumber = -1;
+                Later(() => Send(t => t.OnDisconnected(DisconnectCause.ClientTimeout)));
+            }
+            else if ((what == "join" || what == "leave") && InRoom)
+            {
+                var other = new Player(false) { NickName = nickName, ActorNumber = room.PlayerCount + 1 };
+                room.others += what == "join" ? 1 : -1;
+                Later(() => Send(t => { if (what == "join") t.OnPlayerEnteredRoom(other); else t.OnPlayerLeftRoom(other); }));
+            }
         }
 
         public static void AddCallbackTarget(object target)

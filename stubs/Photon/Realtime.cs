@@ -1,9 +1,9 @@
 // Stand-in for Photon Realtime (Photon PUN's client types): the player, the room, room options and
 // disconnect causes, as the discussion area uses them. Everything lives on the in-process server
-// of PhotonNetwork.cs, where the local player is the only one.
+// of PhotonNetwork.cs, where the local player is the only client (others only join and leave rooms).
 namespace Photon.Realtime
 {
-    public enum DisconnectCause { None, DisconnectByClientLogic }
+    public enum DisconnectCause { None, DisconnectByClientLogic, ClientTimeout }
 
     public class Player
     {
@@ -34,7 +34,8 @@ namespace Photon.Realtime
         public int EmptyRoomTtl { get; }
         public bool IsVisible { get; }
         public bool IsOpen { get; }
-        public int PlayerCount => 1;
+        public int PlayerCount => 1 + others;
+        internal int others;
 
         internal Room(string name, RoomOptions o)
         {
