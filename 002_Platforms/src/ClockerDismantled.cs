@@ -9,7 +9,7 @@ public class ClockerDismantled : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            if (gc == null && Core.MonoSingleton<GameJoltAPI>.Instance != null && !Core.MonoSingleton<GameJoltAPI>.Instance.HasSignedInUser && PlayerPrefs.GetInt("GamejoltGuestNotfications") == 0)
+            if (gc == null && Core.MonoSingleton<GameJoltAPI>.Instance != null && !Core.MonoSingleton<GameJoltAPI>.Instance.HasSignedInUser && GameObject.Find("PlayerDataManager").GetComponent<PlayerDataManager>().playerData.gjGuestNotifs)
             {
                 Core.MonoSingleton<GameJolt.UI.GameJoltUI>.Instance.QueueNotification("Sign into a GameJolt account to unlock this trophy!");
             }

@@ -72,7 +72,7 @@ public class DisGuiser : MonoBehaviour
 
         dgAudio.PlayOneShot(dgTimeToHide);
 
-        var tempInt = Random.Range(0, locsToHideAt.Length - 1);
+        var tempInt = Random.Range(0, locsToHideAt.Length);
         // Only x and z come from the spot; the current height is kept.
         transform.position = new Vector3(locsToHideAt[tempInt].position.x, transform.position.y,
             locsToHideAt[tempInt].position.z);
