@@ -50,31 +50,13 @@ namespace Host
         /// <summary>A field trip's player with its camera rig, looking north from the position.</summary>
         private static Player TripPlayer(PlayerDataManager data, Vector3 position)
         {
-            var player = Build.Comp<Player>("Player");
-            player.tag = "Player";
+            Player player = PlayerObject(data, null);
             player.transform.position = position;
-            player.playerRb = player.gameObject.AddComponent<Rigidbody>();
-            player.gameObject.AddComponent<CapsuleCollider>().height = 4;
-            player.playerDataMan = data;
-            player.walkSpeed = 10;
-            player.runSpeed = 16;
-            player.maxStamina = 100;
-            player.staminaRate = 10;
             Transform hud = Build.Obj("PlayerHud").transform;
             player.playerHud = hud.gameObject;
             player.staminaBar = Slider("StaminaBar", hud, 0, 100);
             player.playerReticle = Build.Comp<UnityEngine.UI.RawImage>("Reticle", hud);
-
-            var camRig = Build.Comp<PlayerCamera>("PlayerCamera");
-            camRig.transform.position = position + new Vector3(0, 1, 0);
-            camRig.playerObject = player.gameObject;
-            camRig.playerScript = player;
-            camRig.lockMouse = true;
-            var camera = Build.Comp<Camera>("Main Camera", camRig.transform);
-            camera.tag = "MainCamera";
-            camRig.playerCam = camera.gameObject;
-            camRig.gameOverCam = Build.Obj("GameOverCamera", null, false);
-            Build.Comp<KeybindManager>("KeybindManager").player = player;
+            CameraRig(player);
             InputAxes("Turn X", "Forward", "Strafe");
             return player;
         }

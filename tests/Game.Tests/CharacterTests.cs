@@ -1,29 +1,17 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.School;
 
 namespace Game.Tests
 {
     public class CharacterTests
     {
-        /// <summary>From the start through the menu into the school (Halloween off); menu calls run on the settings screen first.</summary>
-        private static Play AtSchool(string mode, params string[] menuCalls)
-        {
-            var play = new Play();
-            play.Run("call Warning.StartPlaying");
-            play.WaitForScene("Main Menu");
-            play.Run("call MainMenu.SetScreenId 4", "wait 4", "call MainMenuSettings.ToggleHalloweenMode");
-            foreach (string call in menuCalls) play.Run("call " + call);
-            play.Run("call MainMenu.SetGamemode \"" + mode + "\"", "call MainMenu.SetPlayer Johnny", "call MainMenu.LoadLevel \"School Remastered\"");
-            play.WaitForScene("School Remastered");
-            play.Run("wait 0.5");
-            return play;
-        }
+        private static Play AtSchool(string mode, params string[] menuCalls) => School.Enter(mode, false, "Johnny", menuCalls);
+        private static Player Player => Object.FindObjectOfType<Player>();
 
         private const string Day = "MainMenuSettings.ToggleDayNightMode";
 
-        private static GameController Gc => Object.FindObjectOfType<GameController>();
-        private static Player Player => Object.FindObjectOfType<Player>();
         private static T Character<T>(int i) where T : Component => Gc.characters[i].GetComponent<T>();
 
         /// <summary>Sends away every character but the given ones, so that none of the others grabs or pushes the player.</summary>

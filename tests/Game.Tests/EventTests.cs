@@ -2,28 +2,16 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.School;
 
 namespace Game.Tests
 {
     public class EventTests
     {
-        /// <summary>From the start through the menu into the school in the given mode.</summary>
-        private static Play AtSchool(string mode = "Story")
-        {
-            var play = new Play();
-            play.Run("call Warning.StartPlaying");
-            play.WaitForScene("Main Menu");
-            play.Run("call MainMenu.SetScreenId 4", "wait 4", "call MainMenuSettings.ToggleHalloweenMode");
-            play.Run("call MainMenu.SetGamemode \"" + mode + "\"", "call MainMenu.SetPlayer Johnny", "call MainMenu.LoadLevel \"School Remastered\"");
-            play.WaitForScene("School Remastered");
-            play.Run("wait 0.5");
-            return play;
-        }
-
-        private static GameController Gc => Object.FindObjectOfType<GameController>();
+        private static Play AtSchool(string mode = "Story") => School.Enter(mode);
         private static Player Player => Object.FindObjectOfType<Player>();
+
         private static RandomEventManager Events => Gc.randomEventsObj.GetComponent<RandomEventManager>();
-        private static bool Active(string name) => GameObject.Find(name) != null;
 
         /// <summary>The hostile phase, with the characters sent away so that nobody ends the game.</summary>
         private static void Hostile()

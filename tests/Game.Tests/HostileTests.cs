@@ -1,25 +1,15 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.School;
 
 namespace Game.Tests
 {
     public class HostileTests
     {
-        private static Play AtSchool(string mode = "Story", string player = "Johnny")
-        {
-            var play = new Play();
-            play.Run("call Warning.StartPlaying");
-            play.WaitForScene("Main Menu");
-            play.Run("call MainMenu.SetScreenId 4", "wait 4", "call MainMenuSettings.ToggleHalloweenMode");
-            play.Run("call MainMenu.SetGamemode \"" + mode + "\"", "call MainMenu.SetPlayer \"" + player + "\"", "call MainMenu.LoadLevel \"School Remastered\"");
-            play.WaitForScene("School Remastered");
-            play.Run("wait 0.5");
-            return play;
-        }
-
-        private static GameController Gc => Object.FindObjectOfType<GameController>();
+        private static Play AtSchool(string mode = "Story", string player = "Johnny") => School.Enter(mode, false, player);
         private static Player Player => Object.FindObjectOfType<Player>();
+
 
         /// <summary>Leaves Baldi alone with the player: the other characters go.</summary>
         private static void OnlyBaldi()

@@ -1,29 +1,15 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.School;
 
 namespace Game.Tests
 {
     public class SchoolTests
     {
-        /// <summary>From the start through the menu into the school; menu calls run on the settings screen first.</summary>
-        private static Play AtSchool(string mode = "Story", bool halloween = false, params string[] menuCalls)
-        {
-            var play = new Play();
-            play.Run("call Warning.StartPlaying");
-            play.WaitForScene("Main Menu");
-            play.Run("call MainMenu.SetScreenId 4", "wait 4");
-            if (!halloween) play.Run("call MainMenuSettings.ToggleHalloweenMode");
-            foreach (string call in menuCalls) play.Run("call " + call);
-            play.Run("call MainMenu.SetGamemode \"" + mode + "\"", "call MainMenu.SetPlayer Johnny", "call MainMenu.LoadLevel \"School Remastered\"");
-            play.WaitForScene("School Remastered");
-            play.Run("wait 0.5");
-            return play;
-        }
-
-        private static GameController Gc => Object.FindObjectOfType<GameController>();
+        private static Play AtSchool(string mode = "Story", bool halloween = false, params string[] menuCalls) => School.Enter(mode, halloween, "Johnny", menuCalls);
         private static Player Player => Object.FindObjectOfType<Player>();
-        private static bool Active(string name) => GameObject.Find(name) != null;
+
 
         /// <summary>Walks north to z facing north, then turns to the east (1) or west (-1) side.</summary>
         private static void StandAt(Play play, float z, int side)
