@@ -62,7 +62,6 @@ namespace Game.Tests
             play.Run("turn 45", "hold W 0.6");
             Assert.Equal(1, Gc.elevatorsReached);
             string printed = play.Run("hold S 0.6", "turn -45", "hold W 1.5");
-            System.Console.WriteLine(printed + play.Run("look"));
             Assert.Contains("[scene] Ending", printed);
             Assert.Contains("NormalEndingScreen: You escaped the school!", play.Run("wait 0.5", "look"));
             Assert.Contains("\"achStartingOut\":true", play.SaveFile);
@@ -70,9 +69,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheTrueEndingWarpsTheTutorThenTheShadowChasesToTheDoorAndExit()
+        public void TheTrueEndingAwardsItsAchievementWarpsTheTutorThenTheShadowChasesToTheDoorAndExit()
         {
-            using var play = AtScene("Ending");
+            using var play = AtScene("Ending", "Limited Time");
+            Assert.Contains("\"achFasterThanTime\":true", play.SaveFile);
             var ending = Object.FindObjectOfType<Ending>();
             play.Run("wait 4");
             Assert.Equal(new Vector3(-5, 6.52f, 215), ending.baldiTransform.position);
@@ -81,7 +81,7 @@ namespace Game.Tests
             Assert.True(ending.shadowBaldi.activeSelf);
             Assert.False(ending.brickWall.activeSelf);
             Assert.Equal(-45f, ending.elevatorDistSlider.value, 0);
-            System.Console.WriteLine(play.Run("look", "hold W 5", "look", "click", "look", "hold W 4.5", "look"));
+            play.Run("hold W 5", "click", "hold W 4.5");
             Assert.Contains("TrueEndingScreen: You escaped the darkness!", play.Run("look"));
             Assert.Contains("[scene] Main Menu", play.Run("wait 16"));
         }
