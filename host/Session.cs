@@ -61,6 +61,8 @@ namespace Host
                 case "type": TypeText(string.Join(" ", a)); break;
                 case "slide": Slide(a[0], Num(a[1])); EngineLoop.Step(); break;
                 case "pad": Pad(a); break;
+                case "touch": Touch(a[0], a.Length > 1 ? a[1] : null); break;
+                case "drag": (Named(a[0]).GetComponent<Joystick>() ?? throw new ArgumentException(a[0] + " has no joystick")).Drag(new Vector2(Num(a[1]), Num(a[2]))); EngineLoop.Step(); break;
                 case "server": Photon.Pun.PhotonNetwork.ServerEvent(a[0], string.Join(" ", a.Skip(1))); EngineLoop.Step(); break;
                 case "look": Look(); break;
                 case "quit": Ended = true; break;
@@ -92,7 +94,7 @@ namespace Host
             int dot = target.LastIndexOf('.');
             if (dot < 0) throw new ArgumentException("call takes Type.Method");
             string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
-            Type type = typeof(Warning).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName || t.FullName == typeName)
+            Type type = typeof(Warning).Assembly.GetTypes().Concat(typeof(Session).Assembly.GetTypes()).FirstOrDefault(t => t.Name == typeName || t.FullName == typeName)
                         ?? throw new ArgumentException("no type " + typeName);
             var component = UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault() ?? throw new ArgumentException("no active " + typeName + " in the scene");
             MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
@@ -124,9 +126,42 @@ namespace Host
 
         private static void Slide(string name, float value)
         {
-            GameObject go = GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
-            Slider slider = go.GetComponent<Slider>() ?? throw new ArgumentException(name + " has no slider");
+            Slider slider = Named(name).GetComponent<Slider>() ?? throw new ArgumentException(name + " has no slider");
             slider.value = value;
+        }
+
+        private static GameObject Named(string name) => GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
+
+        /// <summary>
+        /// The pointer on an on-screen control: pressed (down), lifted (up), or a tap (down, then up and
+        /// click a frame later). Each reaches the object's pointer handlers at the start of the next frame,
+        /// before the scripts' Update, as the event system delivers it.
+        /// </summary>
+        private static void Touch(string name, string phase)
+        {
+            GameObject go = Named(name);
+            var data = new UnityEngine.EventSystems.PointerEventData(null);
+            if (phase != "up")
+                Deliver(() => { foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) h.OnPointerDown(data); });
+            if (phase != "down")
+                Deliver(() =>
+                {
+                    foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) h.OnPointerUp(data);
+                    if (phase == null) foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(data);
+                });
+        }
+
+        private static void Deliver(Action send)
+        {
+            Build.Comp<PointerDelivery>("PointerEvent").send = send;
+            EngineLoop.Step();
+        }
+
+        /// <summary>Sends its pointer event from Start, at the start of the frame after it is made, then goes.</summary>
+        private class PointerDelivery : MonoBehaviour
+        {
+            public Action send;
+            private void Start() { send(); Destroy(gameObject); }
         }
 
         private void Pad(string[] a)

@@ -16,6 +16,7 @@ namespace Host
             EngineLoop.RegisterScene("Game Over", GameOver);
             EndingScenes();
             EngineLoop.RegisterScene("Spinner Boss", Bossfight);
+            EngineLoop.RegisterScene("Input Test", InputTestScene);
         }
 
         /// <summary>The save file's manager, on the object named "PlayerDataManager" that CursorController looks for.</summary>

@@ -139,7 +139,7 @@ namespace Platforms.HandheldDevice
         }
 
         /// <summary>
-        /// Function for counting time.
+        /// Counts the seconds down one frame at a time on a timer object kept across scenes, then runs the action.
         /// </summary>
         /// <param name="seconds"></param>
         private static void RunTimer(float seconds, System.Action afterAction)
@@ -147,14 +147,23 @@ namespace Platforms.HandheldDevice
             if (!isTimerRunning)
             {
                 isTimerRunning = true;
-                while (seconds > 0f)
-                {
-                    seconds -= Time.unscaledDeltaTime;
-                }
-
-                afterAction();
-                isTimerRunning = false;
+                GameObject timer = new GameObject("Vibration Timer");
+                DontDestroyOnLoad(timer);
+                timer.AddComponent<ControllerVibration>().StartCoroutine(CountDown(seconds, afterAction, timer));
             }
+        }
+
+        private static System.Collections.IEnumerator CountDown(float seconds, System.Action afterAction, GameObject timer)
+        {
+            while (seconds > 0f)
+            {
+                seconds -= Time.unscaledDeltaTime;
+                yield return null;
+            }
+
+            afterAction();
+            isTimerRunning = false;
+            Destroy(timer);
         }
 
         private static PlayerIndex ConvertIntToPlayerIndex(int index)
