@@ -666,7 +666,6 @@ public class MazetasticManager : MonoBehaviour
         playerDataMan.playerData.unlockedNullMaze = false;
         playerDataMan.playerData.playingNullMaze = false;
         playerDataMan.SavePlayerData();
-        GetPlayerData();
     }
 
     public void SaveScoreToGamejolt(int mazesCompleted, string mazeName, int mazeTableId, int guestTableId)

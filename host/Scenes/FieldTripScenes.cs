@@ -152,20 +152,7 @@ namespace Host
             farming.farmingAudio = Source("FarmingAudio", false);
             farming.farmingComplete = Clip("farmingComplete", 3);
 
-            // The flag and the signs that the maze generator places, handed out from Resources.
-            if (Resources.Load<GameObject>("CornMazeFlag") == null)
-            {
-                GameObject flag = Build.Obj("CornMazeFlag");
-                flag.tag = "MazeGoal";
-                flag.AddComponent<BoxCollider>().isTrigger = true;
-                Build.Comp<SpriteRenderer>("FlagSprite", flag.transform);
-                Label(flag, "Goal flag");
-                Resources.Register("CornMazeFlag", EngineLoop.MakePrefab(flag));
-                GameObject sign = Build.Obj("CornMazeSign");
-                sign.AddComponent<BoxCollider>().isTrigger = true;
-                Build.Comp<SpriteRenderer>("SignSprite", sign.transform);
-                Resources.Register("CornMazeSign", EngineLoop.MakePrefab(sign));
-            }
+            CornMazePrefabs();
 
             var maze = Build.Comp<MazeGenerator>("MazeGenerator");
             maze.mParent = environment;
@@ -184,6 +171,27 @@ namespace Host
             Build.Fill(maze, 0, ("farmMats", 2));
             farming.mazeGen = maze;
 
+        }
+
+        /// <summary>
+        /// The corn maze's flag and signs, handed out from Resources to every maze generator (the
+        /// generator draws a random number per cell for the signs whenever the sign is there).
+        /// </summary>
+        private static void CornMazePrefabs()
+        {
+            if (Resources.Load<GameObject>("CornMazeFlag") == null)
+            {
+                GameObject flag = Build.Obj("CornMazeFlag");
+                flag.tag = "MazeGoal";
+                flag.AddComponent<BoxCollider>().isTrigger = true;
+                Build.Comp<SpriteRenderer>("FlagSprite", flag.transform);
+                Label(flag, "Goal flag");
+                Resources.Register("CornMazeFlag", EngineLoop.MakePrefab(flag));
+                GameObject sign = Build.Obj("CornMazeSign");
+                sign.AddComponent<BoxCollider>().isTrigger = true;
+                Build.Comp<SpriteRenderer>("SignSprite", sign.transform);
+                Resources.Register("CornMazeSign", EngineLoop.MakePrefab(sign));
+            }
         }
     }
 }

@@ -13,6 +13,7 @@ namespace Host
             SchoolScenes();
             DiscussAreaScenes();
             FieldTripScenes();
+            MazetasticScenes();
             EngineLoop.RegisterScene("Game Over", GameOver);
             EndingScenes();
             EngineLoop.RegisterScene("Spinner Boss", Bossfight);

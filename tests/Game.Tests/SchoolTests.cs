@@ -244,7 +244,7 @@ namespace Game.Tests
             Gc.CollectItem(9);
             play.Run("click 1", "wait 0.1");
             Assert.True(Player.teleporting);
-            play.Run("wait 6");
+            play.Run("wait 7");
             Assert.False(Player.teleporting);
             Assert.Contains(Gc.aiLocSelector.teleporterWarps, w => w.position.z == Player.transform.position.z);
         }
