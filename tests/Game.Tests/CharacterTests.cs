@@ -62,6 +62,7 @@ namespace Game.Tests
             Gc.ActivateSpoopMode();
             Only(0, 6);
             var clock = Character<Clocker>(6);
+            play.Run("wait 0.1");
             clock.wanderTime = 0; // its 45-60 s of wandering over
             play.Run("wait 0.1");
             clock.transform.position = Player.transform.position + new Vector3(0, 0, 6);

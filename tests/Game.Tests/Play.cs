@@ -15,7 +15,8 @@ namespace Game.Tests
         public readonly List<string> Output = new List<string>();
         public Session Session { get; private set; }
 
-        public Play(string platform = null) { Restart(platform); }
+        /// <summary>Each test starts the random numbers afresh, as a new program does, whatever ran before it.</summary>
+        public Play(string platform = null) { UnityEngine.Random.InitState(0); Restart(platform); }
 
         /// <summary>Starts the program again on the same data folder.</summary>
         public void Restart(string platform = null)
