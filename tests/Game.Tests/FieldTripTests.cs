@@ -12,16 +12,7 @@ namespace Game.Tests
     public class FieldTripTests
     {
         /// <summary>From the start through the menu to the trip menu, with a save written first if given.</summary>
-        private static Play AtTrips(string save = null)
-        {
-            var play = new Play();
-            if (save != null) File.WriteAllText(Path.Combine(play.Data, "BFNSRSaveFile.txt"), save);
-            play.Run("call Warning.StartPlaying");
-            play.WaitForScene("Main Menu");
-            play.Run("call MainMenu.LoadLevel FieldTrips");
-            play.WaitForScene("FieldTrips");
-            return play;
-        }
+        private static Play AtTrips(string save = null) => Play.FromMenu("FieldTrips", save);
 
         /// <summary>From the trip menu into a trip; camping waits through Baldi's intro.</summary>
         private static void Enter(Play play, string trip)

@@ -14,16 +14,7 @@ namespace Game.Tests
         private const int NullSeed = 34;
 
         /// <summary>From the start through the menu to the maze hub, with a save written first if given.</summary>
-        private static Play AtHub(string save = null)
-        {
-            var play = new Play();
-            if (save != null) File.WriteAllText(Path.Combine(play.Data, "BFNSRSaveFile.txt"), save);
-            play.Run("call Warning.StartPlaying");
-            play.WaitForScene("Main Menu");
-            play.Run("call MainMenu.LoadLevel MazetasticHub");
-            play.WaitForScene("MazetasticHub");
-            return play;
-        }
+        private static Play AtHub(string save = null) => Play.FromMenu("MazetasticHub", save);
 
         /// <summary>A save with the given mazes completed, each with a played seed (1, 2, ...).</summary>
         private static string Progress(int mazes, int lives = 3, string more = "") =>

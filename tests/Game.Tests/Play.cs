@@ -18,6 +18,18 @@ namespace Game.Tests
         /// <summary>Each test starts the random numbers afresh, as a new program does, whatever ran before it.</summary>
         public Play(string platform = null) { UnityEngine.Random.InitState(0); Restart(platform); }
 
+        /// <summary>From the start through the menu to the scene its button loads, with a save file written first if given.</summary>
+        public static Play FromMenu(string scene, string save = null)
+        {
+            var play = new Play();
+            if (save != null) File.WriteAllText(Path.Combine(play.Data, "BFNSRSaveFile.txt"), save);
+            play.Run("call Warning.StartPlaying");
+            play.WaitForScene("Main Menu");
+            play.Run("call MainMenu.LoadLevel " + scene);
+            play.WaitForScene(scene);
+            return play;
+        }
+
         /// <summary>Starts the program again on the same data folder.</summary>
         public void Restart(string platform = null)
         {
