@@ -91,7 +91,7 @@ namespace Host
 
             // A seat north of the spawns; leaving it puts the player back south of it.
             var seat = Build.Comp<DiscussAreaSeat>("Seat");
-            Solid(seat, new Vector3(0, 1, 20), new Vector3(10, 4, 2)).GetComponent<BoxCollider>().isTrigger = true;
+            Trigger(seat, new Vector3(0, 1, 20), new Vector3(10, 4, 2));
             seat.nonSittingLoc = new Vector3(0, 1, 14);
             seat.tpLocation = Build.Obj("SeatExit").transform;
             seat.leaveSeatButton = Build.Comp<Button>("LeaveSeatButton", hud, false).gameObject;
@@ -109,7 +109,7 @@ namespace Host
         private static DiscussAreaCollider Portal(DiscussAreaChat chat, GameObject loading, string name, Vector3 position, Vector3 size, bool warp, int mazeId, Vector3 warpTo)
         {
             var portal = Build.Comp<DiscussAreaCollider>(name);
-            Solid(portal, position, size).GetComponent<BoxCollider>().isTrigger = true;
+            Trigger(portal, position, size);
             portal.discussAreaChat = chat;
             portal.loadingScreen = loading;
             portal.warpInstead = warp;

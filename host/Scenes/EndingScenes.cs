@@ -40,8 +40,7 @@ namespace Host
             CursorLayer(data);
             Player player = EndingPlayer(data, new Vector3(0, 4, 150));
 
-            var ending = Solid(Build.Comp<Ending>("ExitElevator"), new Vector3(0, 4, 250), new Vector3(20, 8, 2));
-            ending.GetComponent<BoxCollider>().isTrigger = true;
+            var ending = Trigger(Build.Comp<Ending>("ExitElevator"), new Vector3(0, 4, 250), new Vector3(20, 8, 2));
             ending.playerDataMan = data;
             ending.player = player;
             ending.elevatorTransform = ending.transform;
@@ -61,14 +60,7 @@ namespace Host
             foreach (GameObject o in ending.elevatorDistObjects) o.SetActive(false);
             ending.mobileHud = Build.Obj("MobileHud", null, false);
 
-            var tutor = Build.Comp<TutorBaldi>("TutorBaldi");
-            tutor.transform.position = new Vector3(0, 4, 170);
-            tutor.ending = ending;
-            tutor.tutorValues = new int[4];
-            tutor.billboard = tutor.gameObject.AddComponent<Billboard>();
-            Build.Fill(tutor, 2, ("tutorRenderers", 13), ("tutorColorMats", 10), ("tutorShirtDecals", 7));
-            foreach (GameObject decal in tutor.tutorShirtDecals) decal.SetActive(false);
-            ending.baldiTransform = tutor.transform;
+            ending.baldiTransform = Tutor(new Vector3(0, 4, 170), null, ending).transform;
 
             // The shadow chaser, inactive until the tutor's warp, and the darkness it brings.
             var dark = Build.Comp<DarkBaldi>("ShadowBaldi", null, false);
@@ -110,8 +102,7 @@ namespace Host
         /// <summary>The main darkness moves south with the shadow chaser; the other sweeps across the hall.</summary>
         private static GameObject Darkness(DarkBaldi dark, Player player, string name, Vector3 at, Vector3 size, bool main)
         {
-            var darkness = Solid(Build.Comp<DarkBaldiObject>(name), at, size);
-            darkness.GetComponent<BoxCollider>().isTrigger = true;
+            var darkness = Trigger(Build.Comp<DarkBaldiObject>(name), at, size);
             darkness.mainDarkness = main;
             darkness.darkBaldi = dark;
             darkness.playerTransform = player.transform;
@@ -153,23 +144,20 @@ namespace Host
             manager.newLightingColor = new Color(0.2f, 0, 0, 1);
             manager.mobileHud = Build.Obj("MobileHud", null, false);
 
-            var cake = Solid(Build.Comp<CakeEndingCakeCollider>("BirthdayCake"), new Vector3(0, 4, 20), new Vector3(4, 8, 4));
-            cake.GetComponent<BoxCollider>().isTrigger = true;
+            var cake = Trigger(Build.Comp<CakeEndingCakeCollider>("BirthdayCake"), new Vector3(0, 4, 20), new Vector3(4, 8, 4));
             cake.cakeEm = manager;
             cake.candleObject = Enumerable.Range(0, 3).Select(i => Build.Obj("Candle" + i, cake.transform)).ToArray();
             Label(cake.candleObject[0], "Candles lit");
             manager.cakeEcc = cake;
 
-            var bossZone = Solid(Build.Comp<CakeEndingBossfightCollider>("BossCameraZone"), new Vector3(10, 4, 10), new Vector3(4, 8, 4));
-            bossZone.GetComponent<BoxCollider>().isTrigger = true;
+            var bossZone = Trigger(Build.Comp<CakeEndingBossfightCollider>("BossCameraZone"), new Vector3(10, 4, 10), new Vector3(4, 8, 4));
             bossZone.cakeEm = manager;
             bossZone.playerScript = player;
             bossZone.spinnerBossCam = Build.Obj("SpinnerBossCamera", null, false);
             Label(bossZone.spinnerBossCam, "The spinning boss is watching you");
             cake.cakeEbc = bossZone;
 
-            var floorDoor = Solid(Build.Comp<CakeEndingFloorErrCollider>("FloorErrDoor", null, false), new Vector3(0, 4, 30), new Vector3(6, 8, 2));
-            floorDoor.GetComponent<BoxCollider>().isTrigger = true;
+            var floorDoor = Trigger(Build.Comp<CakeEndingFloorErrCollider>("FloorErrDoor", null, false), new Vector3(0, 4, 30), new Vector3(6, 8, 2));
             floorDoor.playerScript = player;
             floorDoor.birthdayAudio = manager.endingAudio;
             floorDoor.floorErrTeaser = Clip("floorErrTeaser", 6);
@@ -214,15 +202,13 @@ namespace Host
                 cake.cakeLayers = Enumerable.Range(0, 3).Select(l => Build.Obj("CakeLayer" + l, go.transform)).ToArray();
             }
 
-            var hunt = Solid(Build.Comp<EasterEggManager>("EasterEggElevator"), new Vector3(-30, 4, 255), new Vector3(4, 8, 4));
-            hunt.GetComponent<BoxCollider>().isTrigger = true;
+            var hunt = Trigger(Build.Comp<EasterEggManager>("EasterEggElevator"), new Vector3(-30, 4, 255), new Vector3(4, 8, 4));
             hunt.gameController = gc;
             hunt.easterEggsLeft = 3;
             Build.Fill(hunt);
             for (int i = 0; i < hunt.easterEggsLeft; i++)
             {
-                var egg = Solid(Build.Comp<EasterEggTrigger>("EasterEgg" + i), new Vector3(-30, 4, 105 + i * 50), new Vector3(2, 8, 2));
-                egg.GetComponent<BoxCollider>().isTrigger = true;
+                var egg = Trigger(Build.Comp<EasterEggTrigger>("EasterEgg" + i), new Vector3(-30, 4, 105 + i * 50), new Vector3(2, 8, 2));
                 egg.easterEggMan = hunt;
                 egg.eeTrigClips = new[] { Clip("eggFound", 1), Clip("allEggsFound", 2) };
                 Build.Fill(egg);

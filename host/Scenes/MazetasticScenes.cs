@@ -106,8 +106,7 @@ namespace Host
             maze.wanderPoint = EngineLoop.MakePrefab(Build.Obj("WanderPoint")).transform;
             maze.notebookParent = Build.Obj("Notebooks").transform;
             maze.notebookPrefab = MazeNotebookPrefab();
-            maze.zestyBarPrefab = EngineLoop.MakePrefab(Solid(Build.Comp<MazetasticZesty>("ZestyBar"), Vector3.zero, new Vector3(2, 2, 2)).gameObject);
-            maze.zestyBarPrefab.GetComponent<BoxCollider>().isTrigger = true;
+            maze.zestyBarPrefab = EngineLoop.MakePrefab(Trigger(Build.Comp<MazetasticZesty>("ZestyBar"), Vector3.zero, new Vector3(2, 2, 2)).gameObject);
             Label(maze.zestyBarPrefab, "Zesty bar");
             manager.mazeGen = maze;
 
@@ -142,8 +141,7 @@ namespace Host
         /// <summary>The maze's notebook: a trigger with its two sprites, both of one colour.</summary>
         private static GameObject MazeNotebookPrefab()
         {
-            var notebook = Solid(Build.Comp<MazetasticNotebook>("MazeNotebook"), Vector3.zero, new Vector3(2, 2, 2));
-            notebook.GetComponent<BoxCollider>().isTrigger = true;
+            var notebook = Trigger(Build.Comp<MazetasticNotebook>("MazeNotebook"), Vector3.zero, new Vector3(2, 2, 2));
             notebook.notebookRender = Enumerable.Range(0, 2).Select(i => Build.Comp<SpriteRenderer>("NotebookSprite" + i, notebook.transform)).ToArray();
             Label(notebook.gameObject, "Notebook");
             Build.Fill(notebook, 4);

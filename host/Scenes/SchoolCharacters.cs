@@ -63,7 +63,7 @@ namespace Host
             // A dismantled Clockatok lies south-west of the start. Its gc stays unset: the code shows
             // its sign-in hint only where no game controller is given.
             var dismantled = Build.Comp<ClockerDismantled>("ClockerDismantled");
-            Solid(dismantled, new Vector3(-20, 4, -20), new Vector3(3, 4, 3)).GetComponent<BoxCollider>().isTrigger = true;
+            Trigger(dismantled, new Vector3(-20, 4, -20), new Vector3(3, 4, 3));
             return clocker;
         }
 
@@ -109,7 +109,7 @@ namespace Host
             copter.cloudyWinds = zs.Select((z, i) =>
             {
                 var wind = Build.Comp<CloudyCopterWind>("CloudyWind" + i, null, false);
-                Solid(wind, new Vector3(0, 5, z - 15), new Vector3(10, 8, 30)).GetComponent<BoxCollider>().isTrigger = true;
+                Trigger(wind, new Vector3(0, 5, z - 15), new Vector3(10, 8, 30));
                 wind.gameObject.layer = 2; // Ignore Raycast: clicks pass through the air
                 wind.player = player;
                 wind.speedMultiplier = 8;

@@ -17,7 +17,7 @@ namespace Host
         {
             // The rival finds the tutor by this name.
             gc.baldiTutor.name = "Tutor Baldi";
-            Solid(gc.baldiTutor.transform, gc.baldiTutor.transform.position, new Vector3(3, 6, 3)).GetComponent<BoxCollider>().isTrigger = true;
+            Trigger(gc.baldiTutor.transform, gc.baldiTutor.transform.position, new Vector3(3, 6, 3));
             RandomEvents(gc, player);
             Vector3[] portalSpots = { new Vector3(20, 4, 25), new Vector3(-20, 4, 75), new Vector3(20, 4, 175), new Vector3(-20, 4, 225) };
             gc.portalController.AddComponent<PortalController>().portals = portalSpots.Select((p, i) => PortalAt(gc.portalController.transform, i, p)).ToArray();
@@ -36,8 +36,7 @@ namespace Host
             special.playerTransform = player.transform;
             Label(special.gameObject, "Special balloon");
             Race(gc);
-            var faculty = Solid(Build.Comp<FacultyTrigger>("FacultyRoom"), new Vector3(-25, 4, 25), new Vector3(10, 8, 6));
-            faculty.GetComponent<BoxCollider>().isTrigger = true;
+            var faculty = Trigger(Build.Comp<FacultyTrigger>("FacultyRoom"), new Vector3(-25, 4, 25), new Vector3(10, 8, 6));
             faculty.player = player;
         }
 
@@ -84,14 +83,13 @@ namespace Host
             events.mysteryDoor.transform.position = new Vector3(-90, 5, 5);
             Label(events.mysteryDoor, "Mystery room door");
             events.mysteryWall = Solid(Build.Obj("MysteryRoomWall"), new Vector3(-90, 5, 5), new Vector3(1, 8, 10));
-            Solid(Build.Obj("MysteryRoom"), new Vector3(-100, 4, 5), new Vector3(18, 8, 18)).GetComponent<BoxCollider>().isTrigger = true;
+            Trigger(Build.Obj("MysteryRoom").transform, new Vector3(-100, 4, 5), new Vector3(18, 8, 18));
         }
 
         /// <summary>A portal beside the hall; each warps to nine points along the hall.</summary>
         private static Portal PortalAt(Transform controller, int i, Vector3 position)
         {
-            var portal = Solid(Build.Comp<Portal>("Portal" + i, controller), position, new Vector3(4, 8, 4));
-            portal.GetComponent<BoxCollider>().isTrigger = true;
+            var portal = Trigger(Build.Comp<Portal>("Portal" + i, controller), position, new Vector3(4, 8, 4));
             portal.portalAudio = Source("PortalAudio" + i, false);
             portal.portalAudio.transform.SetParent(portal.transform, false);
             portal.portalClips = new[] { Clip("portalAppear", 1), Clip("portalWarp", 1) };

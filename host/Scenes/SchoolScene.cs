@@ -84,7 +84,7 @@ namespace Host
             gc.aiLocSelector = Places();
 
             // The tutor at the start, with the quarter it gives after the first quiz.
-            gc.baldiTutor = Tutor(gc);
+            gc.baldiTutor = Tutor(new Vector3(0, 4, -12), gc, null);
             gc.tutorBaldi = gc.baldiTutor.gameObject;
             ItemPickup quarter = Pickup(gc, player, 6, new Vector3(0, 5, -6));
             quarter.gameObject.SetActive(false);
@@ -123,11 +123,10 @@ namespace Host
             gc.officeDoor = DoorAt("OfficeDoor", gc, player);
             player.officeDoor = gc.officeDoor;
             DoorAt("ClassroomDoor", gc, player);
-            var swing = Solid(Build.Comp<SwingingDoor>("SwingingDoor"), East("SwingingDoor"), new Vector3(1, 6, 4));
+            var swing = Trigger(Build.Comp<SwingingDoor>("SwingingDoor"), East("SwingingDoor"), new Vector3(1, 6, 4));
             swing.doorAudioClips = new[] { Clip("doorSwing", 1), Clip("doorLocked", 1), Clip("doorUnlocked", 1) };
             Build.Fill(swing, 3, ("doorRenderers", 2));
             swing.tag = "SwingingDoor";
-            swing.GetComponent<BoxCollider>().isTrigger = true;
             swing.lockBarrier.enabled = false;
             swing.baldi = gc.baldi;
             var poster = Build.Comp<ClickablePoster>("PosterScript");
@@ -141,7 +140,7 @@ namespace Host
             gc.ceilingLamps = Enumerable.Range(0, 4).Select(i => Lamp(gc, new Vector3(0, 10, i * 60))).ToArray();
             gc.elevators = new[] { ElevatorAt(gc, "Elevator0", new Vector3(8, 4, 240)), ElevatorAt(gc, "Elevator1", new Vector3(-8, 4, 240)) };
             var exit = Build.Comp<ElevatorTrigger>("InElevatorTrigger (0)");
-            Solid(exit, new Vector3(0, 4, 250), new Vector3(20, 8, 2)).GetComponent<BoxCollider>().isTrigger = true;
+            Trigger(exit, new Vector3(0, 4, 250), new Vector3(20, 8, 2));
             exit.gameController = gc;
             exit.isClassicMap = classicMap;
             exit.inPartyMode = partyLevel > 0;
@@ -265,6 +264,13 @@ namespace Host
 
         private static GameObject Solid(GameObject go, Vector3 position, Vector3 size) => Solid(go.transform, position, size).gameObject;
 
+        /// <summary>A trigger box of the given size on the component's object, placed at the position.</summary>
+        private static T Trigger<T>(T component, Vector3 position, Vector3 size) where T : Component
+        {
+            Solid(component, position, size).GetComponent<BoxCollider>().isTrigger = true;
+            return component;
+        }
+
         /// <summary>Points the characters wander to, and the warp points of the teleporter and the clock.</summary>
         private static AILocSelect Places()
         {
@@ -279,11 +285,13 @@ namespace Host
             return places;
         }
 
-        private static TutorBaldi Tutor(GameController gc)
+        /// <summary>The tutor, for the school's game controller or for the ending.</summary>
+        private static TutorBaldi Tutor(Vector3 position, GameController gc, Ending ending)
         {
             var tutor = Build.Comp<TutorBaldi>("TutorBaldi");
-            tutor.transform.position = new Vector3(0, 4, -12);
+            tutor.transform.position = position;
             tutor.gameController = gc;
+            tutor.ending = ending;
             tutor.tutorValues = new int[4];
             tutor.billboard = tutor.gameObject.AddComponent<Billboard>();
             Build.Fill(tutor, 2, ("tutorRenderers", 13), ("tutorColorMats", 10), ("tutorShirtDecals", 7));
@@ -410,8 +418,7 @@ namespace Host
 
         private static Elevator ElevatorAt(GameController gc, string name, Vector3 position)
         {
-            var elevator = Solid(Build.Comp<Elevator>(name), position, new Vector3(4, 8, 4));
-            elevator.GetComponent<BoxCollider>().isTrigger = true;
+            var elevator = Trigger(Build.Comp<Elevator>(name), position, new Vector3(4, 8, 4));
             elevator.gameController = gc;
             elevator.elevatorClips = new[] { Clip("elevatorOpen", 1), Clip("elevatorClose", 1), Clip("shutterLower", 1) };
             Build.Fill(elevator, 2, ("elevatorDoorMats", 5));
