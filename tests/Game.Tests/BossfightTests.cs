@@ -9,13 +9,7 @@ namespace Game.Tests
         /// <summary>From the start through the menu into the fight; menu calls run on the settings screen first. With intro, waits it out.</summary>
         private static Play AtFight(string platform = null, bool intro = true, params string[] menuCalls)
         {
-            var play = new Play(platform);
-            play.Run("call Warning.StartPlaying");
-            play.WaitForScene("Main Menu");
-            play.Run("call MainMenu.SetScreenId 4", "wait 4");
-            foreach (string call in menuCalls) play.Run("call " + call);
-            play.Run("call MainMenu.LoadLevel \"Spinner Boss\"");
-            play.WaitForScene("Spinner Boss");
+            var play = Play.FromMenu("Spinner Boss", null, platform, new[] { "call MainMenu.SetScreenId 4", "wait 4" }.Concat(menuCalls.Select(call => "call " + call)).ToArray());
             if (intro) play.Run("wait 16");
             return play;
         }

@@ -6,16 +6,7 @@ namespace Game.Tests
     public class DiscussAreaTests
     {
         /// <summary>Warning, the main menu (where <paramref name="atMenu"/> runs), then the menu's discussion area button.</summary>
-        private static Play AtLobby(params string[] atMenu)
-        {
-            var play = new Play();
-            play.Run("call Warning.StartPlaying");
-            play.WaitForScene("Main Menu");
-            play.Run(atMenu);
-            play.Run("call MainMenu.LoadLevel \"Discussion Area Lobby\"");
-            play.WaitForScene("Discussion Area Lobby");
-            return play;
-        }
+        private static Play AtLobby(params string[] atMenu) => Play.FromMenu("Discussion Area Lobby", null, null, atMenu);
 
         private static Play InArea(string username, params string[] atMenu)
         {

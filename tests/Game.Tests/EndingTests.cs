@@ -8,16 +8,8 @@ namespace Game.Tests
     public class EndingTests
     {
         /// <summary>Into a school through the menu; in a new save Halloween mode is on, so notebooks open no quiz.</summary>
-        private static Play AtScene(string scene, string mode = "Story", string player = "Johnny", params string[] menuCalls)
-        {
-            var play = new Play();
-            play.Run("call Warning.StartPlaying");
-            play.WaitForScene("Main Menu");
-            foreach (string call in menuCalls) play.Run("call " + call);
-            play.Run("call MainMenu.SetGamemode \"" + mode + "\"", "call MainMenu.SetPlayer \"" + player + "\"", "call MainMenu.LoadLevel \"" + scene + "\"");
-            play.Run("wait 20");
-            return play;
-        }
+        private static Play AtScene(string scene, string mode = "Story", string player = "Johnny", params string[] menuCalls) =>
+            Play.FromMenu(scene, null, null, menuCalls.Select(call => "call " + call).Append("call MainMenu.SetGamemode \"" + mode + "\"").Append("call MainMenu.SetPlayer \"" + player + "\"").ToArray());
 
         private static GameController Gc => Object.FindObjectOfType<GameController>();
         private static Player Player => Object.FindObjectOfType<Player>();
@@ -108,7 +100,7 @@ namespace Game.Tests
         [Fact]
         public void TheClassicWinReturnsToTheMenuAfterItsJingle()
         {
-            using var play = AtScene("School Remastered", "Story", "Johnny", "MainMenu.ToggleClassicMode true");
+            using var play = AtScene("School Classic", "Story", "Johnny", "MainMenu.ToggleClassicMode true");
             string printed = play.Run("call GameController.ActivateFinaleMode", "hold W 26", "wait 0.5");
             Assert.Contains("WinScreen: You win!", play.Run("look"));
             Assert.Contains("[scene] Main Menu", printed + play.Run("wait 6"));

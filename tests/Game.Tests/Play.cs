@@ -18,14 +18,18 @@ namespace Game.Tests
         /// <summary>Each test starts the random numbers afresh, as a new program does, whatever ran before it.</summary>
         public Play(string platform = null) { UnityEngine.Random.InitState(0); Restart(platform); }
 
-        /// <summary>From the start through the menu to the scene its button loads, with a save file written first if given.</summary>
-        public static Play FromMenu(string scene, string save = null)
+        /// <summary>
+        /// From the start through the menu to the scene its button loads: a save file written first
+        /// if given, and the commands run at the menu before the button.
+        /// </summary>
+        public static Play FromMenu(string scene, string save = null, string platform = null, params string[] atMenu)
         {
-            var play = new Play();
+            var play = new Play(platform);
             if (save != null) File.WriteAllText(Path.Combine(play.Data, "BFNSRSaveFile.txt"), save);
             play.Run("call Warning.StartPlaying");
             play.WaitForScene("Main Menu");
-            play.Run("call MainMenu.LoadLevel " + scene);
+            play.Run(atMenu);
+            play.Run("call MainMenu.LoadLevel \"" + scene + "\"");
             play.WaitForScene(scene);
             return play;
         }

@@ -1,4 +1,6 @@
 // The way into the school that the school's tests share, and what they look at there.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Game.Tests
@@ -11,14 +13,12 @@ namespace Game.Tests
         /// </summary>
         public static Play Enter(string mode = "Story", bool halloween = false, string player = "Johnny", params string[] menuCalls)
         {
-            var play = new Play();
-            play.Run("call Warning.StartPlaying");
-            play.WaitForScene("Main Menu");
-            play.Run("call MainMenu.SetScreenId 4", "wait 4");
-            if (!halloween) play.Run("call MainMenuSettings.ToggleHalloweenMode");
-            foreach (string call in menuCalls) play.Run("call " + call);
-            play.Run("call MainMenu.SetGamemode \"" + mode + "\"", "call MainMenu.SetPlayer \"" + player + "\"", "call MainMenu.LoadLevel \"School Remastered\"");
-            play.WaitForScene("School Remastered");
+            var atMenu = new List<string> { "call MainMenu.SetScreenId 4", "wait 4" };
+            if (!halloween) atMenu.Add("call MainMenuSettings.ToggleHalloweenMode");
+            atMenu.AddRange(menuCalls.Select(call => "call " + call));
+            atMenu.Add("call MainMenu.SetGamemode \"" + mode + "\"");
+            atMenu.Add("call MainMenu.SetPlayer \"" + player + "\"");
+            Play play = Play.FromMenu("School Remastered", null, null, atMenu.ToArray());
             play.Run("wait 0.5");
             return play;
         }
