@@ -181,7 +181,10 @@ namespace Host
             }
         }
 
-        /// <summary>Prints the screen: the scene, the player, what the centre of the screen aims at, every active text.</summary>
+        /// <summary>
+        /// Prints the screen: the scene, the player, what the centre of the screen aims at, every active
+        /// text and slider, and the characters in sight.
+        /// </summary>
         private void Look()
         {
             var sb = new StringBuilder();
@@ -197,9 +200,17 @@ namespace Host
             {
                 foreach (Component c in go.GetComponents<Component>())
                 {
-                    string text = c is TMP_Text t && t.enabled ? t.text : c is Text u && u.enabled ? u.text : null;
+                    string text = c is TMP_Text t && t.enabled ? t.text : c is Text u && u.enabled ? u.text
+                                  : c is Slider s ? "slider at " + s.value.ToString("0.#", CultureInfo.InvariantCulture) + " of " + s.maxValue.ToString("0.#", CultureInfo.InvariantCulture) : null;
                     if (!string.IsNullOrEmpty(text)) output("  " + go.name + ": " + text.Replace("\n", "\\n"));
                 }
+            }
+            // The characters in front of the camera that no solid hides.
+            foreach (UnityEngine.AI.NavMeshAgent agent in cam == null ? new UnityEngine.AI.NavMeshAgent[0] : UnityEngine.Object.FindObjectsOfType<UnityEngine.AI.NavMeshAgent>())
+            {
+                Vector3 to = agent.transform.position - cam.transform.position;
+                if (cam.Sees(agent.transform.position) && !Physics.Raycast(cam.transform.position, to, out _, to.magnitude, ~0, QueryTriggerInteraction.Ignore))
+                    output("  " + agent.name + ": character, " + to.magnitude.ToString("0.0", CultureInfo.InvariantCulture) + " away");
             }
         }
 

@@ -100,12 +100,21 @@ public class FirstPrize : MonoBehaviour
 
     private void OnTriggerStay(Collider other)
     {
-        if (other.tag == "Player" && crazyTime <= 0f && !gameController.wearingBoots)
+        if (other.tag == "Player")
         {
-            // Flat push, so the player is never lifted or pressed into the floor.
+            // Flat push, so the player is never lifted or pressed into the floor. It is added to the
+            // player's own movement, so walls stop it and a player who cannot move is not pushed.
             Vector3 push = transform.forward;
             push.y = 0f;
-            player.position += push.normalized * pushSpeed * Time.deltaTime;
+            other.GetComponent<Player>().pushVelocity = crazyTime <= 0f && !gameController.wearingBoots ? push.normalized * pushSpeed : Vector3.zero;
+        }
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.tag == "Player")
+        {
+            other.GetComponent<Player>().pushVelocity = Vector3.zero;
         }
     }
 

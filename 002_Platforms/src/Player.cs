@@ -1,7 +1,7 @@
 /*
  * Drives the player in the school and the modes built on it: each frame Update turns the stored
  * yaw from mouse, gamepad or mobile input, sets the rigidbody's velocity from the saved movement
- * keys at walk or run speed, adds the wind's push, and drains or refills stamina. While teleporting,
+ * keys at walk or run speed, adds the wind's and 1st Prize's pushes, and drains or refills stamina. While teleporting,
  * caught or skipping Playtime's rope the player has no control and stands still, so other scripts
  * can move the transform. The gamepad's interact button and the mobile interact button raise their
  * flags for one frame only. ResetGuilt records what the player was last caught doing and for how long it counts.
@@ -36,6 +36,7 @@ public class Player : MonoBehaviour
     public bool inWind;
     public Vector3 windVector;
     public float windSpeed;
+    public Vector3 pushVelocity;
 
     public bool inMysteryRoom;
     public bool inPlayground;
@@ -170,6 +171,9 @@ public class Player : MonoBehaviour
             push.y = 0f;
             playerRb.velocity += push.normalized * windSpeed;
         }
+
+        // 1st Prize's shove while it touches the player.
+        playerRb.velocity += pushVelocity;
     }
 
     /// <summary>

@@ -81,7 +81,9 @@ namespace Host
             boss.dialogueText = Build.Text("DialogueText", boss.dialogueBox.transform, "");
             boss.winScreen = Build.Obj("WinScreen", null, false);
             Label(boss.winScreen, "You beat the Spinner Boss!");
-            Label(Build.Comp<Button>("WinMenuButton", boss.winScreen.transform).gameObject, "Main Menu");
+            var winMenuButton = Build.Comp<Button>("WinMenuButton", boss.winScreen.transform);
+            winMenuButton.onClick.AddListener(player.QuitLevel);
+            Label(winMenuButton.gameObject, "Main Menu");
             boss.movementLoc = Build.Obj("MovementLoc").transform;
             // Points 0-3 are patrolled in phases 1 and 2, points 4-8 from phase 3 on.
             float[] pointZ = { 45, 60, 75, 90, 40, 55, 70, 85, 100 };

@@ -182,7 +182,8 @@ namespace Host
             ending.characters[2].SetActive(false);
             ending.dancingBaldi = Build.Comp<SpriteRenderer>("DancingBaldi");
             ending.dancingBaldi.transform.position = new Vector3(0, 3.78f, 10);
-            ending.danceBaldiClips = Enumerable.Range(0, 5).Select(i => Clip("dance" + i, 3)).ToArray();
+            // The last is the song the dance and the glitch after it play to.
+            ending.danceBaldiClips = Enumerable.Range(0, 5).Select(i => Clip("dance" + i, i == 4 ? 45 : 3)).ToArray();
             Build.Fill(ending, 3, ("danceBaldiSprites", 5));
         }
 

@@ -2,7 +2,7 @@
 // lockdown test, the party in the principal's office, the mystery room), the portals of Portal
 // Chaos, the party balloons and the special balloon, the evil student trio, the student race's
 // rival and track, and the faculty room. They stand off the hall's aim lines: at x = ±20 or
-// farther, in the office behind the office door (x = 12 to 28, z = 122 to 138), or west of
+// farther, in the office behind the office door (x = 8 to 28, z = 122 to 136), or west of
 // (-85, 5), where the code puts a player the mystery room shuts out. The tutor gets a trigger
 // that the rival and the player reach.
 using System.Linq;
@@ -36,7 +36,7 @@ namespace Host
             special.playerTransform = player.transform;
             Label(special.gameObject, "Special balloon");
             Race(gc);
-            var faculty = Trigger(Build.Comp<FacultyTrigger>("FacultyRoom"), new Vector3(-25, 4, 25), new Vector3(10, 8, 6));
+            var faculty = Trigger(Build.Comp<FacultyTrigger>("FacultyRoom"), new Vector3(20, 4, 65), new Vector3(10, 8, 6));
             faculty.player = player;
         }
 
@@ -70,7 +70,7 @@ namespace Host
                 body.isTrigger = true;
                 body.radius = 1;
                 balloon.radius = 1;
-                (balloon.minX, balloon.maxX, balloon.minZ, balloon.maxZ) = (12, 28, 122, 138);
+                (balloon.minX, balloon.maxX, balloon.minZ, balloon.maxZ) = (10, 26, 124, 134);
                 (balloon.minDirectionTime, balloon.maxDirectionTime) = (2, 5);
                 balloon.randomizeSpeed = true;
                 balloon.isRedBalloon = i == 0;

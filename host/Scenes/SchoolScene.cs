@@ -120,9 +120,11 @@ namespace Host
             fountain.playerScript = player;
             fountain.player = player.transform;
             fountain.distance = 10;
-            gc.officeDoor = DoorAt("OfficeDoor", gc, player);
+            gc.officeDoor = DoorAt("OfficeDoor", East("OfficeDoor"), gc, player);
             player.officeDoor = gc.officeDoor;
-            DoorAt("ClassroomDoor", gc, player);
+            DoorAt("ClassroomDoor", East("ClassroomDoor"), gc, player);
+            DoorAt("FacultyRoomDoor", new Vector3(12, 5, 65), gc, player);
+            Walls();
             var swing = Trigger(Build.Comp<SwingingDoor>("SwingingDoor"), East("SwingingDoor"), new Vector3(1, 6, 4));
             swing.doorAudioClips = new[] { Clip("doorSwing", 1), Clip("doorLocked", 1), Clip("doorUnlocked", 1) };
             Build.Fill(swing, 3, ("doorRenderers", 2));
@@ -271,6 +273,27 @@ namespace Host
             return component;
         }
 
+        /// <summary>
+        /// Solid walls, 10 high: round the site (x -115 to 55, z -50 to 265); the office (x 8 to 28,
+        /// z 122 to 136) and the classroom (z 136 to 148) east of the hall, each with its door in the
+        /// west wall; the faculty room (x 12 to 28, z 60 to 70) with its door at z 65 in the west wall;
+        /// the mystery room (x -110 to -90, z -5 to 15), whose east wall leaves the gap (z 0 to 10)
+        /// that the mystery-room wall fills.
+        /// </summary>
+        private static void Walls()
+        {
+            float[][] walls =
+            {
+                new float[] { -115, -50, 55, -50 }, new float[] { -115, 265, 55, 265 }, new float[] { -115, -50, -115, 265 }, new float[] { 55, -50, 55, 265 },
+                new float[] { 8, 122, 28, 122 }, new float[] { 8, 136, 28, 136 }, new float[] { 8, 148, 28, 148 }, new float[] { 28, 122, 28, 148 },
+                new float[] { 8, 122, 8, 128 }, new float[] { 8, 132, 8, 138 }, new float[] { 8, 142, 8, 148 },
+                new float[] { 12, 60, 28, 60 }, new float[] { 12, 70, 28, 70 }, new float[] { 28, 60, 28, 70 }, new float[] { 12, 60, 12, 63 }, new float[] { 12, 67, 12, 70 },
+                new float[] { -110, -5, -90, -5 }, new float[] { -110, 15, -90, 15 }, new float[] { -110, -5, -110, 15 }, new float[] { -90, -5, -90, 0 }, new float[] { -90, 10, -90, 15 },
+            };
+            foreach (float[] w in walls)
+                Solid(Build.Obj("Wall"), new Vector3((w[0] + w[2]) / 2, 5, (w[1] + w[3]) / 2), new Vector3(Mathf.Max(w[2] - w[0], 1), 10, Mathf.Max(w[3] - w[1], 1)));
+        }
+
         /// <summary>Points the characters wander to, and the warp points of the teleporter and the clock.</summary>
         private static AILocSelect Places()
         {
@@ -360,13 +383,13 @@ namespace Host
             Label(machine.outOfOrderObj, "Out of order");
         }
 
-        private static Door DoorAt(string name, GameController gc, Player player)
+        private static Door DoorAt(string name, Vector3 position, GameController gc, Player player)
         {
-            var door = Solid(Build.Comp<Door>(name), East(name), new Vector3(1, 6, 4));
+            var door = Solid(Build.Comp<Door>(name), position, new Vector3(1, 6, 4));
             door.tag = "Door";
             door.doorTrigger = door.GetComponent<BoxCollider>();
             door.doorTrigger.isTrigger = true;
-            door.doorBarrier = Solid(Build.Comp<BoxCollider>("Barrier", door.transform), East(name), new Vector3(0.5f, 6, 4));
+            door.doorBarrier = Solid(Build.Comp<BoxCollider>("Barrier", door.transform), position, new Vector3(0.5f, 6, 4));
             door.player = player.transform;
             door.openingDistance = 10;
             door.baldi = gc.baldi;

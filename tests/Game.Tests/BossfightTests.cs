@@ -110,6 +110,16 @@ namespace Game.Tests
             Assert.Contains("[scene] Main Menu", play.Run("call PlayerBossfight.QuitLevel"));
         }
 
+        [Fact]
+        public void OnMobileTheWinScreensButtonLeadsToTheMenu()
+        {
+            using var play = AtFight("Android");
+            Boss.health = 1;
+            play.Run("call PlayerBossfight.ShootBsodaMobile", "wait 8");
+            Assert.False(Active("MobileHud"));
+            Assert.Contains("[scene] Main Menu", play.Run("touch WinMenuButton", "wait 0.1"));
+        }
+
         [Theory]
         [InlineData(81, 2, -200f, 0f)]
         [InlineData(56, 3, 0f, 200f)]

@@ -43,6 +43,7 @@ namespace Game.Tests
             using var play = AtSchool("Free Run");
             Gc.currentNotebooks = 7;
             Gc.ActivateSpoopMode();
+            Only(0, 5);
             var crafters = Character<Crafters>(5);
             play.Run("turn 90");
             string printed = play.Run("wait 1.5");
@@ -182,6 +183,7 @@ namespace Game.Tests
             Gc.CollectItem(2);
             Gc.CollectItem(11);
             Gc.ActivateSpoopMode();
+            Only(10);
             var dg = Character<DisGuiser>(10);
             play.Run("wait 0.1");
             Assert.Equal(1, dg.locsToHideAt.Count(l => !l.gameObject.activeSelf));
@@ -198,6 +200,7 @@ namespace Game.Tests
         {
             using var play = AtSchool("Free Run");
             Gc.ActivateSpoopMode();
+            Only(10);
             var dg = Character<DisGuiser>(10);
             play.Run("wait 20.1");
             dg.transform.position = Player.transform.position;
@@ -217,6 +220,7 @@ namespace Game.Tests
         {
             using var play = AtSchool("Free Run");
             Gc.ActivateSpoopMode();
+            Only(10);
             var dg = Character<DisGuiser>(10);
             var used = new System.Collections.Generic.HashSet<int>();
             for (int n = 0; n < 40; n++)

@@ -139,9 +139,11 @@ namespace Game.Tests
             Assert.Contains("[scene] EasterEggEnd", play.Run("hold W 5"));
             play.Run("wait 0.5");
             Assert.True(Player.teleporting);
-            string printed = play.Run("wait 60");
+            string printed = play.Run("wait 50");
             Assert.Contains("[sound] dance4", printed);
-            Assert.Contains("[quit]", printed);
+            Assert.True(Object.FindObjectOfType<EasterEggEnding>().glitchOut);
+            Assert.DoesNotContain("[quit]", printed);
+            Assert.Contains("[quit]", play.Run("wait 20"));
         }
     }
 }

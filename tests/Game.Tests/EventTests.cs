@@ -178,11 +178,11 @@ namespace Game.Tests
         public void TheFacultyRoomMakesThePlayerGuilty()
         {
             using var play = AtSchool();
-            StandAt(play, 25, -1);
-            play.Run("hold W 2.5");
+            StandAt(play, 65, 1);
+            play.Run("hold W 0.3", "click", "hold W 1.7");
             Assert.Equal("Faculty", Player.guiltType);
             Assert.Equal(1f, Player.guilt, 1);
-            play.Run("hold S 2.5", "wait 1");
+            play.Run("wait 3", "turn 90", "click", "hold W 1", "wait 1");
             Assert.Equal(0f, Player.guilt, 1);
         }
     }

@@ -193,6 +193,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FirstPrizesPushSparesAPlayerWhoCannotMoveAndEndsAtAWall()
+        {
+            using var play = AtSchool();
+            Gc.ActivateSpoopMode();
+            play.Run("wait 0.1");
+            foreach (GameObject character in Gc.characters.Where(c => c != Gc.characters[4])) character.SetActive(false);
+            Player.jumpRope = true;
+            Gc.firstPrize.transform.position = Player.transform.position + new Vector3(0, 0, 1);
+            Gc.firstPrize.transform.rotation = Quaternion.Euler(0, 180, 0);
+            play.Run("wait 1");
+            Assert.Equal(0f, Player.transform.position.z);
+            Player.jumpRope = false;
+            play.Run("wait 4");
+            Assert.Equal(-49f, Player.transform.position.z, 1);
+        }
+
+        [Fact]
         public void TheFirstElevatorTurnsEveryLitLampRed()
         {
             using var play = AtSchool();

@@ -18,6 +18,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WallsCloseTheSiteAndTheOfficeWhoseDoorIsTheWayIn()
+        {
+            using var play = AtSchool();
+            play.Run("turn 90", "hold W 6");
+            Assert.Equal(-49f, Player.transform.position.z, 1);
+            play.Run("turn 90", "hold W 17.4", "turn 45", "hold W 2");
+            Assert.Equal(7f, Player.transform.position.x, 1);
+            play.Run("hold A 0.5", "click", "hold W 1");
+            Assert.True(Player.transform.position.x > 12);
+        }
+
+        [Fact]
+        public void LookShowsTheSlidersAndTheCharactersInSight()
+        {
+            using var play = AtSchool();
+            Gc.ActivateSpoopMode();
+            play.Run("wait 0.1");
+            Gc.baldi.transform.position = Player.transform.position + new Vector3(0, 0, 20);
+            string screen = play.Run("look");
+            Assert.Contains("StaminaBar: slider at 100 of 100", screen);
+            Assert.Contains("Baldi: character, 20.0 away", screen);
+            play.Run("turn 90", "wait 0.1");
+            Gc.baldi.transform.position = Player.transform.position + new Vector3(0, 0, -60);
+            Assert.DoesNotContain("Baldi: character", play.Run("look"));
+        }
+
+        [Fact]
         public void TheSessionIsSetUpFromTheSave()
         {
             using var play = AtSchool("Limited Time", true, "MainMenuSettings.ToggleMinimap", "MainMenuSettings.ToggleDayNightMode", "MainMenuSettings.ToggleDayNightMode");

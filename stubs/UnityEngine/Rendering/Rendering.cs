@@ -70,7 +70,8 @@ namespace UnityEngine
             return ray.origin + ray.direction * (pos.z / Vector3.Dot(ray.direction, transform.forward));
         }
 
-        internal bool Sees(Vector3 world)
+        /// <summary>Whether a world point lies in the camera's view (Renderer.isVisible; the host's look).</summary>
+        public bool Sees(Vector3 world)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (world - transform.position);
             if (local.z <= 0 || local.magnitude > farClipPlane) return false;
