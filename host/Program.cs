@@ -13,9 +13,10 @@ namespace Host
             {
                 if (args[i] == "--data") data = args[i + 1];
                 else if (args[i] == "--platform") platform = args[i + 1];
-                else { Console.Error.WriteLine("unknown option " + args[i] + " (options: --data DIR, --platform NAME)"); return 2; }
+                else if (args[i] == "--seed") UnityEngine.Random.InitState(int.Parse(args[i + 1]));
+                else { Console.Error.WriteLine("unknown option " + args[i] + " (options: --data DIR, --platform NAME, --seed N)"); return 2; }
             }
-            if (args.Length % 2 == 1) { Console.Error.WriteLine("options: --data DIR, --platform NAME"); return 2; }
+            if (args.Length % 2 == 1) { Console.Error.WriteLine("options: --data DIR, --platform NAME, --seed N"); return 2; }
             var session = new Session(data, platform, Console.WriteLine);
             string line;
             while (!session.Ended && (line = Console.ReadLine()) != null) session.Execute(line);

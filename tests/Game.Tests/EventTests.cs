@@ -72,6 +72,7 @@ namespace Game.Tests
             Assert.True(picks.Count(p => p == 2) <= 1);
             Assert.Contains(0, picks);
             Assert.Contains(1, picks);
+            play.Run("wait 30"); // the last event ends, should it be the mystery room
             Assert.Equal(new Vector3(-85, 4, 5), Player.transform.position);
             Assert.False(Player.inMysteryRoom);
         }

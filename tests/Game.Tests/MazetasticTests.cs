@@ -11,7 +11,7 @@ namespace Game.Tests
     public class MazetasticTests
     {
         /// <summary>A played seed whose level-0 maze places Null (at (40, 4, 40)).</summary>
-        private const int NullSeed = 34;
+        private const int NullSeed = 29;
 
         /// <summary>From the start through the menu to the maze hub, with a save written first if given.</summary>
         private static Play AtHub(string save = null) => Play.FromMenu("MazetasticHub", save);
@@ -103,7 +103,7 @@ namespace Game.Tests
         public void ANewMazeIsCollectedAndSavedAndTheNextFollows()
         {
             using var play = AtHub();
-            Random.InitState(1);
+            Random.InitState(2);
             Assert.Contains("[scene] Mazetastic", play.Run("call MazetasticHubManager.StartNewMazetasticProgress", "wait 1.5"));
             string screen = play.Run("look");
             Assert.Contains("NotebooksLeftText: 3 Notebooks Left", screen);

@@ -15,7 +15,7 @@ namespace Game.Tests
         public readonly List<string> Output = new List<string>();
         public Session Session { get; private set; }
 
-        /// <summary>Each test starts the random numbers afresh, as a new program does, whatever ran before it.</summary>
+        /// <summary>Each test starts the random numbers from its own seed, whatever ran before it, so that it plays the same game every run.</summary>
         public Play(string platform = null) { UnityEngine.Random.InitState(0); Restart(platform); }
 
         /// <summary>
