@@ -129,8 +129,8 @@ namespace Game.Tests
             Events.PartyEventStart();
             play.Run("wait 20");
             Balloon[] balloons = Events.partyBalloons.GetComponentsInChildren<Balloon>();
-            Assert.All(balloons, b => Assert.InRange(b.transform.position.x, 13f, 27f));
-            Assert.All(balloons, b => Assert.InRange(b.transform.position.z, 123f, 137f));
+            Assert.All(balloons, b => Assert.InRange(b.transform.position.x, 9f, 27f));
+            Assert.All(balloons, b => Assert.InRange(b.transform.position.z, 123f, 135f));
             Player.transform.position = balloons.First(b => b.isRedBalloon).transform.position + new Vector3(0, -1, 0);
             Assert.Contains("[gamejolt] trophy 162587", play.Run("wait 0.1"));
         }
