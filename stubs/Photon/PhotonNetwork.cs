@@ -82,7 +82,7 @@ namespace Photon.Pun
             if (state == State.Connecting) return true;
             if (state != State.Disconnected)
             {
-                Debug.LogError("ConnectUsingSettings() failed. Can only connect while in state 'Disconnected'. Current state: " + state);
+                Debug.LogError("ConnectUsingSettings: not disconnected (" + state + ")");
                 return false;
             }
             state = State.Connecting;
@@ -105,7 +105,7 @@ namespace Photon.Pun
         public static bool JoinRandomRoom()
         {
             if (!OnMaster("JoinRandomRoom")) return false;
-            Later(() => Send(t => t.OnJoinRandomFailed(32760, "No match found")));
+            Later(() => Send(t => t.OnJoinRandomFailed(0, "no other room")));
             return true;
         }
 
@@ -129,13 +129,13 @@ namespace Photon.Pun
         {
             if (!InRoom)
             {
-                Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Client should be in a room. Current state: " + state);
+                Debug.LogError("Instantiate " + prefabName + ": not in a room (" + state + ")");
                 return null;
             }
             var prefab = Resources.Load<GameObject>(prefabName);
             if (prefab == null)
             {
-                Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Verify the Prefab is in a Resources folder.");
+                Debug.LogError("Instantiate " + prefabName + ": no such prefab");
                 return null;
             }
             var go = UnityEngine.Object.Instantiate(prefab, position, rotation) as GameObject;
@@ -154,7 +154,7 @@ namespace Photon.Pun
         static bool OnMaster(string op)
         {
             if (state == State.OnMaster) return true;
-            Debug.LogError(op + " failed. Client is not on Master Server or not yet ready to call operations. Current state: " + state);
+            Debug.LogError(op + ": not connected to the server (" + state + ")");
             return false;
         }
 

@@ -14,7 +14,7 @@ namespace Photon.Realtime
 
         internal Player(bool isLocal) { IsLocal = isLocal; }
 
-        public override string ToString() => "#" + ActorNumber.ToString("00") + " '" + NickName + "'";
+        public override string ToString() => NickName;
     }
 
     public class RoomOptions

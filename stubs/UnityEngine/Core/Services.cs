@@ -59,8 +59,8 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17, PS4 = 25, XboxOne = 27, Switch = 32
+        OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android,
+        LinuxPlayer, LinuxEditor, WebGLPlayer, PS4, XboxOne, Switch
     }
 
     public static class Application
@@ -244,7 +244,7 @@ namespace UnityEngine.SceneManagement
         {
             if (!EngineLoop.scenes.ContainsKey(sceneName))
             {
-                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+                Debug.LogError("no scene named " + sceneName);
                 return;
             }
             EngineLoop.pendingScene = sceneName;
