@@ -68,8 +68,6 @@ namespace Photon.Pun
 
     public class MonoBehaviourPunCallbacks : MonoBehaviour
     {
-        public PhotonView photonView => GetComponent<PhotonView>();
-
         public virtual void OnEnable() => PhotonNetwork.AddCallbackTarget(this);
         public virtual void OnDisable() => PhotonNetwork.RemoveCallbackTarget(this);
 

@@ -10,7 +10,6 @@ namespace Photon.Realtime
         public string NickName = "";
         public int ActorNumber { get; internal set; } = -1;
         public bool IsLocal { get; }
-        public bool IsMasterClient => Photon.Pun.PhotonNetwork.MasterClient == this;
 
         internal Player(bool isLocal) { IsLocal = isLocal; }
 

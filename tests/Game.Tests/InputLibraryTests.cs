@@ -42,18 +42,18 @@ namespace Game.Tests
         public void OnWindowsThePadFeedsTheAxesAndShowsItsState()
         {
             using var play = AtInputTest("WindowsPlayer");
-            play.Run("pad connect", "wait 0.3", "pad stick left 0.6 0.8", "pad a");
+            play.Run("pad connect", "wait 0.3", "pad stick left 0.6 0.8", "pad buttonSouth");
             Assert.Equal("0.6 raw 0.6 held", Shown(play, "Horizontal"));
             Assert.Equal("1 raw 1 down held", Shown(play, "Jump"));
             Assert.Equal("Virtual Gamepad | buttons A | sticks (0.6, 0.8) (0, 0) | triggers 0 0 | dpad | right trigger", Shown(play, "Pad"));
-            play.Run("pad stick left 0 0", "pad rt");
+            play.Run("pad stick left 0 0", "pad rightTrigger");
             Assert.Equal("1 raw 1 down held", Shown(play, "Fire"));
             Assert.EndsWith("triggers 0 1 | dpad | right trigger held", Shown(play, "Pad"));
             play.Run("wait 0.1");
             Assert.EndsWith("triggers 0 0 | dpad | right trigger up", Shown(play, "Pad"));
             play.Run("pad dpad/left");
             Assert.Equal("-1 raw -1 down held", Shown(play, "Horizontal"));
-            play.Run("pad rb");
+            play.Run("pad rightShoulder");
             Assert.Equal("1 raw 1 down held", Shown(play, "Zoom"));
         }
 
@@ -156,7 +156,7 @@ namespace Game.Tests
             Assert.False(player.CustomAxisExists("Fire") || player.CustomAxisExists("Fire", true) || player.CustomAxisExists("Zoom"));
             play.Run("pad disconnect");
             Assert.Equal(new[] { "Space", "Left Mouse Button", "None" }, new[] { player.GetKeyName("Jump"), player.GetKeyName("Fire"), player.GetKeyName("Zoom") });
-            play.Run("pad connect", "pad lt");
+            play.Run("pad connect", "pad leftTrigger");
             Assert.Equal("0 raw 0", Shown(play, "Zoom"));
         }
     }

@@ -53,7 +53,6 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip c) => Sound(c, false);
         public void PlayOneShot(AudioClip c, float volumeScale) => Sound(c, false);
         public void Stop() { voices.Clear(); paused = false; playing.Remove(this); }
-        public void Pause() => paused = true;
 
         private void OnDisable() => Stop();
 

@@ -314,17 +314,17 @@ namespace UnityEngine
         }
 
         // ---- Invoke ----
-        internal class PendingInvoke { public MonoBehaviour owner; public string method; public double time; public float repeat; }
+        internal class PendingInvoke { public MonoBehaviour owner; public string method; public double time; }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat) =>
-            invokes.Add(new PendingInvoke { owner = owner, method = method, time = Time.timeAsDouble + delay, repeat = repeat });
+        internal static void AddInvoke(MonoBehaviour owner, string method, float delay) =>
+            invokes.Add(new PendingInvoke { owner = owner, method = method, time = Time.timeAsDouble + delay });
 
         private static void RunInvokes()
         {
             foreach (PendingInvoke i in invokes.Where(i => i.time <= Time.timeAsDouble + 1e-6).ToList())
             {
                 if (!invokes.Contains(i)) continue;
-                if (i.repeat > 0) i.time += i.repeat; else invokes.Remove(i);
+                invokes.Remove(i);
                 if (i.owner != null && i.owner.gameObject.activeInHierarchy) Call(i.owner, i.method, null);
             }
         }

@@ -19,8 +19,6 @@ namespace UnityEngine
         public static double timeAsDouble { get; private set; }
         public static double unscaledTimeAsDouble { get; private set; }
         public static float time => (float)timeAsDouble;
-        public static float unscaledTime => (float)unscaledTimeAsDouble;
-        public static float realtimeSinceStartup => (float)unscaledTimeAsDouble;
         public static int frameCount { get; private set; }
         public static float timeScale
         {
@@ -78,7 +76,6 @@ namespace UnityEngine
         }
         private static string dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "game-host");
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
-        public static string version => "1.0";
         public static void Quit() { EngineLoop.Print("[quit]"); EngineLoop.QuitRequested = true; }
         public static void Quit(int exitCode) => Quit();
         public static void OpenURL(string url) => EngineLoop.Print("[url] " + url);
@@ -116,7 +113,6 @@ namespace UnityEngine
         public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
     }
 
     public static class PlayerPrefs
@@ -129,7 +125,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() => File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values));
         public static void SetString(string key, string value) { Values[key] = value; Save(); }
         public static void SetInt(string key, int value) { Values[key] = (long)value; Save(); }

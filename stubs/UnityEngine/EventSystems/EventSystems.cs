@@ -20,9 +20,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-        public Vector2 position { get; set; }
-        public InputButton button { get; set; }
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 

@@ -91,6 +91,5 @@ namespace UnityEngine
         private static KeyCode[] Button(string name) => buttons.TryGetValue(name, out KeyCode[] keys) ? keys : throw new ArgumentException("Input Button " + name + " is not setup.");
         public static bool GetButton(string buttonName) => Button(buttonName).Any(GetKey);
         public static bool GetButtonDown(string buttonName) => Button(buttonName).Any(GetKeyDown);
-        public static bool GetButtonUp(string buttonName) => Button(buttonName).Any(GetKeyUp);
     }
 }

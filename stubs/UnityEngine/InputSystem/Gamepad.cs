@@ -39,26 +39,10 @@ namespace UnityEngine.InputSystem
             name = "VirtualGamepad";
             displayName = "Virtual Gamepad";
             description = new InputDeviceDescription { manufacturer = "Host", product = "Virtual Gamepad" };
-            Names(buttonSouth, "a", "cross", "south");
-            Names(buttonEast, "b", "circle", "east");
-            Names(buttonWest, "x", "square", "west");
-            Names(buttonNorth, "y", "triangle", "north");
-            Names(startButton, "startButton");
-            Names(selectButton, "selectButton", "back");
-            Names(leftShoulder, "lb", "l1");
-            Names(rightShoulder, "rb", "r1");
-            Names(leftTrigger, "lt", "l2");
-            Names(rightTrigger, "rt", "r2");
-            Names(leftStickButton, "leftStickButton", "l3");
-            Names(rightStickButton, "rightStickButton", "r3");
-            foreach (var d in new[] { dpad.up, dpad.down, dpad.left, dpad.right })
-                byName["dpad/" + d.name] = byName["dpad" + d.name] = d;
-        }
-
-        void Names(ButtonControl control, params string[] aliases)
-        {
-            byName[control.name] = control;
-            foreach (var a in aliases) byName[a] = control;
+            foreach (var b in new[] { buttonSouth, buttonEast, buttonWest, buttonNorth, startButton, selectButton, leftShoulder,
+                                      rightShoulder, leftTrigger, rightTrigger, leftStickButton, rightStickButton })
+                byName[b.name] = b;
+            foreach (var d in new[] { dpad.up, dpad.down, dpad.left, dpad.right }) byName["dpad/" + d.name] = d;
         }
 
         // Plugs in the virtual pad (it becomes Gamepad.current) and reports it as Added.
@@ -102,7 +86,7 @@ namespace UnityEngine.InputSystem
         }
 
         // A button down during the next frame and up again the frame after. Names: the control names
-        // (buttonSouth, start, leftTrigger, dpad/up, ...), a/b/x/y, cross/circle/square/triangle, lb/rb/lt/rt.
+        // (buttonSouth, start, leftTrigger, dpad/up, ...).
         public void Press(string button)
         {
             var control = Find(button);
@@ -155,7 +139,6 @@ namespace UnityEngine.InputSystem.Controls
 
         public bool isPressed { get { return value >= 0.5f; } }
         public bool wasPressedThisFrame { get { return downFrame == Gamepad.frame; } }
-        public bool wasReleasedThisFrame { get { return upFrame == Gamepad.frame; } }
 
         internal void Set(float v)
         {

@@ -14,7 +14,6 @@ namespace UnityEngine
     {
         internal Collider hitCollider;
         public Collider collider => hitCollider;
-        public Rigidbody rigidbody => hitCollider != null ? hitCollider.attachedRigidbody : null;
         public Transform transform
         {
             get
@@ -56,7 +55,6 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = -1;
         private const float ContactTolerance = 1e-3f;
 
         // Pairs (ordered by instance id) in touch after the last step, in the order they began.

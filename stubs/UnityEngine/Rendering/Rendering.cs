@@ -20,8 +20,6 @@ namespace UnityEngine
     public sealed class Shader : Object { }
     public class Material : Object
     {
-        public Color color = Color.white;
-        public Texture mainTexture;
         public Vector2 mainTextureOffset;
         public Material(Shader shader) { }
     }
@@ -32,10 +30,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material sharedMaterial;
-        public Material[] sharedMaterials = new Material[0];
         public Material material { get => sharedMaterial; set => sharedMaterial = value; }
-        public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
-        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
         /// <summary>Enabled, active and inside the view of an enabled camera.</summary>
         public bool isVisible => enabled && !destroyed && gameObject.activeInHierarchy && Camera.allCameras.Any(c => c.Sees(transform.position));
     }
@@ -44,7 +39,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
     public sealed class MeshFilter : Component { public Mesh mesh, sharedMesh; }
 
@@ -86,12 +80,9 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    public class RuntimeAnimatorController : Object { }
     public sealed class Animator : Behaviour
     {
         private readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public RuntimeAnimatorController runtimeAnimatorController;
-        public float speed = 1f;
         /// <summary>The state last asked for with Play.</summary>
         public string state { get; private set; }
         public void Play(string stateName) => state = stateName;
@@ -99,7 +90,5 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
         public void SetTrigger(string name) => parameters[name] = true;
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
     }
 }

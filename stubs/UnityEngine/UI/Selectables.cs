@@ -21,7 +21,6 @@ namespace UnityEngine.UI
         // A click reaches onClick only while the button is active, enabled and interactable.
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData != null && eventData.button != PointerEventData.InputButton.Left) return;
             if (IsActive() && IsInteractable()) m_OnClick.Invoke();
         }
     }
@@ -49,34 +48,19 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable
-    {
-        public class ToggleEvent : UnityEvent<bool> { }
-        [SerializeField] private bool m_IsOn = true;
-        [SerializeField] private ToggleEvent m_OnValueChanged = new ToggleEvent();
-        public ToggleEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        public bool isOn
-        {
-            get => m_IsOn;
-            set { if (m_IsOn == value) return; m_IsOn = value; m_OnValueChanged.Invoke(value); }
-        }
-    }
+    public class Toggle : Selectable { }
 
     public class InputField : Selectable
     {
-        public class OnChangeEvent : UnityEvent<string> { }
         public class SubmitEvent : UnityEvent<string> { }
         [SerializeField] private string m_Text = "";
-        [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-        [SerializeField] private SubmitEvent m_OnSubmit = new SubmitEvent(), m_OnEndEdit = new SubmitEvent();
-        public OnChangeEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
+        [SerializeField] private SubmitEvent m_OnSubmit = new SubmitEvent();
         public SubmitEvent onSubmit { get => m_OnSubmit; set => m_OnSubmit = value; }
-        public SubmitEvent onEndEdit { get => m_OnEndEdit; set => m_OnEndEdit = value; }
 
         public string text
         {
             get => m_Text;
-            set { value = value ?? ""; if (m_Text == value) return; m_Text = value; m_OnValueChanged.Invoke(value); }
+            set => m_Text = value ?? "";
         }
 
         // The host's typing: the field is focused (its text selected, so the typing replaces it),
@@ -87,7 +71,6 @@ namespace UnityEngine.UI
             if (!IsActive() || !IsInteractable()) return false;
             text = typed;
             m_OnSubmit.Invoke(m_Text);
-            m_OnEndEdit.Invoke(m_Text);
             return true;
         }
     }
