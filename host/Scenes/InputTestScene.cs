@@ -147,6 +147,9 @@ namespace Host
             PlatTools.GetPlatformPlayer(1).SetLocalCursorPosition(new Vector2(x, y));
         }
 
+        /// <summary>A left click where the cursor is; only Windows has the call.</summary>
+        public void ClickCursor() => PlatTools.GetPlatformPlayer(1).MouseLeftClick();
+
         private static string Num(float value) => value.ToString("0.##", CultureInfo.InvariantCulture);
 
         private static string Flags(params (string name, bool on)[] flags) => string.Concat(flags.Where(f => f.on).Select(f => " " + f.name));

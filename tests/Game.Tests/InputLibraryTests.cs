@@ -125,6 +125,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnWindowsTheCursorCallsMoveAndClickTheDesktopCursor()
+        {
+            using var play = AtInputTest("WindowsPlayer");
+            string printed = play.Run("call InputTest.MoveCursor 100 100", "call InputTest.ClickCursor");
+            Assert.Contains("[cursor] at (100, 980)", printed); // the game's y counts from the bottom, the desktop's from the top
+            Assert.Contains("[cursor] left click at (100, 980)", printed);
+        }
+
+        [Fact]
         public void TheAxisAddsTheMobileValueToTheKeysAndOnlyGetAxisFollowsTheTimeScale()
         {
             using var play = AtInputTest("Android");
