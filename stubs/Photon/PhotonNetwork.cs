@@ -47,7 +47,8 @@ namespace Photon.Pun
         }
 
         // Not PUN: what happens outside this client, from the host's `server` command: another
-        // player joins or leaves the current room, or the connection is lost.
+        // player joins or leaves the current room (a leave of someone not in it changes nothing), or the
+        // connection is lost.
         public static void ServerEvent(string what, string nickName = "")
         {
             if (what == "drop" && state != State.Disconnected)
@@ -58,8 +59,9 @@ namespace Photon.Pun
             }
             else if ((what == "join" || what == "leave") && InRoom)
             {
+                if (what == "leave" && !room.others.Contains(nickName)) return;
                 var other = new Player(false) { NickName = nickName, ActorNumber = room.PlayerCount + 1 };
-                room.others += what == "join" ? 1 : -1;
+                if (what == "join") room.others.Add(nickName); else room.others.Remove(nickName);
                 Later(() => Send(t => { if (what == "join") t.OnPlayerEnteredRoom(other); else t.OnPlayerLeftRoom(other); }));
             }
         }

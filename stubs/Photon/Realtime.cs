@@ -33,8 +33,8 @@ namespace Photon.Realtime
         public int EmptyRoomTtl { get; }
         public bool IsVisible { get; }
         public bool IsOpen { get; }
-        public int PlayerCount => 1 + others;
-        internal int others;
+        public int PlayerCount => 1 + others.Count;
+        internal readonly System.Collections.Generic.List<string> others = new System.Collections.Generic.List<string>();
 
         internal Room(string name, RoomOptions o)
         {

@@ -57,13 +57,14 @@ namespace Game.Tests
             play.Run("hold Space 0.1");
             Assert.Equal(270f, Camera.main.transform.eulerAngles.y, 1);
 
-            play.Run("press Tab", "type /commandlist", "type \"/c ServerPlayerCount\"", "type \"hello darn world\"", "server join Ann", "server leave Ann");
+            play.Run("press Tab", "type /commandlist", "server join Ann", "server leave Ann", "server leave Zed", "type \"/c ServerPlayerCount\"", "type \"hello darn world\"");
             string chat = play.Run("look");
             Assert.Contains("Command List:\\n<i>/c AppVer</i>", chat);
             Assert.Contains("Amount Of Players In Current Server: 1", chat);
             Assert.Contains("<color=#FFA000>Bob says:</color> hello **** world", chat);
             Assert.Contains("Player <color=green>Ann</color> has joined the server!", chat);
             Assert.Contains("Player <color=red>Ann</color> has left the server!", chat);
+            Assert.DoesNotContain("Zed", chat);
 
             Assert.Contains("NewsBoard: <color=red><size=6.5>An error occurred while trying to get the latest news.", play.Run("wait 61", "look"));
             Assert.Contains("[scene] Main Menu", play.Run("press Tab", "press Q", "wait 0.1"));
