@@ -173,28 +173,6 @@ namespace Game.Tests
             Assert.Contains("[gamejolt] trophy 163161", play.Run("call CampingManager.UpdateScore 7500"));
         }
 
-        /// <summary>The cells from [0, 0] to the far corner through the carved walls (side 0 +z, 1 +x, 2 -z, 3 -x), or null if a cell is cut off.</summary>
-        private static List<(int x, int z)> PathToCorner(MazeGenerator maze, int size)
-        {
-            var from = new Dictionary<(int x, int z), (int x, int z)> { [(0, 0)] = (0, 0) };
-            var queue = new Queue<(int x, int z)>();
-            queue.Enqueue((0, 0));
-            (int x, int z)[] steps = { (0, 1), (1, 0), (0, -1), (-1, 0) };
-            while (queue.Count > 0)
-            {
-                var c = queue.Dequeue();
-                for (int side = 0; side < 4; side++)
-                {
-                    var n = (c.x + steps[side].x, c.z + steps[side].z);
-                    if (maze.GetMazeCellAt(c.x, c.z).walls[side] == null && !from.ContainsKey(n)) { from[n] = c; queue.Enqueue(n); }
-                }
-            }
-            if (from.Count != size * size) return null;
-            var path = new List<(int x, int z)>();
-            for (var c = (size - 1, size - 1); c != (0, 0); c = from[c]) path.Insert(0, c);
-            return path;
-        }
-
         [Fact]
         public void ReachingTheFlagRecordsTheTimeAndSavesABetterBest()
         {
@@ -206,19 +184,7 @@ namespace Game.Tests
             Assert.Equal(new Vector3(140, 0, 140), GameObject.FindWithTag("MazeGoal").transform.position);
             Assert.Contains(Object.FindObjectsOfType<SpriteRenderer>(), s => s.name == "SignSprite");
 
-            // Walks the carved path cell by cell: a quarter turn is turn 45, a cell is hold W 1.
-            int heading = 0;
-            var at = (x: 0, z: 0);
-            foreach (var cell in PathToCorner(Farming.mazeGen, 15))
-            {
-                int want = cell.z > at.z ? 0 : cell.x > at.x ? 90 : cell.z < at.z ? 180 : 270;
-                int turn = (want - heading + 540) % 360 - 180;
-                if (turn != 0) play.Run("turn " + turn / 2, "wait 0.05");
-                heading = want;
-                play.Run("hold W 1", "wait 0.05");
-                at = cell;
-                if (Farming.reachedGoal) break;
-            }
+            Mazes.WalkTo(play, Farming.mazeGen, Player.transform, (14, 14));
             Assert.True(Farming.reachedGoal);
             int time = Mathf.RoundToInt(Farming.currentTime);
             Assert.Contains("CurrentTimeText: Time: " + time, play.Run("look"));
@@ -261,7 +227,7 @@ namespace Game.Tests
                 maze.randomMazeSeed = false;
                 maze.mazeSeed = seed;
                 maze.BuildMaze();
-                Assert.NotNull(PathToCorner(maze, 15));
+                Assert.Equal(15 * 15, Mazes.Reached(maze, (0, 0)).Count);
                 int open = 0;
                 var walls = new System.Text.StringBuilder();
                 for (int x = 0; x < 15; x++)

@@ -190,6 +190,9 @@ namespace Game.Tests
             Gc.CollectItem(7);
             play.Run("turn 45", "wait 0.1", "click 1");
             Assert.Equal(0, Gc.item[0]);
+            Vector3 cut = Gc.firstPrize.transform.position;
+            play.Run("wait 1");
+            Assert.Equal(cut, Gc.firstPrize.transform.position);
         }
 
         [Fact]

@@ -25,44 +25,6 @@ namespace Game.Tests
         private static Player Player => Object.FindObjectOfType<Player>();
         private static bool Active(string name) => GameObject.Find(name) != null;
 
-        private static (int x, int z) Cell(Vector3 p) => (Mathf.RoundToInt(p.x / 10), Mathf.RoundToInt(p.z / 10));
-
-        /// <summary>Walks the carved path from the player's cell to the cell (a quarter turn is turn 45, a cell is hold W 1); returns what was printed.</summary>
-        private static string WalkTo(Play play, (int x, int z) to)
-        {
-            MazeGenerator maze = Maze.mazeGen;
-            var start = Cell(Player.transform.position);
-            var from = new Dictionary<(int x, int z), (int x, int z)> { [start] = start };
-            var queue = new Queue<(int x, int z)>(new[] { start });
-            (int x, int z)[] steps = { (0, 1), (1, 0), (0, -1), (-1, 0) };
-            while (queue.Count > 0)
-            {
-                var c = queue.Dequeue();
-                for (int side = 0; side < 4; side++)
-                {
-                    var n = (c.x + steps[side].x, c.z + steps[side].z);
-                    if (maze.GetMazeCellAt(c.x, c.z).walls[side] == null && !from.ContainsKey(n)) { from[n] = c; queue.Enqueue(n); }
-                }
-            }
-            var path = new List<(int x, int z)>();
-            for (var c = to; c != start; c = from[c]) path.Insert(0, c);
-
-            string printed = "";
-            int heading = Mathf.RoundToInt(Player.transform.eulerAngles.y);
-            var at = start;
-            foreach (var cell in path)
-            {
-                int want = cell.z > at.z ? 0 : cell.x > at.x ? 90 : cell.z < at.z ? 180 : 270;
-                int turn = (want - heading + 540) % 360 - 180;
-                if (turn != 0) printed += play.Run("turn " + turn / 2, "wait 0.05");
-                heading = want;
-                printed += play.Run("hold W 1", "wait 0.05");
-                at = cell;
-                if (printed.Contains("[scene]")) break;
-            }
-            return printed;
-        }
-
         /// <summary>Sets Baldi one open cell away from the player's start cell, where he sees the player.</summary>
         private static void BaldiInSight()
         {
@@ -116,7 +78,7 @@ namespace Game.Tests
             for (int left = 2; left >= 0; left--)
             {
                 var nearest = Maze.notebooks.OrderBy(n => n.playerDistance).First();
-                printed += WalkTo(play, Cell(nearest.transform.position));
+                printed += Mazes.WalkTo(play, Maze.mazeGen, Player.transform, Mazes.Cell(nearest.transform.position));
                 if (left > 0) Assert.Contains("NotebooksLeftText: " + left + " Notebook" + (left == 1 ? "" : "s") + " Left", play.Run("look"));
             }
             Assert.Contains("[sound] mazeComplete", printed);
@@ -135,7 +97,7 @@ namespace Game.Tests
             using var play = AtHub(Progress(1, 3, ",\"gjGuestNotifs\":true").Replace("[1]", "[" + NullSeed + "]"));
             play.Run("call MazetasticHubManager.ReplayMaze", "wait 1");
             Assert.Contains("Null: Null", play.Run("look"));
-            string printed = WalkTo(play, (4, 4)) + play.Run("wait 1");
+            string printed = Mazes.WalkTo(play, Maze.mazeGen, Player.transform, (4, 4)) + play.Run("wait 1");
             Assert.Contains("[notification] Sign into a GameJolt account to unlock this trophy!", printed);
             Assert.Contains("[scene] Mazetastic", printed);
             Assert.Contains("\"unlockedNullMaze\":true", play.SaveFile);

@@ -294,11 +294,6 @@ namespace Game.Tests
             Gc.CollectItem(13);
             play.Run("click 1");
             Assert.True(Gc.baldi.eatingApple);
-            Gc.firstPrize.transform.position = Player.transform.position + new Vector3(5, 0, 0);
-            Gc.firstPrize.gameObject.SetActive(true);
-            Gc.CollectItem(7);
-            play.Run("click 1");
-            Assert.Equal(0, Gc.item[0]);
         }
 
         [Fact]

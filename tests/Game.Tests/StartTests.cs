@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 namespace Game.Tests
@@ -8,7 +9,10 @@ namespace Game.Tests
         public void WarningScreenLoadsTheMainMenuThroughTheLoadingScreen()
         {
             using var play = new Play();
-            Assert.Contains("WARNING!", play.Run("look"));
+            File.WriteAllText(Path.Combine(play.Data, "BFNSRSaveFile.txt"), "{\"controllerInput\":true}");
+            play.Restart();
+            play.Run("wait 0.1");
+            Assert.Contains("\"controllerInput\":false", play.SaveFile); // the warning screen turns controller input off
             string loading = play.Run("call Warning.StartPlaying", "look");
             Assert.Contains("[sound] loadingMusic", loading);
             Assert.Contains("loadingTipText: ", loading);
@@ -16,7 +20,6 @@ namespace Game.Tests
             Assert.Contains("[scene] Main Menu", menu);
             Assert.Contains("[sound] mainMenuMusic", menu);
             Assert.Contains("ChooseText: Select A Gamemode!", menu);
-            Assert.Contains("\"controllerInput\":false", play.SaveFile);
         }
     }
 }
