@@ -135,20 +135,27 @@ namespace Host
         /// <summary>
         /// The pointer on an on-screen control: pressed (down), lifted (up), or a tap (down, then up and
         /// click a frame later). Each reaches the object's pointer handlers at the start of the next frame,
-        /// before the scripts' Update, as the event system delivers it.
+        /// before the scripts' Update, as the event system delivers it. On a mobile platform the touch is
+        /// also the mouse's left button, pressed and lifted with it, as the engine simulates it.
         /// </summary>
         private static void Touch(string name, string phase)
         {
             GameObject go = Named(name);
             var data = new UnityEngine.EventSystems.PointerEventData(null);
             if (phase != "up")
+            {
+                if (Application.isMobilePlatform) Input.SetHeld(KeyCode.Mouse0, true);
                 Deliver(() => { foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) h.OnPointerDown(data); });
+            }
             if (phase != "down")
+            {
+                if (Application.isMobilePlatform) Input.SetHeld(KeyCode.Mouse0, false);
                 Deliver(() =>
                 {
                     foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) h.OnPointerUp(data);
                     if (phase == null) foreach (var h in go.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(data);
                 });
+            }
         }
 
         private static void Deliver(Action send)

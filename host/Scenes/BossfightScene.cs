@@ -144,25 +144,5 @@ namespace Host
             }
             return arena;
         }
-
-        /// <summary>The mobile HUD: the move and turn joysticks that feed the library's axes, and the buttons.</summary>
-        private static void MobileHud(PlayerBossfight player)
-        {
-            player.mobileHud = Build.Obj("MobileHud", null, false);
-            Transform mobile = player.mobileHud.transform;
-            (string name, string horizontal, string vertical)[] sticks = { ("MoveJoystick", "Strafe", "Forward"), ("TurnJoystick", "Turn X", "Turn Y") };
-            foreach (var (name, horizontal, vertical) in sticks)
-            {
-                var stick = Build.Comp<Joystick>(name, mobile);
-                var setAxis = stick.gameObject.AddComponent<Platforms.JoystickSetAxis>();
-                setAxis.horizontalAxis = horizontal;
-                setAxis.verticalAxis = vertical;
-            }
-            // What each button calls on PlayerBossfight: ShootBsodaMobile, ToggleMobileRun, ToggleMobileLook 0/1 (down/up), QuitLevel.
-            GameObject[] buttons = new[] { "ShootButton", "RunButton", "LookButton", "QuitButton" }.Select(n => Build.Comp<Button>(n, mobile).gameObject).ToArray();
-            foreach (GameObject b in buttons) Label(b, b.name.Replace("Button", ""));
-            // Image 0 is the look button's, image 1 the run button's.
-            player.mobileButtonImgs = new[] { buttons[2].AddComponent<Image>(), buttons[1].AddComponent<Image>() };
-        }
     }
 }

@@ -78,8 +78,7 @@ namespace Host
             chat.chatFeedInput.onSubmit.AddListener(s => chat.SendAChatMessage());
             chat.chatFeedObjects = new[] { chat.chatFeedInput.gameObject, Build.Comp<Button>("SendButton", hud, false).gameObject };
             chat.toggleChatButton = Build.Comp<Button>("ToggleChatButton", hud, false).gameObject;
-            chat.mobileHud = Build.Obj("MobileHud", hud, false);
-            chat.mobileButtonImgs = new[] { Build.Comp<Image>("LookBehindButton", chat.mobileHud.transform), Build.Comp<Image>("RunButton", chat.mobileHud.transform) };
+            MobileHud(chat);
 
             chat.latestNewsText = Build.Comp<TextMeshPro>("NewsBoard");
             chat.latestNewsText.text = "Latest News: loading...";
@@ -94,7 +93,7 @@ namespace Host
             Trigger(seat, new Vector3(0, 1, 20), new Vector3(10, 4, 2));
             seat.nonSittingLoc = new Vector3(0, 1, 14);
             seat.tpLocation = Build.Obj("SeatExit").transform;
-            seat.leaveSeatButton = Build.Comp<Button>("LeaveSeatButton", hud, false).gameObject;
+            seat.leaveSeatButton = HudButton("LeaveSeatButton", hud, seat.LeaveSeat, false).gameObject;
 
             // The portals: to the school (north, behind the seat), a plain warp (east), and the ends of the three mazes (west).
             GameObject portalLoading = Build.Obj("PortalLoadingScreen", null, false);

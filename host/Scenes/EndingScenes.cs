@@ -25,6 +25,7 @@ namespace Host
             player.transform.position = start;
             player.staminaBar = Slider("StaminaBar", null, 0, 100);
             CameraRig(player);
+            InputAxes("Turn X", "Forward", "Strafe");
             return player;
         }
 
@@ -58,7 +59,7 @@ namespace Host
             ending.elevatorDistObjects = new[] { ending.elevatorDistSlider.gameObject, Build.Obj("ElevatorDistanceLabel") };
             Label(ending.elevatorDistObjects[1], "Distance to the elevator");
             foreach (GameObject o in ending.elevatorDistObjects) o.SetActive(false);
-            ending.mobileHud = Build.Obj("MobileHud", null, false);
+            ending.mobileHud = MobileHud(player);
 
             ending.baldiTransform = Tutor(new Vector3(0, 4, 170), null, ending).transform;
 
@@ -142,7 +143,7 @@ namespace Host
             manager.playerBlow = Clip("playerBlow", 1);
             manager.baldiThatWasnt = Clip("baldiThatWasnt", 3);
             manager.newLightingColor = new Color(0.2f, 0, 0, 1);
-            manager.mobileHud = Build.Obj("MobileHud", null, false);
+            manager.mobileHud = MobileHud(player);
 
             var cake = Trigger(Build.Comp<CakeEndingCakeCollider>("BirthdayCake"), new Vector3(0, 4, 20), new Vector3(4, 8, 4));
             cake.cakeEm = manager;
@@ -176,7 +177,7 @@ namespace Host
             Player player = EndingPlayer(data, new Vector3(0, 4, 0));
             var ending = Build.Comp<EasterEggEnding>("EasterEggEnding");
             ending.player = player;
-            ending.mobileHud = Build.Obj("MobileHud", null, false);
+            ending.mobileHud = MobileHud(player);
             ending.characters = new[] { "Dancers", "Watcher", "Crowd" }.Select(n => Build.Obj(n)).ToArray();
             ending.characters[0].SetActive(false);
             ending.characters[2].SetActive(false);

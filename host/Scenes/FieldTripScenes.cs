@@ -93,11 +93,11 @@ namespace Host
             camping.scoreText = Build.Text("ScoreText", hud, "Score: 0");
             camping.firewoodImage = Build.Obj("FirewoodImage", hud, false);
             camping.firewoodNumberText = Build.Text("FirewoodNumber", camping.firewoodImage.transform, "");
-            camping.mobileHud = Build.Obj("MobileHud", null, false);
             camping.resultsScreen = Build.Obj("ResultsScreen", null, false);
             camping.resultsText = Build.Text("ResultsText", camping.resultsScreen.transform, "");
             camping.pauseScreen = Build.Obj("PauseScreen", hud, false);
             Label(camping.pauseScreen, "Paused: press Y to quit, N to resume");
+            camping.mobileHud = MobileHud(player, camping.PauseGame, camping.pauseScreen, camping.UnpauseGame, camping.QuitLevel);
 
             // The fires, each with its logs 0-9; the second and third wait unlit.
             camping.campfireObjects = new GameObject[3];
@@ -146,9 +146,9 @@ namespace Host
             farming.playerDataMan = data;
             farming.currentTimeText = Build.Text("CurrentTimeText", hud, "");
             farming.bestTimeText = Build.Text("BestTimeText", hud, "");
-            farming.mobileHud = Build.Obj("MobileHud", null, false);
             farming.pauseScreen = Build.Obj("PauseScreen", hud, false);
             Label(farming.pauseScreen, "Paused: press Y to quit, N to resume");
+            farming.mobileHud = MobileHud(player, farming.PauseGame, farming.pauseScreen, farming.UnpauseGame, farming.QuitLevel);
             farming.farmingAudio = Source("FarmingAudio", false);
             farming.farmingComplete = Clip("farmingComplete", 3);
 

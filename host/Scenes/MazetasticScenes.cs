@@ -83,9 +83,9 @@ namespace Host
             manager.notebookDistText = Build.Text("NotebookDistText", hud, "");
             manager.notebooksLeftText = Build.Text("NotebooksLeftText", hud, "");
             manager.livesLeftText = Build.Text("LivesLeftText", hud, "");
-            manager.mobileHud = Build.Obj("MobileHud", null, false);
             manager.pauseScreen = Build.Obj("PauseScreen", hud, false);
             Label(manager.pauseScreen, "Paused: press Y to quit, N to resume");
+            manager.mobileHud = MobileHud(player, manager.PauseGame, manager.pauseScreen, manager.UnpauseGame, manager.QuitLevel);
             manager.pauseInfoText = Build.Text("PauseInfoText", manager.pauseScreen.transform, "");
             manager.nullGameOverCam = Build.Obj("NullGameOverCamera", null, false);
             manager.nullGameOverCam.AddComponent<Camera>();

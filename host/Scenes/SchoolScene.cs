@@ -240,7 +240,7 @@ namespace Host
             gc.bannedPrincipalIcon = Build.Obj("BannedPrincipalIcon", hud, false);
             Label(gc.bannedPrincipalIcon, "Principal banned");
             gc.bootsTransform = Build.Obj("BootsOverlay", hud, false).AddComponent<RectTransform>();
-            gc.mobileHud = Build.Obj("MobileHud", null, false);
+            gc.mobileHud = MobileHud(gc, player);
             gc.minimapCam = Build.Obj("MinimapCamera", null, false);
             gc.minimapDisplays = new[] { Build.Obj("MinimapDisplay", hud, false), Build.Obj("MinimapFrame", hud, false) };
             Label(gc.minimapDisplays[0], "Minimap");
