@@ -213,7 +213,8 @@ namespace Host
                 }
             }
             // The characters in front of the camera that no solid hides.
-            foreach (UnityEngine.AI.NavMeshAgent agent in cam == null ? new UnityEngine.AI.NavMeshAgent[0] : UnityEngine.Object.FindObjectsOfType<UnityEngine.AI.NavMeshAgent>())
+            if (cam == null) return;
+            foreach (UnityEngine.AI.NavMeshAgent agent in UnityEngine.Object.FindObjectsOfType<UnityEngine.AI.NavMeshAgent>())
             {
                 Vector3 to = agent.transform.position - cam.transform.position;
                 if (cam.Sees(agent.transform.position) && !Physics.Raycast(cam.transform.position, to, out _, to.magnitude, ~0, QueryTriggerInteraction.Ignore))

@@ -50,11 +50,7 @@ namespace Host
             Transform mobile = MobileSticks(null);
             player.mobileHud = mobile.gameObject;
             HudButton("ShootButton", mobile, player.ShootBsodaMobile);
-            Button run = HudButton("RunButton", mobile, player.ToggleMobileRun);
-            GameObject look = LookButton(mobile, player.ToggleMobileLook);
-            HudButton("QuitButton", mobile, player.QuitLevel);
-            // Image 0 is the look button's, image 1 the run button's.
-            player.mobileButtonImgs = new[] { look.AddComponent<Image>(), run.gameObject.AddComponent<Image>() };
+            player.mobileButtonImgs = RunLookQuit(mobile, player.ToggleMobileRun, player.ToggleMobileLook, player.QuitLevel);
         }
 
         /// <summary>
@@ -65,15 +61,20 @@ namespace Host
         {
             Transform mobile = MobileSticks(chat.playerHud.transform);
             chat.mobileHud = mobile.gameObject;
-            Button run = HudButton("RunButton", mobile, chat.ToggleMobileRun);
-            GameObject look = LookButton(mobile, chat.ToggleMobileLook);
-            HudButton("QuitButton", mobile, chat.QuitLevel);
-            // Image 0 is the look button's, image 1 the run button's.
-            chat.mobileButtonImgs = new[] { look.AddComponent<Image>(), run.gameObject.AddComponent<Image>() };
+            chat.mobileButtonImgs = RunLookQuit(mobile, chat.ToggleMobileRun, chat.ToggleMobileLook, chat.QuitLevel);
             chat.toggleChatButton.GetComponent<Button>().onClick.AddListener(chat.ToggleChat);
             Label(chat.toggleChatButton, "Chat");
             chat.chatFeedObjects[1].GetComponent<Button>().onClick.AddListener(chat.SendAChatMessage);
             Label(chat.chatFeedObjects[1], "Send");
+        }
+
+        /// <summary>Run, look and quit, whose images the player colours: image 0 is the look button's, image 1 the run button's.</summary>
+        private static Image[] RunLookQuit(Transform mobile, UnityAction run, UnityAction<int> look, UnityAction quit)
+        {
+            Button runButton = HudButton("RunButton", mobile, run);
+            GameObject lookButton = LookButton(mobile, look);
+            HudButton("QuitButton", mobile, quit);
+            return new[] { lookButton.AddComponent<Image>(), runButton.gameObject.AddComponent<Image>() };
         }
 
         /// <summary>The HUD object (inactive until the scene shows it) with the move and turn joysticks.</summary>
