@@ -139,11 +139,12 @@ namespace Game.Tests
             Assert.Contains("[scene] EasterEggEnd", play.Run("hold W 5"));
             play.Run("wait 0.5");
             Assert.True(Player.teleporting);
-            string printed = play.Run("wait 50");
-            Assert.Contains("[sound] dance4", printed);
+            string printed = "";
+            for (int i = 0; i < 30 && !printed.Contains("[sound] dance4"); i++) printed += play.Run("wait 1");
+            // The 45 s song slows to 0.75 at the glitch (30 s in), so its last 15 s last 20.
+            Assert.DoesNotContain("[quit]", play.Run("wait 48"));
             Assert.True(Object.FindObjectOfType<EasterEggEnding>().glitchOut);
-            Assert.DoesNotContain("[quit]", printed);
-            Assert.Contains("[quit]", play.Run("wait 20"));
+            Assert.Contains("[quit]", play.Run("wait 3"));
         }
     }
 }

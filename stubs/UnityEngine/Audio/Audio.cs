@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's AudioSource, AudioClip and AudioListener: nothing is heard; each
-// play is printed, and a source counts as playing for the clip's length over |pitch| of real
-// time, which stands still while the listener is paused.
+// play is printed, and a source counts as playing until the clip's length has passed, at |pitch|
+// seconds of clip a second (read each frame, so a pitch set while it sounds changes how fast the
+// rest plays); time stands still while the listener is paused.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,7 +26,7 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         internal static readonly List<AudioSource> playing = new List<AudioSource>();
-        private readonly List<float> voices = new List<float>(); // seconds left of each sounding play
+        private readonly List<float> voices = new List<float>(); // seconds of clip left of each sounding play
         private bool paused;
         public AudioClip clip;
         public bool loop, playOnAwake = true;
@@ -39,7 +40,7 @@ namespace UnityEngine
         {
             if (c == null) return;
             EngineLoop.Print("[sound] " + c.name + (looping ? " (loop)" : "") + " on " + name);
-            voices.Add(looping ? float.PositiveInfinity : c.length / Math.Max(Math.Abs(pitch), 0.01f));
+            voices.Add(looping ? float.PositiveInfinity : c.length);
             if (!playing.Contains(this)) playing.Add(this);
         }
 
@@ -63,7 +64,7 @@ namespace UnityEngine
                 if (s.destroyed) { playing.Remove(s); continue; }
                 if (s.paused || AudioListener.pause) continue;
                 for (int i = s.voices.Count - 1; i >= 0; i--)
-                    if ((s.voices[i] -= dt) <= 0) s.voices.RemoveAt(i);
+                    if ((s.voices[i] -= dt * Math.Max(Math.Abs(s.pitch), 0.01f)) <= 0) s.voices.RemoveAt(i);
                 if (s.voices.Count == 0) playing.Remove(s);
             }
         }
