@@ -71,7 +71,13 @@ namespace Host
         }
 
         private static float Num(string s) => float.Parse(s, CultureInfo.InvariantCulture);
-        private static KeyCode Key(string s) => (KeyCode)Enum.Parse(typeof(KeyCode), s, true);
+        /// <summary>A KeyCode by its name (any case); a single digit is the key on the number row (Alpha0-Alpha9).</summary>
+        private static KeyCode Key(string s)
+        {
+            string name = s.Length == 1 && char.IsDigit(s[0]) ? "Alpha" + s : s;
+            return Enum.GetNames<KeyCode>().FirstOrDefault(n => n.Equals(name, StringComparison.OrdinalIgnoreCase)) is string known
+                ? Enum.Parse<KeyCode>(known) : throw new ArgumentException("no key " + s);
+        }
 
         /// <summary>Down for one frame and up in the next, so that a second press is a new one.</summary>
         private static void Press(KeyCode key)

@@ -161,9 +161,9 @@ namespace Host
             maze.totalWanderPoints = 10;
 
             var joe = Build.Comp<FarmingJoe>("FarmingJoe");
-            joe.tag = "Joe";
             joe.transform.position = new Vector3(0, 4, -30);
             joe.agent = Walker(joe.gameObject);
+            joe.tag = "Joe";
             joe.wanderPoints = new System.Collections.Generic.List<Transform>();
             joe.farmingMan = farming;
             Label(joe.gameObject, "Joe");

@@ -1,10 +1,10 @@
 // The school's events and extras, started by the game controller: the random events (fog, the
 // lockdown test, the party in the principal's office, the mystery room), the portals of Portal
 // Chaos, the party balloons and the special balloon, the evil student trio, the student race's
-// rival and track, and the faculty room. They stand off the hall's aim lines: at x = ±20 or
-// farther, in the office behind the office door (x = 8 to 28, z = 122 to 136), or west of
-// (-85, 5), where the code puts a player the mystery room shuts out. The tutor gets a trigger
-// that the rival and the player reach.
+// rival and track, the faculty room, the party hats and the odd pumpkin. They stand off the
+// hall's aim lines: at x = ±20 or farther, in the office behind the office door (x = 8 to 28,
+// z = 122 to 136), or west of (-85, 5), where the code puts a player the mystery room shuts
+// out. The tutor gets a trigger that the rival and the player reach.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
@@ -38,6 +38,28 @@ namespace Host
             Race(gc);
             var faculty = Trigger(Build.Comp<FacultyTrigger>("FacultyRoom"), new Vector3(20, 4, 65), new Vector3(10, 8, 6));
             faculty.player = player;
+            PartyHatsAndPumpkin(gc, player);
+        }
+
+        /// <summary>
+        /// The 20 party hats in a row east of the rooms (x = 45, z = 5 to 195, one every 10), each
+        /// clicked from x = 39, and the odd pumpkin farther north on that line (x = 39, z = 215).
+        /// </summary>
+        private static void PartyHatsAndPumpkin(GameController gc, Player player)
+        {
+            for (int id = 0; id < 20; id++)
+            {
+                var hat = Solid(Build.Comp<PartyHat>("PartyHat" + id), new Vector3(45, 5, id * 10 + 5), new Vector3(1, 1, 1));
+                hat.tag = "PartyHat";
+                hat.partyHatId = id;
+                hat.partyHatObject = hat.gameObject;
+                hat.gameController = gc;
+                hat.player = player.transform;
+                hat.gamemodeApperance = "";
+                hat.updatePlayerPref = true;
+            }
+            var pumpkin = Build.Fill(Trigger(Build.Comp<JSPumpkin>("OddPumpkin"), new Vector3(39, 4, 215), new Vector3(4, 8, 4)));
+            pumpkin.gc = gc;
         }
 
         /// <summary>
@@ -110,7 +132,6 @@ namespace Host
             var rival = race[0].AddComponent<StudentAIControlled>();
             rival.transform.position = new Vector3(-4, 4, -10);
             rival.studentAi = Walker(rival.gameObject);
-            rival.gameObject.AddComponent<Rigidbody>().isKinematic = true;
             rival.gameController = gc;
             Label(rival.gameObject, "Rival student");
             rival.notebookTransforms = Enumerable.Range(1, 7).Select(i =>

@@ -465,9 +465,11 @@ namespace Host
             return EngineLoop.MakePrefab(spray.gameObject);
         }
 
-        /// <summary>A character's object: a trigger capsule and a NavMesh agent.</summary>
+        /// <summary>A character's object: tagged NPC, a trigger capsule on a kinematic rigidbody (so its trigger meets doors and portals) and a NavMesh agent.</summary>
         private static NavMeshAgent Walker(GameObject go)
         {
+            go.tag = "NPC";
+            go.AddComponent<Rigidbody>().isKinematic = true;
             var body = go.AddComponent<CapsuleCollider>();
             body.isTrigger = true;
             body.height = 4;

@@ -21,7 +21,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GottaSweepSetsOutOnItsSweepAndBumpsThePlayer()
+        public void GottaSweepSetsOutOnItsSweepAndBumpsThePlayerAndCharacters()
         {
             using var play = AtSchool("Free Run");
             Gc.ActivateSpoopMode();
@@ -34,6 +34,8 @@ namespace Game.Tests
             play.Run("wait 1");
             Assert.True((sweep.transform.position - home).magnitude > 10);
             sweep.transform.position = Player.transform.position;
+            Assert.Contains("[sound] sweepBump on gsAudio", play.Run("wait 0.1"));
+            sweep.transform.position = Gc.playtime.transform.position = Player.transform.position + new Vector3(-40, 0, 60);
             Assert.Contains("[sound] sweepBump on gsAudio", play.Run("wait 0.1"));
         }
 

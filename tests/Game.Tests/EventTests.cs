@@ -102,18 +102,20 @@ namespace Game.Tests
             Hostile();
             Portal portal = Gc.portalController.GetComponent<PortalController>().portals[0];
             portal.Appear();
-            var inPortal = new[] { "Cloudy Copter", "Gotta Sweep", "Playtime" }.Select(n =>
+            // Cloudy Copter (9), Gotta Sweep (2) and Playtime (1) step into the portal.
+            GameObject[] inPortal = new[] { 9, 2, 1 }.Select(i => Gc.characters[i]).ToArray();
+            foreach (GameObject npc in inPortal)
             {
-                var npc = new GameObject(n) { tag = "NPC" };
-                npc.AddComponent<BoxCollider>();
-                npc.AddComponent<Rigidbody>().isKinematic = true;
+                npc.SetActive(true);
                 npc.transform.position = portal.transform.position;
-                return npc;
-            }).ToArray();
-            play.Run("wait 0.1");
-            Assert.Equal(portal.transform.position, inPortal[0].transform.position);
-            Assert.Equal(portal.transform.position, inPortal[1].transform.position);
-            Assert.Equal(0f, inPortal[2].transform.position.x);
+            }
+            Assert.Contains("[sound] portalWarp", play.Run("wait 0.1"));
+            Assert.InRange(inPortal[0].transform.position.x, 18f, 22f);
+            Assert.InRange(inPortal[1].transform.position.x, 18f, 22f);
+            Vector3 put = inPortal[2].transform.position;
+            Assert.Equal(0f, put.x, 1);
+            play.Run("wait 0.5");
+            Assert.InRange(Vector3.Distance(put, inPortal[2].transform.position), 0.1f, 10.5f);
         }
 
         [Fact]

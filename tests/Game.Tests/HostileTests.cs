@@ -38,6 +38,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACharacterInADoorwayOpensTheDoor()
+        {
+            using var play = AtSchool();
+            Gc.ActivateSpoopMode();
+            OnlyBaldi();
+            play.Run("wait 0.1");
+            Gc.baldi.transform.position = new Vector3(8, 4, 140);
+            Assert.Contains("[sound] doorOpen", play.Run("wait 0.1"));
+            Assert.False(GameObject.Find("ClassroomDoor").GetComponent<Door>().doorBarrier.enabled);
+        }
+
+        [Fact]
         public void AngerShortensBaldisWaitDownToItsFloor()
         {
             using var play = AtSchool();

@@ -200,7 +200,9 @@ namespace Game.Tests
             Assert.Equal(4, Gc.itemSelected);
             play.Run("scroll -1");
             Assert.Equal(0, Gc.itemSelected);
-            play.Run("press Alpha3");
+            play.Run("press 3");
+            Assert.Equal(2, Gc.itemSelected);
+            Assert.Contains("[host] no key Three", play.Run("press Three"));
             Gc.CollectItem(9);
             Assert.Equal(new[] { 1, 2, 9, 4, 5 }, Gc.item);
             Gc.LoseItem(0);
@@ -314,6 +316,34 @@ namespace Game.Tests
             Assert.Contains("[sound] correct on", play.Run("click"));
             Assert.True(machine.associatedNotebook.activeSelf);
             Assert.Contains("MathMachineADisplay3: " + machine.solution, play.Run("look"));
+        }
+
+        [Fact]
+        public void PartyHatsAreFoundByClickingSavedCountedOnTheMenuAndStayFound()
+        {
+            using var play = AtSchool();
+            play.Run("hold W 0.5", "turn 45", "hold W 3.9", "click", "hold A 1", "click");
+            Assert.Contains("AchievementDescription: 2/20 Found", play.Run("look"));
+            Assert.Contains("\"partyHatFound\":[1,1,0,", play.SaveFile);
+            play.Run("press Escape", "press Y");
+            play.WaitForScene("Main Menu");
+            Assert.Contains("(2/20 Found)", play.Run("call MainMenu.SetGamemodePage 2", "look"));
+            play.Run("call MainMenu.LoadLevel \"School Remastered\"");
+            play.WaitForScene("School Remastered");
+            play.Run("wait 0.5");
+            Assert.False(Active("PartyHat1"));
+            Assert.True(Active("PartyHat2"));
+        }
+
+        [Fact]
+        public void TheOddPumpkinGivesItsAchievementOnceAndSavesIt()
+        {
+            using var play = AtSchool();
+            play.Run("hold W 0.5", "turn 45", "hold W 3.9");
+            Assert.Contains("[sound] achievementJingle", play.Run("hold A 21"));
+            Assert.Contains("AchievementTitle: The Odd Pumpkin", play.Run("look"));
+            Assert.Contains("\"achTheOddPumpkin\":true", play.SaveFile);
+            Assert.DoesNotContain("achievementJingle", play.Run("hold D 2", "hold A 2"));
         }
 
         [Fact]
