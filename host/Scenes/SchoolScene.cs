@@ -465,7 +465,10 @@ namespace Host
             return EngineLoop.MakePrefab(spray.gameObject);
         }
 
-        /// <summary>A character's object: tagged NPC, a trigger capsule on a kinematic rigidbody (so its trigger meets doors and portals) and a NavMesh agent.</summary>
+        /// <summary>
+        /// A character's object: tagged NPC, a trigger capsule on a kinematic rigidbody (so that its
+        /// trigger meets doors and portals) and a NavMesh agent.
+        /// </summary>
         private static NavMeshAgent Walker(GameObject go)
         {
             go.tag = "NPC";
