@@ -87,6 +87,8 @@ namespace Host
             door.doorBarrier = DoorPart("DoorBarrier", door.transform, new Vector3(20, 8, 1), false);
             door.doorTrigger = DoorPart("DoorTrigger", door.transform, new Vector3(20, 8, 3), true);
             door.invisibleBarrier = DoorPart("InvisibleBarrier", door.transform, new Vector3(20, 8, 0.5f), false);
+            // A kinematic body makes the door's parts one collider, so its trigger's messages reach DoorEnding.
+            door.gameObject.AddComponent<Rigidbody>().isKinematic = true;
             door.doorAudioClips = new[] { Clip("doorOpen", 1), Clip("doorClose", 1) };
             Build.Fill(door, 2);
             Build.Fill(ending);

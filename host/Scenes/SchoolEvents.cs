@@ -42,14 +42,15 @@ namespace Host
         }
 
         /// <summary>
-        /// The 20 party hats in a row east of the rooms (x = 45, z = 5 to 195, one every 10), each
-        /// clicked from x = 39, and the odd pumpkin farther north on that line (x = 39, z = 215).
+        /// The 20 party hats east of the rooms, z = 10 to 200 in id order, one every 10, even ids at
+        /// x = 36 and odd ids at x = 50, each clicked from x = 43: no two stand within 16 of each other,
+        /// so no spot reaches two. The odd pumpkin stands north of them (x = 39, z = 215).
         /// </summary>
         private static void PartyHatsAndPumpkin(GameController gc, Player player)
         {
             for (int id = 0; id < 20; id++)
             {
-                var hat = Solid(Build.Comp<PartyHat>("PartyHat" + id), new Vector3(45, 5, id * 10 + 5), new Vector3(1, 1, 1));
+                var hat = Solid(Build.Comp<PartyHat>("PartyHat" + id), new Vector3(id % 2 == 0 ? 36 : 50, 5, id * 10 + 10), new Vector3(1, 1, 1));
                 hat.tag = "PartyHat";
                 hat.partyHatId = id;
                 hat.partyHatObject = hat.gameObject;

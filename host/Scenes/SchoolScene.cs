@@ -138,6 +138,9 @@ namespace Host
             poster.urlToOpen = "https://gamejolt.com";
             poster.playerTransform = player.transform;
             poster.playerScript = player;
+            var clock = Build.Comp<SimpleClock>("Clock");
+            clock.transform.position = new Vector3(-8, 8, 150);
+            clock.clockTimeText = Build.Text("ClockTime", clock.transform, "");
             gc.mathMachines = new[] { MathMachineAt(gc, player, "MathMachineA", notebooks[5]), MathMachineAt(gc, player, "MathMachineB", notebooks[6]) };
             gc.ceilingLamps = Enumerable.Range(0, 4).Select(i => Lamp(gc, new Vector3(0, 10, i * 60))).ToArray();
             gc.elevators = new[] { ElevatorAt(gc, "Elevator0", new Vector3(8, 4, 240)), ElevatorAt(gc, "Elevator1", new Vector3(-8, 4, 240)) };

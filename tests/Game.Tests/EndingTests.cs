@@ -73,7 +73,12 @@ namespace Game.Tests
             Assert.True(ending.shadowBaldi.activeSelf);
             Assert.False(ending.brickWall.activeSelf);
             Assert.Equal(-45f, ending.elevatorDistSlider.value, 0);
-            play.Run("hold W 5", "click", "hold W 4.5");
+            // Through the door, which shuts behind the player; the shadow opens it on reaching it.
+            Assert.Contains("doorClose", play.Run("hold W 5", "click", "hold W 3.5"));
+            string printed = "";
+            for (int i = 0; i < 40 && !printed.Contains("doorOpen"); i++) printed += play.Run("wait 0.5");
+            Assert.Contains("[sound] doorOpen", printed);
+            play.Run("hold W 1.5");
             Assert.Contains("TrueEndingScreen: You escaped the darkness!", play.Run("look"));
             Assert.Contains("[scene] Main Menu", play.Run("wait 16"));
         }

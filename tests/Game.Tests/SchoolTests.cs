@@ -322,7 +322,10 @@ namespace Game.Tests
         public void PartyHatsAreFoundByClickingSavedCountedOnTheMenuAndStayFound()
         {
             using var play = AtSchool();
-            play.Run("hold W 0.5", "turn 45", "hold W 3.9", "click", "hold A 1", "click");
+            // From x = 43 the hats stand 7 away, even ids west and odd ids east, so one click finds one hat.
+            play.Run("hold W 0.5", "turn 45", "hold W 4.3", "hold A 0.5", "turn 90", "click");
+            Assert.Contains("AchievementDescription: 1/20 Found", play.Run("look"));
+            play.Run("turn 90", "hold A 1", "click");
             Assert.Contains("AchievementDescription: 2/20 Found", play.Run("look"));
             Assert.Contains("\"partyHatFound\":[1,1,0,", play.SaveFile);
             play.Run("press Escape", "press Y");
@@ -333,6 +336,14 @@ namespace Game.Tests
             play.Run("wait 0.5");
             Assert.False(Active("PartyHat1"));
             Assert.True(Active("PartyHat2"));
+        }
+
+        [Fact]
+        public void TheHallClockShowsTheDateAndTimeInTheColourOfTheHour()
+        {
+            using var play = AtSchool();
+            System.DateTime now = System.DateTime.Now;
+            Assert.Contains("ClockTime: <color=" + (now.Hour == 3 ? "red" : "green") + ">" + now.ToString("MM/dd/yy") + "\\n", play.Run("look"));
         }
 
         [Fact]
