@@ -75,9 +75,7 @@ namespace Game.Tests
             Assert.Equal(-45f, ending.elevatorDistSlider.value, 0);
             // Through the door, which shuts behind the player; the shadow opens it on reaching it.
             Assert.Contains("doorClose", play.Run("hold W 5", "click", "hold W 3.5"));
-            string printed = "";
-            for (int i = 0; i < 40 && !printed.Contains("doorOpen"); i++) printed += play.Run("wait 0.5");
-            Assert.Contains("[sound] doorOpen", printed);
+            Assert.Contains("[sound] doorOpen", play.WaitFor("doorOpen", 40));
             play.Run("hold W 1.5");
             Assert.Contains("TrueEndingScreen: You escaped the darkness!", play.Run("look"));
             Assert.Contains("[scene] Main Menu", play.Run("wait 16"));
@@ -144,8 +142,7 @@ namespace Game.Tests
             Assert.Contains("[scene] EasterEggEnd", play.Run("hold W 5"));
             play.Run("wait 0.5");
             Assert.True(Player.teleporting);
-            string printed = "";
-            for (int i = 0; i < 30 && !printed.Contains("[sound] dance4"); i++) printed += play.Run("wait 1");
+            play.WaitFor("[sound] dance4", 60);
             // The 45 s song slows to 0.75 at the glitch (30 s in), so its last 15 s last 20.
             Assert.DoesNotContain("[quit]", play.Run("wait 48"));
             Assert.True(Object.FindObjectOfType<EasterEggEnding>().glitchOut);

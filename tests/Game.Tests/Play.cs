@@ -50,10 +50,13 @@ namespace Game.Tests
         }
 
         /// <summary>Runs half seconds until the scene has loaded (at most a minute); returns what was printed.</summary>
-        public string WaitForScene(string scene)
+        public string WaitForScene(string scene) => WaitFor("[scene] " + scene);
+
+        /// <summary>Runs half seconds until the text is printed (at most the given number); returns what was printed.</summary>
+        public string WaitFor(string text, int halfSeconds = 120)
         {
             string printed = "";
-            for (int i = 0; i < 120 && !printed.Contains("[scene] " + scene); i++) printed += Run("wait 0.5") + "\n";
+            for (int i = 0; i < halfSeconds && !printed.Contains(text); i++) printed += Run("wait 0.5") + "\n";
             return printed;
         }
 
