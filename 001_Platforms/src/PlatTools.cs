@@ -151,7 +151,7 @@ namespace Platforms
                     {
                         pressedLeftTrigger = false;
                     }
-                    else if (GetTriggerIndexZero(ControllerTriggers.Right) && pressedRightTrigger)
+                    if (GetTriggerIndexZero(ControllerTriggers.Right) && pressedRightTrigger)
                     {
                         pressedRightTrigger = false;
                     }
@@ -211,21 +211,7 @@ namespace Platforms
 
                 if ((state.Triggers.Left == 0f && trigger == ControllerTriggers.Left) || (state.Triggers.Right == 0f && trigger == ControllerTriggers.Right))
                 {
-                    if (trigger == ControllerTriggers.Left)
-                    {
-                        pressedLeftTriggerUp = true;
-                        time += Time.unscaledDeltaTime;
-                    }
-                    else
-                    {
-                        pressedRightTriggerUp = true;
-                        time += Time.unscaledDeltaTime;
-                    }
-
-                    if (time < 0.2f && time > 0f)
-                    {
-                        return true;
-                    }
+                    bool released = trigger == ControllerTriggers.Left ? pressedLeftTriggerUp : pressedRightTriggerUp;
 
                     if (trigger == ControllerTriggers.Left)
                     {
@@ -235,15 +221,20 @@ namespace Platforms
                     {
                         pressedRightTriggerUp = false;
                     }
+
+                    return released;
                 }
-                else
+                else if (trigger == ControllerTriggers.Left)
                 {
-                    time = 0f;
+                    pressedLeftTriggerUp = true;
                 }
-                return trigger == ControllerTriggers.Left ? pressedLeftTriggerUp : trigger != ControllerTriggers.None && pressedRightTriggerUp;
+                else if (trigger == ControllerTriggers.Right)
+                {
+                    pressedRightTriggerUp = true;
+                }
+                return false;
             }
         }
         #endregion
-        static float time;
     }
 }

@@ -42,15 +42,19 @@ namespace Game.Tests
         public void OnWindowsThePadFeedsTheAxesAndShowsItsState()
         {
             using var play = AtInputTest("WindowsPlayer");
-            play.Run("pad connect", "wait 0.3", "pad stick left 0.6 0.8", "pad buttonSouth");
+            play.Run("pad connect");
+            Assert.EndsWith("triggers 0 0 | dpad | right trigger", Shown(play, "Pad")); // a trigger never pressed is not released
+            play.Run("wait 0.3", "pad stick left 0.6 0.8", "pad buttonSouth");
             Assert.Equal("0.6 raw 0.6 held", Shown(play, "Horizontal"));
             Assert.Equal("1 raw 1 down held", Shown(play, "Jump"));
             Assert.Equal("Virtual Gamepad | buttons A | sticks (0.6, 0.8) (0, 0) | triggers 0 0 | dpad | right trigger", Shown(play, "Pad"));
             play.Run("pad stick left 0 0", "pad rightTrigger");
             Assert.Equal("1 raw 1 down held", Shown(play, "Fire"));
             Assert.EndsWith("triggers 0 1 | dpad | right trigger held", Shown(play, "Pad"));
-            play.Run("wait 0.1");
-            Assert.EndsWith("triggers 0 0 | dpad | right trigger up", Shown(play, "Pad"));
+            play.Run("wait 0.01");
+            Assert.EndsWith("triggers 0 0 | dpad | right trigger up", Shown(play, "Pad")); // the frame of the release only
+            play.Run("wait 0.01");
+            Assert.EndsWith("triggers 0 0 | dpad | right trigger", Shown(play, "Pad"));
             play.Run("pad dpad/left");
             Assert.Equal("-1 raw -1 down held", Shown(play, "Horizontal"));
             play.Run("pad rightShoulder");
