@@ -31,7 +31,7 @@ namespace Platforms
 			if (!started)
 				return false;
 			
-			if (Input.GetJoystickNames()[0].Length > 0) {
+			if (Input.GetJoystickNames().Length != 0 && Input.GetJoystickNames()[0].Length > 0) {
 				usedController = true;
 				return true;
 			} else {
@@ -46,9 +46,6 @@ namespace Platforms
 
 		public static GamePadController[] GamePads {
 			get {
-				if (CurrentDevice.currentPlatform != PFPlatform.Windows)
-					return new GamePadController[4];
-
 				if (gamePadControllers == null || gamePadControllers.Length == 0) {
 					gamePadControllers = new GamePadController [] {
 						new GamePadController(PlayerIndex.One),
@@ -131,6 +128,9 @@ namespace Platforms
 		}
 
 		GamePadState GetGamepadState(int index) {
+			if (CurrentDevice.currentPlatform != PFPlatform.Windows)
+				return new GamePadState();
+
 			return GamePad.GetState ((PlayerIndex)index);
 		}
 	}

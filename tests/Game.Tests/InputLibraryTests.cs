@@ -125,7 +125,9 @@ namespace Game.Tests
             Assert.Contains("[error] This function is only supported on windows.", play.Run("call InputTest.MoveCursor 10 10"));
             play.Run("pad connect");
             Assert.StartsWith("Linux | touch False | gamepad True", Shown(play, "Device"));
-            Assert.Equal("none", Shown(play, "Pad"));
+            play.Run("pad buttonSouth");
+            Assert.Equal("Virtual Gamepad | buttons | sticks (0, 0) (0, 0) | triggers 0 0 | dpad | right trigger", Shown(play, "Pad")); // its state is read on Windows only
+            Assert.False(Controller.GamePads[1].isConnected);
         }
 
         [Fact]
