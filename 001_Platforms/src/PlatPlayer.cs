@@ -118,7 +118,7 @@ namespace Platforms
         private Vector2 LocalToGlobal(Vector2 pos)
         {
             Vector2 localMousePos = Input.mousePosition;
-            Vector2 globalMousePos = GetGlobalCursorPosition(false);
+            Vector2 globalMousePos = GetGlobalCursorPosition(true);
 
             int x = (int)globalMousePos.x - (int)localMousePos.x;
 

@@ -1,6 +1,7 @@
 // Stands in for the three user32.dll functions that Platforms.Windows.WindowsSystem calls (GetCursorPos,
-// SetCursorPos, mouse_event). There is no Windows desktop here: the cursor's desktop position is kept in
-// memory, and each move and click is printed.
+// SetCursorPos, mouse_event). There is no Windows desktop here: the game's window lies on it with its top left
+// corner at (WindowLeft, WindowTop), the desktop cursor is the game's mouse (Input.mousePosition, whose y counts
+// from the window's bottom), and each move and click is printed.
 using UnityEngine;
 
 namespace Platforms.Windows
@@ -9,17 +10,18 @@ namespace Platforms.Windows
     {
         public struct POINT { public int X, Y; }
 
-        static POINT cursor;
+        public const int WindowLeft = 320, WindowTop = 60;
 
         public static bool GetCursorPos(out POINT point)
         {
-            point = cursor;
+            Vector3 mouse = Input.mousePosition;
+            point = new POINT { X = WindowLeft + (int)mouse.x, Y = WindowTop + Screen.height - (int)mouse.y };
             return true;
         }
 
         public static bool SetCursorPos(int x, int y)
         {
-            cursor = new POINT { X = x, Y = y };
+            Input.SetMousePosition(new Vector2(x - WindowLeft, Screen.height - (y - WindowTop)));
             EngineLoop.Print("[cursor] at (" + x + ", " + y + ")");
             return true;
         }
@@ -27,6 +29,7 @@ namespace Platforms.Windows
         // Only the buttons' down flags count (left 0x0002, right 0x0008, middle 0x0020); a click is where the cursor is.
         public static void mouse_event(uint flags, uint dx, uint dy, uint data, System.UIntPtr extraInfo)
         {
+            GetCursorPos(out POINT cursor);
             foreach (var (down, button) in new[] { (0x0002u, "left"), (0x0008u, "right"), (0x0020u, "middle") })
                 if ((flags & down) != 0) EngineLoop.Print("[cursor] " + button + " click at (" + cursor.X + ", " + cursor.Y + ")");
         }

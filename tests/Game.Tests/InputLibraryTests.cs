@@ -134,9 +134,10 @@ namespace Game.Tests
         public void OnWindowsTheCursorCallsMoveAndClickTheDesktopCursor()
         {
             using var play = AtInputTest("WindowsPlayer");
-            string printed = play.Run("call InputTest.MoveCursor 100 100", "call InputTest.ClickCursor");
-            Assert.Contains("[cursor] at (100, 980)", printed); // the game's y counts from the bottom, the desktop's from the top
-            Assert.Contains("[cursor] left click at (100, 980)", printed);
+            string printed = play.Run("call InputTest.MoveCursor 100 100", "call InputTest.ClickCursor", "call InputTest.MoveCursor 100 100");
+            // the game's window lies at (320, 60) on the desktop; the game's y counts from the bottom, the desktop's from the top
+            Assert.Equal(new[] { "[cursor] at (420, 1040)", "[cursor] left click at (420, 1040)", "[cursor] at (420, 1040)" },
+                printed.Split('\n').Where(l => l.StartsWith("[cursor]")));
         }
 
         [Fact]

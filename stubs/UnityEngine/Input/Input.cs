@@ -19,12 +19,15 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> wanted = new HashSet<KeyCode>(), pulses = new HashSet<KeyCode>();
         private static Vector2 pendingMouse, mouseDelta;
         private static float pendingScroll, scrollDelta;
+        private static Vector3? mouseAt;
 
         // ---- the host's side ----
         public static void Press(KeyCode key) => pulses.Add(key);
         public static void SetHeld(KeyCode key, bool isHeld) { if (isHeld) wanted.Add(key); else wanted.Remove(key); }
         public static void MoveMouse(float dx, float dy) => pendingMouse += new Vector2(dx, dy);
         public static void Scroll(float d) => pendingScroll += d;
+        /// <summary>Where the cursor is moved to (by the desktop's cursor calls); until then it rests at the screen's centre.</summary>
+        public static void SetMousePosition(Vector2 at) => mouseAt = at;
 
         internal static void BeginFrame()
         {
@@ -46,7 +49,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             held.Clear(); down.Clear(); up.Clear(); wanted.Clear(); pulses.Clear();
-            pendingMouse = mouseDelta = Vector2.zero; pendingScroll = scrollDelta = 0;
+            pendingMouse = mouseDelta = Vector2.zero; pendingScroll = scrollDelta = 0; mouseAt = null;
         }
 
         // ---- the game's side ----
@@ -62,7 +65,7 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static bool anyKey => held.Count > 0;
         public static bool anyKeyDown => down.Count > 0;
-        public static Vector3 mousePosition => new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+        public static Vector3 mousePosition => mouseAt ?? new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
         public static int touchCount => 0;
         public static bool touchSupported => Application.isMobilePlatform;
         public static string[] GetJoystickNames() => UnityEngine.InputSystem.Gamepad.ConnectedNames();
