@@ -296,7 +296,7 @@ namespace Platforms
                 return string.Empty;
             }
 
-            if (GamePadController.isAnyGamepadConnected)
+            if (GamePadController.isAnyGamepadConnected && (axis.controllerAxisTrigger > 0 || axis.controllerDPad > 0 || axis.controllerStick > 0))
             {
                 if (axis.controllerAxisTrigger > 0)
                 {
@@ -651,7 +651,7 @@ namespace Platforms
                 if (axis == null)
                     Debug.LogError("The axis " + axisName + " could not be found.");
 
-                return (axis.value + PlayerPrefs.GetFloat(axisName + "_pA")) * Time.timeScale;
+                return axis == null ? 0f : (axis.value + PlayerPrefs.GetFloat(axisName + "_pA")) * Time.timeScale;
             }
             else
             {
@@ -673,7 +673,7 @@ namespace Platforms
             if (axis == null)
                 Debug.LogError("The axis " + axisName + " could not be found.");
 
-            return (axis.value + PlayerPrefs.GetFloat(axisName + "_pA"));
+            return axis == null ? 0f : (axis.value + PlayerPrefs.GetFloat(axisName + "_pA"));
         }
 
         /// <summary>
@@ -689,7 +689,7 @@ namespace Platforms
             if (axis == null)
                 Debug.LogError("The button " + button + " could not be found.");
 
-            return axis.pressedDown || MobileInput.GetMobileButtonDown(button);
+            return axis != null && (axis.pressedDown || MobileInput.GetMobileButtonDown(button));
         }
 
         /// <summary>
@@ -705,7 +705,7 @@ namespace Platforms
             if (axis == null)
                 Debug.LogError("The button " + button + " could not be found.");
 
-            return axis.pressed || PlayerPrefs.GetInt(button + "_pAPressed") == 1;
+            return axis != null && (axis.pressed || PlayerPrefs.GetInt(button + "_pAPressed") == 1);
         }
 
         /// <summary>
@@ -721,7 +721,7 @@ namespace Platforms
             if (axis == null)
                 Debug.LogError("The button " + button + " could not be found.");
 
-            return axis.pressedUp || MobileInput.GetMobileButtonUp(button);
+            return axis != null && (axis.pressedUp || MobileInput.GetMobileButtonUp(button));
         }
     }
 }

@@ -27,8 +27,7 @@ namespace Platforms.HandheldDevice
             {
                 MobileVibration.Vibrate();
             }
-
-            if (CurrentDevice.currentPlatform != PFPlatform.Windows)
+            else if (CurrentDevice.currentPlatform != PFPlatform.Windows)
             {
                 ConsoleLogger.LogError("You cannot use this function when not on windows.");
             }
