@@ -17,7 +17,7 @@ namespace Platforms
 		/// <returns>The axis.</returns>
 		/// <param name="name">Name.</param>
 		public static PlatformAxises FindAxis(string name) {
-			return input.FindAxisName (name)[0];
+			return System.Linq.Enumerable.FirstOrDefault(input.FindAxisName (name));
 		}
 	#endif
 

@@ -168,6 +168,7 @@ namespace Game.Tests
             Assert.Equal("0 raw 0 held (rebound)", Shown(play, "Jump"));
             play.Run("pad connect");
             Assert.Equal("Joystick Left Trigger", player.GetKeyName("Zoom"));
+            Assert.Contains("[error] The axis Shoot could not be found.", play.Run("call InputTest.BindTrigger Shoot Left"));
             foreach (string axis in new[] { "Jump", "Fire", "Zoom" }) player.ResetKeyBind(axis);
             Assert.False(player.CustomAxisExists("Fire") || player.CustomAxisExists("Fire", true) || player.CustomAxisExists("Zoom"));
             play.Run("pad disconnect");
