@@ -14,7 +14,7 @@ public class DiscussAreaCollider : MonoBehaviour
 
     public void OnTriggerEnter(Collider other)
     {
-        if (other.tag == "Player")
+        if (other.tag == "Player" && other.GetComponent<PhotonView>().IsMine)
         {
             if (!warpInstead)
             {

@@ -30,7 +30,7 @@ public class DiscussAreaSeat : MonoBehaviour
 
     public void OnTriggerEnter(Collider other)
     {
-        if(other.tag == "Player")
+        if(other.tag == "Player" && other.GetComponent<DiscussAreaPlayer>().playerView.IsMine)
         {
             // tpLocation is reset to the fixed nonSittingLoc on every sit, so the exit point stays
             // the same even if something moved it.
