@@ -61,6 +61,7 @@ namespace Host
                 case "type": TypeText(string.Join(" ", a)); break;
                 case "slide": Slide(a[0], Num(a[1])); EngineLoop.Step(); break;
                 case "pad": Pad(a); break;
+                case "unplug": InputDevice.DisconnectOther(a[0]); EngineLoop.Step(); break;
                 case "touch": Touch(a[0], a.Length > 1 ? a[1] : null); break;
                 case "drag": (Named(a[0]).GetComponent<Joystick>() ?? throw new ArgumentException(a[0] + " has no joystick")).Drag(new Vector2(Num(a[1]), Num(a[2]))); EngineLoop.Step(); break;
                 case "server": Photon.Pun.PhotonNetwork.ServerEvent(a[0], string.Join(" ", a.Skip(1))); EngineLoop.Step(); break;

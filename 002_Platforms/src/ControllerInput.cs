@@ -10,10 +10,10 @@ public class ControllerInput : MonoBehaviour
     // This function checks if the controller gets disconnected
     public void CheckIfControllerDisconnected()
 	{
-        // When a device disconnects, close the game
+        // When the assigned gamepad disconnects, close the game
         InputSystem.onDeviceChange += (device, change) =>
         {
-            if (change == InputDeviceChange.Disconnected && gamePad != null)
+            if (change == InputDeviceChange.Disconnected && device == gamePad)
             {
                 Application.Quit();
             }

@@ -16,6 +16,15 @@ namespace UnityEngine.InputSystem
         public string name { get; protected set; }
         public string displayName { get; protected set; }
         public InputDeviceDescription description { get; protected set; }
+
+        // The host's side: a device other than the pad (the mouse or the keyboard) is unplugged and
+        // reported as Removed and Disconnected; the keys and the mouse go on working.
+        public static void DisconnectOther(string name)
+        {
+            var device = new InputDevice { name = name, displayName = name };
+            InputSystem.RaiseDeviceChange(device, InputDeviceChange.Removed);
+            InputSystem.RaiseDeviceChange(device, InputDeviceChange.Disconnected);
+        }
     }
 
     public static class InputSystem
