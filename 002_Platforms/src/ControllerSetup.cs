@@ -99,33 +99,33 @@ public class ControllerSetup : MonoBehaviour
         {
             // Yes, this is a gamepad
             cInput.gamePad = Gamepad.current;
+        }
 
-            // A gamepad has been found
-            if (cInput.gamePad != null)
-            {
-                // Tells player a connected controller was found, show connected controller info
-                setupText.text =
-                    "<size=45><color=green><u>DETECTING YOUR CONTROLLER</u></color></size>" +
-                    "\n\nBaldi's Fun New School Remastered has finished trying to detect your controller. The results are below." +
-                    "\n\n<color=green>A connected controller was found!" +
-                    "\nName: " + cInput.gamePad.name + " (" + cInput.gamePad.description.manufacturer + ")</color>";
+        // A gamepad has been found
+        if (cInput.gamePad != null)
+        {
+            // Tells player a connected controller was found, show connected controller info
+            setupText.text =
+                "<size=45><color=green><u>DETECTING YOUR CONTROLLER</u></color></size>" +
+                "\n\nBaldi's Fun New School Remastered has finished trying to detect your controller. The results are below." +
+                "\n\n<color=green>A connected controller was found!" +
+                "\nName: " + cInput.gamePad.name + " (" + cInput.gamePad.description.manufacturer + ")</color>";
 
-                // Shows continue setup button now
-                buttonObjects[1].SetActive(true);
-            }
-            // A gamepad has NOT been found
-            else
-            {
-                // Tells player no controller was found
-                setupText.text =
-                    "<size=45><color=green><u>DETECTING YOUR CONTROLLER</u></color></size>" +
-                    "\n\nBaldi's Fun New School Remastered has finished trying to detect your controller. The results are below." +
-                    "\n\n<color=red>No connected controller was found. Connect one and try again.</color>";
+            // Shows continue setup button now
+            buttonObjects[1].SetActive(true);
+        }
+        // A gamepad has NOT been found
+        else
+        {
+            // Tells player no controller was found
+            setupText.text =
+                "<size=45><color=green><u>DETECTING YOUR CONTROLLER</u></color></size>" +
+                "\n\nBaldi's Fun New School Remastered has finished trying to detect your controller. The results are below." +
+                "\n\n<color=red>No connected controller was found. Connect one and try again.</color>";
 
-                // Shows retry controller detection
-                buttonObjects[0].SetActive(true);
+            // Shows retry controller detection
+            buttonObjects[0].SetActive(true);
 
-            }
         }
 
         // Stop coroutine
