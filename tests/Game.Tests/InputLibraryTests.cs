@@ -84,7 +84,8 @@ namespace Game.Tests
             using var play = AtInputTest();
             play.Run("touch Jump/Key");
             Assert.Contains("KeyText: > Space <", play.Run("look"));
-            play.Run("press J", "touch Fire/Alt/AltKey", "click 1");
+            Assert.Contains("KeyText: J\n", play.Run("press J", "look"));
+            play.Run("touch Fire/Alt/AltKey", "click 1");
             play.Restart();
             AtInputTest(null, play);
             string screen = play.Run("look");

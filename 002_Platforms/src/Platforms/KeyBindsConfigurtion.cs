@@ -122,7 +122,7 @@ namespace Platforms
 
         IEnumerator WaitForKey()
         {
-            while (!keyCurrent.isKey && mouseButton == (int)MouseButton.None)
+            while (waitingForKey)
             {
                 yield return null;
             }

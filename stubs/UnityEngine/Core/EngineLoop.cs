@@ -82,6 +82,7 @@ namespace UnityEngine
             foreach (Behaviour b in LiveBehaviours()) if (b.started) Send(b, "LateUpdate", null);
             Event.current = Input.CurrentEvent();
             foreach (Behaviour b in LiveBehaviours()) if (b.started) Send(b, "OnGUI", null);
+            Event.current.Set(KeyCode.None);
             RunCoroutines(true);
             AudioSource.Advance(Time.unscaledDeltaTime);
 

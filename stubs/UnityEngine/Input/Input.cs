@@ -6,11 +6,14 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    // One shared event, as the engine's: each frame's GUI pass fills it with the frame's key and ends
+    // with the repaint (no key), so a reference kept from OnGUI sees no key after the pass.
     public class Event
     {
         public static Event current { get; internal set; } = new Event();
         public bool isKey { get; internal set; }
         public KeyCode keyCode { get; internal set; }
+        internal void Set(KeyCode key) { isKey = key != KeyCode.None; keyCode = key; }
     }
 
     public static class Input
@@ -44,7 +47,8 @@ namespace UnityEngine
         internal static Event CurrentEvent()
         {
             KeyCode key = down.Where(k => k < KeyCode.Mouse0).DefaultIfEmpty(KeyCode.None).First();
-            return new Event { isKey = key != KeyCode.None, keyCode = key };
+            Event.current.Set(key);
+            return Event.current;
         }
         internal static void Reset()
         {
