@@ -36,6 +36,7 @@ public class DiscussAreaChat : MonoBehaviourPunCallbacks
     public string dayNightMode;
     public RawImage playerReticle;
     public bool altDisconnect;
+    string serverOwnerName;
     bool hasLoadedWords = false;
     public PlayerDataManager playerDataMan;
 
@@ -62,6 +63,7 @@ public class DiscussAreaChat : MonoBehaviourPunCallbacks
 
         dayNightMode = playerDataMan.playerData.dayNightMode;
         CheckTheTime();
+        serverOwnerName = PhotonNetwork.MasterClient.NickName;
     }
 
     public void CheckTheTime()
@@ -257,21 +259,22 @@ public class DiscussAreaChat : MonoBehaviourPunCallbacks
     {
         string tempStr = "\n(" + DateTime.Now.ToString() + ")\nPlayer <color=green>" + newPlayer.NickName + "</color> has joined the server!";
 
-        pView.RPC("ChatMessage", RpcTarget.All, tempStr);
+        ChatMessage(tempStr);
     }
 
     public override void OnPlayerLeftRoom(Photon.Realtime.Player otherPlayer)
     {
         string tempStr = "\n(" + DateTime.Now.ToString() + ")\nPlayer <color=red>" + otherPlayer.NickName + "</color> has left the server!";
 
-        pView.RPC("ChatMessage", RpcTarget.All, tempStr);
+        ChatMessage(tempStr);
     }
 
     public override void OnMasterClientSwitched(Photon.Realtime.Player newMasterClient)
     {
-        string tempStr = "\n(" + DateTime.Now.ToString() + ")\nPlayer <color=#FFA000>" + pView.Owner.NickName + "</color> left the server, so <color=yellow>" + newMasterClient.NickName + "</color> has become the new server owner!";
+        string tempStr = "\n(" + DateTime.Now.ToString() + ")\nPlayer <color=#FFA000>" + serverOwnerName + "</color> left the server, so <color=yellow>" + newMasterClient.NickName + "</color> has become the new server owner!";
+        serverOwnerName = newMasterClient.NickName;
 
-        pView.RPC("ChatMessage", RpcTarget.All, tempStr);
+        ChatMessage(tempStr);
     }
 
     public void SpawnPlayer()
