@@ -368,7 +368,7 @@ public class DiscussAreaChat : MonoBehaviourPunCallbacks
             UnityWebRequest latestNewsUwr = UnityWebRequest.Get("https://news.example/webfiles/LatestNews.txt");
             yield return latestNewsUwr.SendWebRequest();
 
-            if (latestNewsUwr.result != UnityWebRequest.Result.ConnectionError)
+            if (latestNewsUwr.result == UnityWebRequest.Result.Success)
             {
                 latestNewsText.text = latestNewsUwr.downloadHandler.text;
             }
@@ -378,6 +378,7 @@ public class DiscussAreaChat : MonoBehaviourPunCallbacks
                 latestNewsText.text = "<color=red><size=6.5>An error occurred while trying to get the latest news. Check your internet connection. Automatically retries every 60 seconds.</size></color>";
             }
 
+            latestNewsUwr.Dispose();
             StartCoroutine(GetLatestNews());
         }
 

@@ -18,7 +18,7 @@ namespace Platforms
 
         void Update()
         {
-            if (ready == false && PlatformsInputManager.isReady)
+            if (ready == false && PlatformsInputManager != null && PlatformsInputManager.isReady)
             {
                 ready = true;
 
