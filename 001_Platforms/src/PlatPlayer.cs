@@ -53,7 +53,7 @@ namespace Platforms
         /// <returns></returns>
         public static string GenerateToken()
         {
-            if (token == "")
+            if (!string.IsNullOrEmpty(token))
             {
                 
                 return "Token is already generated.";
@@ -63,7 +63,7 @@ namespace Platforms
             string result = "";
             string[] letters = { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z" };
 
-            for (int i = 0; i <= length; i++)
+            for (int i = 0; i < length; i++)
             {
                 int ran = Mathf.RoundToInt(UnityEngine.Random.Range(0f, 1f));
                 if (ran == 0)
