@@ -1,6 +1,6 @@
 /*
- * Lets the player eat a cake in bites. Each bite is a centre-screen raycast that must hit an
- * object named MiniCake while the player is within 10 units of this cake. Desktop accepts a mouse
+ * Lets the player eat a cake in bites. Each bite is a centre-screen raycast that must hit this
+ * cake, named MiniCake, while the player is within 10 units of it. Desktop accepts a mouse
  * click, or a controller interact that is debounced for 0.25 seconds. Mobile accepts the player's
  * interacting flag. Each bite adds stamina and hides one layer, and the fourth bite reports to the
  * game controller and destroys the cake. All input is ignored while time is paused.
@@ -31,7 +31,7 @@ public class CakeScript : MonoBehaviour
             {
                 // The ray is cast through the exact screen centre, where a crosshair would sit,
                 // not through the mouse position.
-                if (!Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3((float) (Screen.width / 2), (float) (Screen.height / 2), 0.0f)), out RaycastHit mouseHit) || !(mouseHit.transform.name == "MiniCake") || (double) Vector3.Distance(playerTransform.position, transform.position) > 10.0)
+                if (!Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3((float) (Screen.width / 2), (float) (Screen.height / 2), 0.0f)), out RaycastHit mouseHit) || mouseHit.transform != transform || !(mouseHit.transform.name == "MiniCake") || (double) Vector3.Distance(playerTransform.position, transform.position) > 10.0)
                     return;
                 // A bite gives 25 stamina below 300 and only 5 at 300 or more. So at 290 a bite
                 // reaches 315, and the next bite adds 5.
@@ -48,7 +48,7 @@ public class CakeScript : MonoBehaviour
             }
             else
             {
-                if (!ps.controllerInteract || (double) Time.timeScale == 0.0 || eatingCakeWithController || !Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3((float) (Screen.width / 2), (float) (Screen.height / 2), 0.0f)), out RaycastHit controllerHit) || !(controllerHit.transform.name == "MiniCake") || (double) Vector3.Distance(playerTransform.position, transform.position) > 10.0)
+                if (!ps.controllerInteract || (double) Time.timeScale == 0.0 || eatingCakeWithController || !Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3((float) (Screen.width / 2), (float) (Screen.height / 2), 0.0f)), out RaycastHit controllerHit) || controllerHit.transform != transform || !(controllerHit.transform.name == "MiniCake") || (double) Vector3.Distance(playerTransform.position, transform.position) > 10.0)
                     return;
                 // The flag, cleared by Invoke after 0.25 seconds, stops one held controller press
                 // from taking a bite every frame.
@@ -70,7 +70,7 @@ public class CakeScript : MonoBehaviour
         {
             // Mobile has no debounce, so each frame that isInteracting stays true with the cake in
             // view takes another bite.
-            if (!ps.isInteracting || (double) Time.timeScale == 0.0 || !Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3((float) (Screen.width / 2), (float) (Screen.height / 2), 0.0f)), out RaycastHit touchHit) || !(touchHit.transform.name == "MiniCake") || (double) Vector3.Distance(playerTransform.position, transform.position) > 10.0)
+            if (!ps.isInteracting || (double) Time.timeScale == 0.0 || !Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3((float) (Screen.width / 2), (float) (Screen.height / 2), 0.0f)), out RaycastHit touchHit) || touchHit.transform != transform || !(touchHit.transform.name == "MiniCake") || (double) Vector3.Distance(playerTransform.position, transform.position) > 10.0)
                 return;
             if ((double) ps.currentStamina >= 300.0)
             {

@@ -64,7 +64,7 @@ public class Clocker : MonoBehaviour
 		{
 			if (Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out RaycastHit raycastHit))
 			{
-				if (raycastHit.transform.name == "Clockatok" & Vector3.Distance(player.transform.position, gameObject.transform.position) <= 12f & activatedCooldown <= 0)
+				if (raycastHit.transform == transform && raycastHit.transform.name == "Clockatok" & Vector3.Distance(player.transform.position, gameObject.transform.position) <= 12f & activatedCooldown <= 0)
 				{
 					if (!ready)
 					{

@@ -35,7 +35,7 @@ public class ItemPickup : MonoBehaviour
             if ((Input.GetMouseButtonDown(0)  && Time.timeScale != 0) || (gameController.playerScript.controllerInteract && Time.timeScale != 0))
             {
                 // The ray goes from the main camera through the screen centre and reports the
-                // first collider it hits. The hit object's Item tag is what gets checked, while
+                // first collider it hits. The hit object must be this pickup, tagged Item, and
                 // the range test measures from the player to this pickup's own position.
                 RaycastHit hit;
 
@@ -44,7 +44,7 @@ public class ItemPickup : MonoBehaviour
                 if (Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out hit))
                 {
                     // Get tag
-                    if (hit.transform.tag == "Item" & Vector3.Distance(player.position, transform.position) <= distance)
+                    if (hit.transform == transform && hit.transform.tag == "Item" & Vector3.Distance(player.position, transform.position) <= distance)
                     {
                         // Disable
                         hit.transform.gameObject.SetActive(false);
@@ -88,7 +88,7 @@ public class ItemPickup : MonoBehaviour
                 if (Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out hit))
                 {
                     // Get tag
-                    if (hit.transform.tag == "Item" & Vector3.Distance(player.position, transform.position) <= distance)
+                    if (hit.transform == transform && hit.transform.tag == "Item" & Vector3.Distance(player.position, transform.position) <= distance)
                     {
                         // Disable
                         hit.transform.gameObject.SetActive(false);

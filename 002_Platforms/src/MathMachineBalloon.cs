@@ -1,6 +1,6 @@
 /*
  * A numbered balloon that answers its machine. When the player interacts while aiming the screen
- * centre at a MathBalloon-tagged object and is within distance of this balloon, it sends its value
+ * centre at this balloon, tagged MathBalloon, and is within distance of it, it sends its value
  * to the machine's CheckAnswer and destroys itself.
  */
 using UnityEngine;
@@ -23,7 +23,7 @@ public class MathMachineBalloon : MonoBehaviour
         // Both paths ignore input while timeScale is 0.
         if (!Application.isMobilePlatform)
         {
-            if ((Input.GetMouseButtonDown(0) && Time.timeScale != 0f || gameController.playerScript.controllerInteract && Time.timeScale != 0f) && Physics.Raycast(UnityEngine.Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0f)), out RaycastHit hit) && hit.transform.tag == "MathBalloon" & Vector3.Distance(player.position, transform.position) <= distance)
+            if ((Input.GetMouseButtonDown(0) && Time.timeScale != 0f || gameController.playerScript.controllerInteract && Time.timeScale != 0f) && Physics.Raycast(UnityEngine.Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0f)), out RaycastHit hit) && hit.transform == transform && hit.transform.tag == "MathBalloon" & Vector3.Distance(player.position, transform.position) <= distance)
             {
                 mathMachine.CheckAnswer(value);
                 Destroy(gameObject);
@@ -33,7 +33,7 @@ public class MathMachineBalloon : MonoBehaviour
         {
             if (gameController.playerScript.isInteracting && Time.timeScale != 0f)
             {
-                if (Physics.Raycast(UnityEngine.Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0f)), out RaycastHit hit) && hit.transform.tag == "MathBalloon" & Vector3.Distance(player.position, transform.position) <= distance)
+                if (Physics.Raycast(UnityEngine.Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0f)), out RaycastHit hit) && hit.transform == transform && hit.transform.tag == "MathBalloon" & Vector3.Distance(player.position, transform.position) <= distance)
                 {
                     mathMachine.CheckAnswer(value);
                     Destroy(gameObject);

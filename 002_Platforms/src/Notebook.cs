@@ -60,10 +60,10 @@ public class Notebook : MonoBehaviour
             if((Input.GetMouseButtonDown(0) && Time.timeScale != 0f || gameController.playerScript.controllerInteract && Time.timeScale != 0f))
             {
                 RaycastHit hit;
-                // The ray goes through the screen centre and only needs to hit something tagged
+                // The ray goes through the screen centre and must hit this notebook, tagged
                 // Notebook, while reach is measured from the player to this notebook;
                 // studentRaceNb notebooks are never picked up here.
-                if(Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out hit) && hit.transform.tag == "Notebook" & Vector3.Distance(player.position, transform.position) <= distance && !studentRaceNb)
+                if(Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out hit) && hit.transform == transform && hit.transform.tag == "Notebook" & Vector3.Distance(player.position, transform.position) <= distance && !studentRaceNb)
                 {
                     // The notebook is moved under the floor instead of being disabled, so Update
                     // keeps running and can count down the respawn timer.
@@ -85,7 +85,7 @@ public class Notebook : MonoBehaviour
             RaycastHit hit;
             // On mobile the player's isInteracting flag replaces click and controller input, and
             // the rest matches the desktop branch.
-            if(gameController.playerScript.isInteracting && Time.timeScale != 0f && Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out hit) && hit.transform.tag == "Notebook" & Vector3.Distance(player.position, transform.position) <= distance && !studentRaceNb)
+            if(gameController.playerScript.isInteracting && Time.timeScale != 0f && Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out hit) && hit.transform == transform && hit.transform.tag == "Notebook" & Vector3.Distance(player.position, transform.position) <= distance && !studentRaceNb)
             {
                 transform.position = new Vector3(transform.position.x, -15f, transform.position.z);
                 wasCollected = true;

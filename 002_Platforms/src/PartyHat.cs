@@ -61,7 +61,7 @@ public class PartyHat : MonoBehaviour
             if((Input.GetMouseButtonDown(0) && Time.timeScale != 0f || gameController.playerScript.controllerInteract && Time.timeScale != 0f))
             {
                 RaycastHit hit;
-                if(Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out hit) && hit.transform.tag == "PartyHat" & Vector3.Distance(player.position, transform.position) <= 8)
+                if(Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out hit) && hit.transform == transform && hit.transform.tag == "PartyHat" & Vector3.Distance(player.position, transform.position) <= 8)
                 {
                     // Without updatePlayerPref the hat still vanishes and counts for the
                     // achievement, but stays unfound in saved data and shows again on the next
@@ -81,7 +81,7 @@ public class PartyHat : MonoBehaviour
         {
             RaycastHit hit;
             // On mobile the player's isInteracting flag replaces click and controller input.
-            if(gameController.playerScript.isInteracting && Time.timeScale != 0f && Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out hit) && hit.transform.tag == "PartyHat" & Vector3.Distance(player.position, transform.position) <= 8)
+            if(gameController.playerScript.isInteracting && Time.timeScale != 0f && Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out hit) && hit.transform == transform && hit.transform.tag == "PartyHat" & Vector3.Distance(player.position, transform.position) <= 8)
                 {
                     if(updatePlayerPref)
                     {

@@ -115,7 +115,12 @@ namespace Game.Tests
         public void ANotebookOpensTheQuizWithTimeFrozenAndClosesAfterThreeAnswers()
         {
             using var play = AtSchool();
-            play.Run("turn 45", "click", "wait 0.1");
+            // Aimed at notebook 2 from beside notebook 1, a click collects neither.
+            Assert.Contains("aiming at Notebook2", play.Run("turn 7.5", "wait 0.1", "look"));
+            play.Run("click", "wait 0.1");
+            Assert.Contains("NotebookText: 0/7 Notebooks", play.Run("look"));
+            Assert.Null(Object.FindObjectOfType<MathGame>());
+            play.Run("turn 37.5", "click", "wait 0.1");
             Assert.Contains("NotebookText: 1/7 Notebooks", play.Run("look"));
             Assert.Equal(0f, Time.timeScale);
             Answer(play, true);
@@ -189,6 +194,12 @@ namespace Game.Tests
             Assert.Equal("Drink", Player.guiltType);
             Assert.Contains("[sound] ringClip", printed);
             Assert.Equal(new[] { 0, 0, 0, 0, 0 }, Gc.item);
+
+            // Halfway between the dollar and the lock both are within reach: a click takes the one aimed at.
+            Assert.Contains("aiming at Item_Swinging_Door_Lock", play.Run("hold D 1.5", "turn 16", "wait 0.1", "look"));
+            play.Run("click");
+            Assert.Equal(new[] { 4, 0, 0, 0, 0 }, Gc.item);
+            Assert.True(Active("Item_Handy_Dollar"));
         }
 
         [Fact]
@@ -311,9 +322,12 @@ namespace Game.Tests
             Assert.Contains("[url] https://gamejolt.com", play.Run("click"));
             MathMachine machine = Gc.mathMachines[0];
             Assert.False(machine.associatedNotebook.activeSelf);
-            play.Run("turn -90", "hold A 2.6", "hold D " + (0.4f * machine.solution).ToString(System.Globalization.CultureInfo.InvariantCulture), "wait 0.1");
+            // A step nearer the balloons, the ones beside the aimed one are within reach too.
+            play.Run("turn -90", "hold A 2.6", "hold D " + (0.4f * machine.solution).ToString(System.Globalization.CultureInfo.InvariantCulture), "hold W 0.1", "wait 0.1");
             Assert.Contains("aiming at MathMachineABalloon" + machine.solution, play.Run("look"));
-            Assert.Contains("[sound] correct on", play.Run("click"));
+            string printed = play.Run("click");
+            Assert.Contains("[sound] correct on", printed);
+            Assert.DoesNotContain("[sound] incorrect", printed);
             Assert.True(machine.associatedNotebook.activeSelf);
             Assert.Contains("MathMachineADisplay3: " + machine.solution, play.Run("look"));
         }
