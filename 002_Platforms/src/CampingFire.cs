@@ -23,7 +23,7 @@ public class CampingFire : MonoBehaviour
         {
             if (Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out RaycastHit raycastHit))
             {
-                if (raycastHit.transform.tag == "Campfire" & Vector3.Distance(campingMan.playerTransform.position, gameObject.transform.position) <= 11f & !problemAnswered & campingMan.pickedUpFirewood)
+                if (raycastHit.transform == transform && raycastHit.transform.tag == "Campfire" & Vector3.Distance(campingMan.playerTransform.position, gameObject.transform.position) <= 11f & !problemAnswered & campingMan.pickedUpFirewood)
                 {
                     CheckAnswer(campingMan.firewoodValue);
                 }

@@ -18,7 +18,7 @@ public class CampingFirewood : MonoBehaviour
         {
             if (Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out RaycastHit raycastHit))
             {
-                if (raycastHit.transform.name.Contains("Firewood") & Vector3.Distance(campingMan.playerTransform.position, gameObject.transform.position) <= 6f && !campingMan.pickedUpFirewood)
+                if (raycastHit.transform == transform && raycastHit.transform.name.Contains("Firewood") & Vector3.Distance(campingMan.playerTransform.position, gameObject.transform.position) <= 6f && !campingMan.pickedUpFirewood)
                 {
                     raycastHit.transform.gameObject.SetActive(false);
                     campingMan.PickupFirewood(firewoodValue);

@@ -72,6 +72,11 @@ namespace Game.Tests
             Enter(play, "Camping");
             CampingFire fire = Camping.campfires[0];
             Assert.Contains("Fire0Problem: " + fire.fireProblemText.text, play.Run("look"));
+            // From the start log 0 is within reach and log 1 is not: aimed at log 1, a click picks up neither.
+            Assert.Contains("aiming at Firewood0_1", play.Run("turn 67.5", "wait 0.1", "look"));
+            play.Run("click", "turn -67.5", "wait 0.1");
+            Assert.False(Camping.pickedUpFirewood);
+            Assert.True(Active("Firewood0_1"));
             Assert.Contains("[sound] fireFed", FeedLog(play, fire.solution));
             int score = Camping.currentScore;
             Assert.True(score > 0);
