@@ -67,8 +67,8 @@ public class MazetasticNotebook : MonoBehaviour
             }
 
             mazetasticMan.CollectNotebook();
+            mazetasticMan.notebookDistances.RemoveAt(mazetasticMan.notebooks.IndexOf(this));
             mazetasticMan.notebooks.Remove(this);
-            mazetasticMan.notebookDistances.Remove(playerDistance);
 
             this.gameObject.SetActive(false);
         }

@@ -80,6 +80,7 @@ namespace Game.Tests
                 var nearest = Maze.notebooks.OrderBy(n => n.playerDistance).First();
                 printed += Mazes.WalkTo(play, Maze.mazeGen, Player.transform, Mazes.Cell(nearest.transform.position));
                 if (left > 0) Assert.Contains("NotebooksLeftText: " + left + " Notebook" + (left == 1 ? "" : "s") + " Left", play.Run("look"));
+                Assert.Equal(Maze.notebooks.Count, Maze.notebookDistances.Count);
             }
             Assert.Contains("[sound] mazeComplete", printed);
             Assert.Contains("NotebooksLeftText: Got All 3 Notebooks!", play.Run("look"));
