@@ -174,9 +174,9 @@ namespace RalviNor
                     keepCeiling = true;
                     // These draws use whatever Random state exists at call time, because mazeSeed
                     // is only applied later, in GenerateMaze.
-                    mazeFloor = schoolFloorMats[Random.Range(0, schoolFloorMats.Length - 1)];
-                    mazeWall = schoolWallMats[Random.Range(0, schoolWallMats.Length - 1)];
-                    mazeCeiling = schoolCeilingMats[Random.Range(0, schoolCeilingMats.Length - 1)];
+                    mazeFloor = schoolFloorMats[Random.Range(0, schoolFloorMats.Length)];
+                    mazeWall = schoolWallMats[Random.Range(0, schoolWallMats.Length)];
+                    mazeCeiling = schoolCeilingMats[Random.Range(0, schoolCeilingMats.Length)];
                     break;
 
                 case MazeType.Outside:
@@ -610,7 +610,7 @@ namespace RalviNor
             if (tag != null)
                 objectTransform.tag = tag;
 
-            while (rmc.containsFlag || rmc.containsSign || rmc.gridPosition == new Vector3(playerTransform.position.x, rmc.gridPosition.y, playerTransform.position.z))
+            while (rmc.containsFlag || rmc.containsSign || rmc.gridPosition == new Vector3(Mathf.Round(playerTransform.position.x / 10f) * 10f, rmc.gridPosition.y, Mathf.Round(playerTransform.position.z / 10f) * 10f))
             {
                 rmc = GetRandomMazeCell();
 
