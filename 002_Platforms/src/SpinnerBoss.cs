@@ -67,7 +67,7 @@ public class SpinnerBoss : MonoBehaviour
 		dialogueBox.SetActive(false);
 		Time.timeScale = 1f;
 		spinnerBossAudio[0].loop = false;
-		StartCoroutine(SpinnerBossMusic());
+		musicCoroutine = StartCoroutine(SpinnerBossMusic());
 		if (Application.isMobilePlatform)
 		{
 			playerBossfight.mobileHud.SetActive(true);
@@ -90,7 +90,7 @@ public class SpinnerBoss : MonoBehaviour
 				}
 				spinnerBossAudio[0].Stop();
 				StopCoroutine(SpinnerBossMusic());
-				StartCoroutine(SpinnerBossMusic());
+				musicCoroutine = StartCoroutine(SpinnerBossMusic());
 			}
 			else if (randomBossMusic == 1)
 			{
@@ -101,7 +101,7 @@ public class SpinnerBoss : MonoBehaviour
 				}
 				spinnerBossAudio[0].Stop();
 				StopCoroutine(SpinnerBossMusic());
-				StartCoroutine(SpinnerBossMusic());
+				musicCoroutine = StartCoroutine(SpinnerBossMusic());
 			}
 			else if (randomBossMusic == 2)
 			{
@@ -112,7 +112,7 @@ public class SpinnerBoss : MonoBehaviour
 				}
 				spinnerBossAudio[0].Stop();
 				StopCoroutine(SpinnerBossMusic());
-				StartCoroutine(SpinnerBossMusic());
+				musicCoroutine = StartCoroutine(SpinnerBossMusic());
 			}
 			else if (randomBossMusic == 3)
 			{
@@ -123,7 +123,7 @@ public class SpinnerBoss : MonoBehaviour
 				}
 				spinnerBossAudio[0].Stop();
 				StopCoroutine(SpinnerBossMusic());
-				StartCoroutine(SpinnerBossMusic());
+				musicCoroutine = StartCoroutine(SpinnerBossMusic());
 			}
 			else if (randomBossMusic >= 4)
 			{
@@ -134,7 +134,7 @@ public class SpinnerBoss : MonoBehaviour
 				}
 				spinnerBossAudio[0].Stop();
 				StopCoroutine(SpinnerBossMusic());
-				StartCoroutine(SpinnerBossMusic());
+				musicCoroutine = StartCoroutine(SpinnerBossMusic());
 			}
 		}
 		else
@@ -265,7 +265,7 @@ public class SpinnerBoss : MonoBehaviour
 		spinnerBossAudio[0].pitch = 1f;
 		sbHealthBar.value = 0f;
 		healthText.text = "0";
-		StopCoroutine(SpinnerBossMusic());
+		StopCoroutine(musicCoroutine);
 		spinnerBossAudio[0].Stop();
 		spinnerBossAudio[0].PlayOneShot(spinnerBossClips[5]);
 		yield return new WaitForSeconds(6f);
@@ -400,4 +400,6 @@ public class SpinnerBoss : MonoBehaviour
 	public Color[] phaseLighting;
 
 	private int randomBossMusic;
+
+	private Coroutine musicCoroutine;
 }

@@ -73,6 +73,7 @@ namespace Game.Tests
             Boss.health = 2;
             printed = play.Run("holdclick 1 3", "wait 6");
             Assert.Contains("[gamejolt] trophy 162582", printed);
+            Assert.Equal(1, Count(printed, "[sound] bossDefeated"));
             Assert.Contains("WinScreen: You beat the Spinner Boss!", play.Run("look"));
             Assert.Equal(0f, Time.timeScale);
         }
