@@ -334,11 +334,11 @@ public class CampingManager : MonoBehaviour
         pickedUpFirewood = false;
         firewoodImage.SetActive(false);
         yield return new WaitForSeconds(campingAudioClips[praisenum].length + 1f);
+        started = true;
         if(firesLeft <= 0)
         {
             IncreaseRound();
         }
-        started = true;
         StopCoroutine(CorrectAnswer());
         yield break;
     }
