@@ -348,7 +348,7 @@ public class MathGame : MonoBehaviour
             {
                 if (!gameController.spoopMode)
                 {
-                    int praise = UnityEngine.Random.Range(0, baldiMathPraises.Length - 1);
+                    int praise = UnityEngine.Random.Range(0, baldiMathPraises.Length);
                     QueueAudio(baldiMathPraises[praise]);
                 }
                 StartCoroutine(ProblemTwo());
@@ -357,7 +357,7 @@ public class MathGame : MonoBehaviour
             {
                 if (!gameController.spoopMode)
                 {
-                    int praise = UnityEngine.Random.Range(0, baldiMathPraises.Length - 1);
+                    int praise = UnityEngine.Random.Range(0, baldiMathPraises.Length);
                     QueueAudio(baldiMathPraises[praise]);
                 }
                 StartCoroutine(ProblemThree());
@@ -370,7 +370,7 @@ public class MathGame : MonoBehaviour
                 {
                     if (!gameController.spoopMode)
                     {
-                        int praise = UnityEngine.Random.Range(0, baldiMathPraises.Length - 1);
+                        int praise = UnityEngine.Random.Range(0, baldiMathPraises.Length);
                         QueueAudio(baldiMathPraises[praise]);
                     }
                     answerInput.interactable = false;

@@ -89,7 +89,7 @@ public class MathMachine : MonoBehaviour
                 tutorBaldi.StartCoroutine(tutorBaldi.TriggerAnimation("TutorBaldiHappy"));
                 tutorBaldi.tutorAudio.Stop();
                 // Praise clips start at index 3 in the clip table.
-                int randomPraise = UnityEngine.Random.Range(3, mmAudioClips.Length - 1);
+                int randomPraise = UnityEngine.Random.Range(3, mmAudioClips.Length);
                 tutorBaldi.PlayAudio(mmAudioClips[randomPraise]);
             }
             problemTexts[3].text = solution.ToString();
