@@ -2457,7 +2457,7 @@ public class GameController : MonoBehaviour{
     {
         if (cakesActivated == false)
         {
-			for(int i = 0; i < cafeteriaCakes.Length -1; i++)
+			for(int i = 0; i < cafeteriaCakes.Length; i++)
             {
 				cafeteriaCakes[i].SetActive(true);
 			}
