@@ -94,7 +94,7 @@ public class GottaSweep : MonoBehaviour
         else
         {
             // Go home when wanders is equal to or higher than wanderAmount
-            if (wanders >= wanderAmount)
+            if (wanders >= wanderAmount && agent.velocity.magnitude <= 0.1 && coolDown <= 0)
             {
                 GoHome();
             }
