@@ -81,8 +81,8 @@ public class GottaSweep : MonoBehaviour
 
     /// <summary>
     /// Example: with wanderAmount 5, Update makes the first Wander call (wanders 1), and this
-    /// method adds four more as the agent stops at each target. At 5 it calls GoHome, which resets
-    /// wanders to 0, so GoHome runs once per sweep.
+    /// method adds four more as the agent stops at each target. At 5, once the agent stops at that
+    /// last target, it calls GoHome, which resets wanders to 0, so GoHome runs once per sweep.
     /// </summary>
     private void FixedUpdate()
     {
