@@ -10,7 +10,7 @@ namespace Platforms.Windows
     {
         public struct POINT { public int X, Y; }
 
-        public const int WindowLeft = 320, WindowTop = 60;
+        const int WindowLeft = 320, WindowTop = 60;
 
         public static bool GetCursorPos(out POINT point)
         {
