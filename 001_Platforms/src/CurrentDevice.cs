@@ -12,10 +12,7 @@ namespace Platforms
 		/// </summary>
 		public static PFPlatform currentPlatform {
 			get {
-				PFPlatform currentPlatform_ = PFPlatform.Windows;
-				currentPlatform_ = CheckDevice(false);
-
-				return currentPlatform_;
+				return CheckDevice(false);
 			}
 		}
 
