@@ -114,8 +114,7 @@ namespace Platforms
 				if (joystickNames.Length < (playerIndex + 1))
 					return string.Empty;
 				
-				var joystickName = joystickNames [playerIndex];
-				return joystickName;
+				return joystickNames [playerIndex];
 			}
 		}
 
