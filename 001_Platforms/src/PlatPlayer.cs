@@ -68,9 +68,9 @@ namespace Platforms
                 int ran = Mathf.RoundToInt(UnityEngine.Random.Range(0f, 1f));
                 if (ran == 0)
                 {
-                    result += (Mathf.RoundToInt((float)UnityEngine.Random.Range(0f, 1f)) == 0
-                        ? letters[(int)Mathf.RoundToInt(UnityEngine.Random.Range(0f, letters.Length - 1))].ToLower()
-                        : letters[(int)Mathf.RoundToInt(UnityEngine.Random.Range(0f, letters.Length - 1))].ToUpper());
+                    result += (Mathf.RoundToInt(UnityEngine.Random.Range(0f, 1f)) == 0
+                        ? letters[Mathf.RoundToInt(UnityEngine.Random.Range(0f, letters.Length - 1))].ToLower()
+                        : letters[Mathf.RoundToInt(UnityEngine.Random.Range(0f, letters.Length - 1))].ToUpper());
                 }
                 else
                 {
