@@ -75,7 +75,7 @@ namespace Platforms
             }
 
             GameObject Config = Resources.Load<GameObject>("Keybind Prefab");
-            Config = (GameObject)Instantiate(Config);
+            Config = Instantiate(Config);
             Config.name = "Platforms Configuration Manager";
             Config.transform.SetParent(transform);
 
