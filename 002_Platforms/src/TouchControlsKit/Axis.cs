@@ -19,7 +19,7 @@ namespace TouchControlsKit
 
         public void SetValue(float value)
         {
-            this.value = enabled ? (float)Math.Round((double)value, 3) : 0F;
+            this.value = enabled ? (float)Math.Round(value, 3) : 0F;
         }
     }
 }
