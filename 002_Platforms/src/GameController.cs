@@ -1982,21 +1982,21 @@ public class GameController : MonoBehaviour{
 	{
 		float time = 25f;
 		float height = 835f;
-		Vector3 vector3;
+		Vector3 bootsPosition;
 		bootsTransform.gameObject.SetActive(true);
 		wearingBoots = true;
 		while (height > -650)
 		{
 			height = height - (350 * Time.deltaTime);
 			time -= Time.deltaTime;
-			vector3 = bootsTransform.localPosition;
-			vector3.y = height;
-			bootsTransform.localPosition = vector3;
+			bootsPosition = bootsTransform.localPosition;
+			bootsPosition.y = height;
+			bootsTransform.localPosition = bootsPosition;
 			yield return null;
 		}
-        vector3 = bootsTransform.localPosition;
-        vector3.y = -650;
-		bootsTransform.localPosition = vector3;
+        bootsPosition = bootsTransform.localPosition;
+        bootsPosition.y = -650;
+		bootsTransform.localPosition = bootsPosition;
 		bootsTransform.gameObject.SetActive(false);
 		while (time > 0)
 		{
@@ -2008,14 +2008,14 @@ public class GameController : MonoBehaviour{
 		while (height <835)
 		{
 			height = height + (350 * Time.deltaTime);
-			vector3 = bootsTransform.localPosition;
-			vector3.y = height;
-			bootsTransform.localPosition = vector3;
+			bootsPosition = bootsTransform.localPosition;
+			bootsPosition.y = height;
+			bootsTransform.localPosition = bootsPosition;
 			yield return null;
 		}
-		vector3 = bootsTransform.localPosition;
-		vector3.y = 835;
-		bootsTransform.localPosition = vector3;
+		bootsPosition = bootsTransform.localPosition;
+		bootsPosition.y = 835;
+		bootsTransform.localPosition = bootsPosition;
 		bootsTransform.gameObject.SetActive(false);
 		StopCoroutine(BootsAnimation());
 	}
