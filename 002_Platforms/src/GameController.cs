@@ -820,8 +820,8 @@ public class GameController : MonoBehaviour{
                 {
 					// The Endless best is saved only when this run beats it, but the score is
 					// submitted to the leaderboard either way.
-					int thing = playerDataMan.playerData.endlessNotebooks;
-					if(currentNotebooks > thing)
+					int savedBest = playerDataMan.playerData.endlessNotebooks;
+					if(currentNotebooks > savedBest)
                     {
 						playerDataMan.playerData.endlessNotebooks = currentNotebooks;
 						playerDataMan.SavePlayerData();
