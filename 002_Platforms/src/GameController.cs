@@ -1449,25 +1449,25 @@ public class GameController : MonoBehaviour{
 	/// Sets the slot from a UI button index. In genuine mode indices 0 and 1 become 2 and 3; other
 	/// values are used as given.
 	/// </summary>
-	public void SelectSlot(int num){
+	public void SelectSlot(int slot){
 		if(inGenuineMode == false)
         {
-			itemSelected = num;
+			itemSelected = slot;
 			itemSelect.anchoredPosition = new Vector3(itemSelectOffset[itemSelected], -12.5f, 0);
 
 			UpdateItemNameAndModel();
 		}
         else
         {
-            if(num == 0)
+            if(slot == 0)
             {
-				num = 2;
+				slot = 2;
             }
-			else if(num == 1)
+			else if(slot == 1)
             {
-				num = 3;
+				slot = 3;
             }
-			itemSelected = num;
+			itemSelected = slot;
 			itemSelect.anchoredPosition = new Vector3(itemSelectOffset[itemSelected], -12.5f, 0);
 
 			UpdateItemNameAndModel();
@@ -1606,10 +1606,10 @@ public class GameController : MonoBehaviour{
 	/// <summary>
 	/// Empties a slot by index, unlike ResetItem, which always empties the selected slot.
 	/// </summary>
-	public void LoseItem(int id){
+	public void LoseItem(int slot){
 
-		item[id] = 0;
-		itemSlot[id].texture = itemTextures[0];
+		item[slot] = 0;
+		itemSlot[slot].texture = itemTextures[0];
 		UpdateItemNameAndModel();
 	}
 
