@@ -1768,12 +1768,12 @@ public class GameController : MonoBehaviour{
 					{
 						// Rounding a float drawn from 1 to 11 gives ids 1–11, with 1 and 11 half
 						// as likely as the rest.
-						int rng = Mathf.RoundToInt(UnityEngine.Random.Range(1f, 11f));
+						int randomItemId = Mathf.RoundToInt(UnityEngine.Random.Range(1f, 11f));
 						if (playerDataMan.playerData.playingAsHacker == false)
 						{
 							ResetItem();
 						}
-						CollectItem(rng);
+						CollectItem(randomItemId);
 
 						script.OutOfStock();
 					}
