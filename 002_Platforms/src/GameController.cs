@@ -1136,30 +1136,30 @@ public class GameController : MonoBehaviour{
 	public void ToggleRandomEvents()
     {
 		
-		bool val = false;
+		bool active = false;
 
 		// Random events run in every mode except Portal Chaos and Student Race.
 		if(mode != "Portal Chaos" && mode != "Student Race")
         {
-			val = true;
+			active = true;
         }
 
-		randomEventsObj.SetActive(val);
+		randomEventsObj.SetActive(active);
 
 
     }
 
 	public void TogglePortalController()
     {
-		bool val = false;
+		bool active = false;
 
 		// The portal controller runs only in Portal Chaos, the mode that has no random events.
 		if (mode == "Portal Chaos")
 		{
-			val = true;
+			active = true;
 		}
 
-		portalController.SetActive(val);
+		portalController.SetActive(active);
 	}
 
 	public void ActivateFinaleMode(){
