@@ -376,16 +376,16 @@ public class MathGame : MonoBehaviour
                     answerInput.interactable = false;
                     answerInput.text = string.Empty;
                     // Integer Range(0, 3) picks one of three closing messages with equal chance.
-                    int questionCheck = UnityEngine.Random.Range(0, 3);
-                    if (questionCheck == 0)
+                    int closingMessage = UnityEngine.Random.Range(0, 3);
+                    if (closingMessage == 0)
                     {
                         currentProblemText.text = "Good Job!";
                     }
-                    if (questionCheck == 1)
+                    if (closingMessage == 1)
                     {
                         currentProblemText.text = "Have You Tried\n Entering 99 Yet?";
                     }
-                    if (questionCheck >= 2)
+                    if (closingMessage >= 2)
                     {
                         currentProblemText.text = "Great Work Player!";
                     }
@@ -400,16 +400,16 @@ public class MathGame : MonoBehaviour
                     {
                         currentProblemText.color = Color.red;
                     }
-                    int questionCheck = UnityEngine.Random.Range(0, 3);
-                    if (questionCheck == 0)
+                    int closingMessage = UnityEngine.Random.Range(0, 3);
+                    if (closingMessage == 0)
                     {
                         currentProblemText.text = "I'm Getting Angry...";
                     }
-                    if (questionCheck == 1)
+                    if (closingMessage == 1)
                     {
                         currentProblemText.text = "Why Have You Failed???";
                     }
-                    if (questionCheck >= 2)
+                    if (closingMessage >= 2)
                     {
                         currentProblemText.text = "Wrong Answers Make\n Me Faster...";
                     }
@@ -456,16 +456,16 @@ public class MathGame : MonoBehaviour
                 {
                     currentProblemText.color = Color.red;
                 }
-                int questionCheck = UnityEngine.Random.Range(0, 3);
-                if (questionCheck == 0)
+                int closingMessage = UnityEngine.Random.Range(0, 3);
+                if (closingMessage == 0)
                 {
                     currentProblemText.text = "I'm Getting Angry...";
                 }
-                if (questionCheck == 1)
+                if (closingMessage == 1)
                 {
                     currentProblemText.text = "Why Have You Failed???";
                 }
-                if (questionCheck >= 2)
+                if (closingMessage >= 2)
                 {
                     currentProblemText.text = "Wrong Answers Make\n Me Faster...";
                 }
