@@ -21,8 +21,8 @@ public class BsodaSpray : MonoBehaviour
     {
         bsodaRb.velocity = transform.forward * moveSpeed;
         lifeSpan -= Time.deltaTime;
-        if ((double) lifeSpan > 0.0)
+        if (lifeSpan > 0f)
             return;
-        Object.Destroy((Object) gameObject, 0.0f);
+        Object.Destroy(gameObject, 0.0f);
     }
 }
