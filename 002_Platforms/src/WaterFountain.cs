@@ -21,7 +21,7 @@ public class WaterFountain : MonoBehaviour
 			playerScript.currentStamina = playerScript.maxStamina;
 
 		//If on mobile, you press the action button to heal
-		else if (Application.isMobilePlatform && playerScript.isInteracting && Time.timeScale != 0 && Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out RaycastHit b) && b.transform == transform && b.transform.tag == "Drinking Fountain" && (Vector3.Distance(player.position, transform.position) <= distance) && playerScript.currentStamina < playerScript.maxStamina)
+		else if (Application.isMobilePlatform && playerScript.isInteracting && Time.timeScale != 0 && Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out RaycastHit mobileHit) && mobileHit.transform == transform && mobileHit.transform.tag == "Drinking Fountain" && (Vector3.Distance(player.position, transform.position) <= distance) && playerScript.currentStamina < playerScript.maxStamina)
 			playerScript.currentStamina = playerScript.maxStamina;
 	}
 }
