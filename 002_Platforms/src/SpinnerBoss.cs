@@ -324,12 +324,12 @@ public class SpinnerBoss : MonoBehaviour
 
 	public void MoveAround()
 	{
-		int num;
+		int lastLocId;
 		if (currentPhase < 3)
 		{
-			num = 3;
+			lastLocId = 3;
 			moveLocId++;
-			if (moveLocId > num)
+			if (moveLocId > lastLocId)
 			{
 				moveLocId = 0;
 			}
@@ -338,9 +338,9 @@ public class SpinnerBoss : MonoBehaviour
 			moveCooldown = 0.2f;
 			return;
 		}
-		num = 8;
+		lastLocId = 8;
 		moveLocId++;
-		if (moveLocId > num)
+		if (moveLocId > lastLocId)
 		{
 			moveLocId = 4;
 		}
