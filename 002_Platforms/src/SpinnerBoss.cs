@@ -291,11 +291,11 @@ public class SpinnerBoss : MonoBehaviour
 
 	public void ShootASpinner()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(spinnerProj, transform.position, playerBossfight.cameraTransform.rotation);
-		gameObject.GetComponent<BossfightProjectile>().playerBossfight = playerBossfight;
-		gameObject.GetComponent<BossfightProjectile>().spinnerBoss = this;
-		gameObject.GetComponent<BossfightProjectile>().isSbProjectile = true;
-		gameObject.transform.LookAt(playerBossfight.cameraTransform.position);
+		GameObject projectile = UnityEngine.Object.Instantiate<GameObject>(spinnerProj, transform.position, playerBossfight.cameraTransform.rotation);
+		projectile.GetComponent<BossfightProjectile>().playerBossfight = playerBossfight;
+		projectile.GetComponent<BossfightProjectile>().spinnerBoss = this;
+		projectile.GetComponent<BossfightProjectile>().isSbProjectile = true;
+		projectile.transform.LookAt(playerBossfight.cameraTransform.position);
 		if (currentPhase == 1)
 		{
 			shootCooldown = 5f;

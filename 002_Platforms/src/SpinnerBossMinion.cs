@@ -100,11 +100,11 @@ public class SpinnerBossMinion : MonoBehaviour
 
 	public void ShootSpinner()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(sbmProjectile, base.transform.position, playerBossfight.cameraTransform.rotation);
-		gameObject.GetComponent<BossfightProjectile>().playerBossfight = playerBossfight;
-		gameObject.GetComponent<BossfightProjectile>().spinnerBoss = spinnerBoss;
-		gameObject.GetComponent<BossfightProjectile>().isSbProjectile = true;
-		gameObject.transform.LookAt(playerBossfight.cameraTransform.position);
+		GameObject projectile = UnityEngine.Object.Instantiate<GameObject>(sbmProjectile, base.transform.position, playerBossfight.cameraTransform.rotation);
+		projectile.GetComponent<BossfightProjectile>().playerBossfight = playerBossfight;
+		projectile.GetComponent<BossfightProjectile>().spinnerBoss = spinnerBoss;
+		projectile.GetComponent<BossfightProjectile>().isSbProjectile = true;
+		projectile.transform.LookAt(playerBossfight.cameraTransform.position);
 		shootCooldown = UnityEngine.Random.Range(3.5f, 5f);
 	}
 
