@@ -323,10 +323,10 @@ public class PlayerBossfight : MonoBehaviour
     {
         if (canShoot)
         {
-            GameObject bs = Instantiate(playerProj, transform.position, cameraTransform.rotation);
-            bs.GetComponent<BossfightProjectile>().playerBossfight = this;
-            bs.GetComponent<BossfightProjectile>().spinnerBoss = this.spinnerBoss;
-            bs.GetComponent<BossfightProjectile>().isSbProjectile = false;
+            GameObject projectile = Instantiate(playerProj, transform.position, cameraTransform.rotation);
+            projectile.GetComponent<BossfightProjectile>().playerBossfight = this;
+            projectile.GetComponent<BossfightProjectile>().spinnerBoss = this.spinnerBoss;
+            projectile.GetComponent<BossfightProjectile>().isSbProjectile = false;
             shootCooldown = coolDown;
         }
     }
