@@ -147,7 +147,7 @@ public class SpinnerBoss : MonoBehaviour
 
 	public void TakeDamage()
 	{
-		health -= Mathf.RoundToInt(1f);
+		health -= 1f;
 		sbHealthBar.value = health;
 		healthText.text = Mathf.RoundToInt(health).ToString();
 		if (health == 80f) //Phase 2
