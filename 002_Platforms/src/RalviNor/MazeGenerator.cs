@@ -264,16 +264,16 @@ namespace RalviNor
             mazeCells = new MazeCell[_size, _size];
 
             //This is a terrible way to do this but SetParent isn't working as it should be so we make an empty primitive, destroy all the components and use its transform information instead!
-            GameObject tempTransform = GameObject.CreatePrimitive(PrimitiveType.Cube);
+            GameObject mazeObject = GameObject.CreatePrimitive(PrimitiveType.Cube);
             // Removing the collider, renderer and mesh at once leaves a bare Transform. It becomes
             // the parent of every cell and of each flag or sign, and it is named after the seed,
             // for example "Maze 12345".
-            DestroyImmediate(tempTransform.GetComponent<Collider>());
-            DestroyImmediate(tempTransform.GetComponent<MeshRenderer>());
-            DestroyImmediate(tempTransform.GetComponent<MeshFilter>());
-            tempTransform.name = "Maze " + mazeSeed.ToString();
+            DestroyImmediate(mazeObject.GetComponent<Collider>());
+            DestroyImmediate(mazeObject.GetComponent<MeshRenderer>());
+            DestroyImmediate(mazeObject.GetComponent<MeshFilter>());
+            mazeObject.name = "Maze " + mazeSeed.ToString();
 
-            Transform mazeParent = tempTransform.transform;
+            Transform mazeParent = mazeObject.transform;
 
             mazeParent.parent = mParent;
 
