@@ -380,14 +380,14 @@ namespace RalviNor
                 {
                     bool foundNewCell = false;
 
-                    for (int row2 = 0; row2 < _size && foundNewCell == false; row2++)
+                    for (int huntRow = 0; huntRow < _size && foundNewCell == false; huntRow++)
                     {
-                        for (int column2 = 0; column2 < _size; column2++)
+                        for (int huntColumn = 0; huntColumn < _size; huntColumn++)
                         {
-                            if (mazeCells[row2, column2].visited == false && CellNeighboursVisited(row2, column2) == true)
+                            if (mazeCells[huntRow, huntColumn].visited == false && CellNeighboursVisited(huntRow, huntColumn) == true)
                             {
-                                row = row2;
-                                column = column2;
+                                row = huntRow;
+                                column = huntColumn;
 
                                 bool hasMadeNewPath = false;
 
@@ -442,27 +442,27 @@ namespace RalviNor
 
                 // If the chosen direction leads off the grid or to a visited cell, row and column
                 // stay unchanged and the next pass draws again.
-                int direction2 = Random.Range(0, 4);
+                int walkDirection = Random.Range(0, 4);
 
-                if (direction2 == 0 && CellAvailable(row, column + 1) == true)
+                if (walkDirection == 0 && CellAvailable(row, column + 1) == true)
                 {
                     mazeCells[row, column].DestroyWall(0);
                     mazeCells[row, column + 1].DestroyWall(2);
                     column++;
                 }
-                else if (direction2 == 1 && CellAvailable(row + 1, column) == true)
+                else if (walkDirection == 1 && CellAvailable(row + 1, column) == true)
                 {
                     mazeCells[row, column].DestroyWall(1);
                     mazeCells[row + 1, column].DestroyWall(3);
                     row++;
                 }
-                else if (direction2 == 2 && CellAvailable(row, column - 1) == true)
+                else if (walkDirection == 2 && CellAvailable(row, column - 1) == true)
                 {
                     mazeCells[row, column].DestroyWall(2);
                     mazeCells[row, column - 1].DestroyWall(0);
                     column--;
                 }
-                else if (direction2 == 3 && CellAvailable(row - 1, column) == true)
+                else if (walkDirection == 3 && CellAvailable(row - 1, column) == true)
                 {
                     mazeCells[row, column].DestroyWall(3);
                     mazeCells[row - 1, column].DestroyWall(1);
