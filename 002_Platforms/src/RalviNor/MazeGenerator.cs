@@ -286,7 +286,7 @@ namespace RalviNor
                     // Cells are spaced 10 units apart, so cell [3, 7] sits at (30, 0, 70). Later
                     // code detects the player's tile by comparing gridPosition with the player's x
                     // and z.
-                    mazeCells[x, z].gridPosition = new Vector3(10 * x, 0, 10 * z);
+                    mazeCells[x, z].gridPosition = new Vector3(MazeCell.cellSize * x, 0, MazeCell.cellSize * z);
                     mazeCells[x, z].parent = mazeParent;
 
                     mazeCells[x, z].InitializeCell();
@@ -610,7 +610,7 @@ namespace RalviNor
             if (tag != null)
                 objectTransform.tag = tag;
 
-            while (rmc.containsFlag || rmc.containsSign || rmc.gridPosition == new Vector3(Mathf.Round(playerTransform.position.x / 10f) * 10f, rmc.gridPosition.y, Mathf.Round(playerTransform.position.z / 10f) * 10f))
+            while (rmc.containsFlag || rmc.containsSign || rmc.gridPosition == new Vector3(Mathf.Round(playerTransform.position.x / MazeCell.cellSize) * MazeCell.cellSize, rmc.gridPosition.y, Mathf.Round(playerTransform.position.z / MazeCell.cellSize) * MazeCell.cellSize))
             {
                 rmc = GetRandomMazeCell();
 
