@@ -27,11 +27,11 @@ public class FarmingJoe : MonoBehaviour
 
     public void GetWanderPoints()
     {
-        foreach (Transform go in GameObject.Find("Environment").GetComponentsInChildren<Transform>())
+        foreach (Transform child in GameObject.Find("Environment").GetComponentsInChildren<Transform>())
         {
-            if (go.name.StartsWith("WanderPoint"))
+            if (child.name.StartsWith("WanderPoint"))
             {
-                wanderPoints.Add(go);
+                wanderPoints.Add(child);
             }
         }
     }

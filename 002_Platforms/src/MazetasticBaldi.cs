@@ -46,13 +46,13 @@
 
         public void GetWanderPoints()
         {
-            Transform[] list = GameObject.Find("Environment").GetComponentsInChildren<Transform>();
+            Transform[] children = GameObject.Find("Environment").GetComponentsInChildren<Transform>();
             
-            foreach (Transform i in list)
+            foreach (Transform child in children)
             {
-                if (i.name.StartsWith("WanderPoint"))
+                if (child.name.StartsWith("WanderPoint"))
                 {
-                    wanderPoints.Add(i);
+                    wanderPoints.Add(child);
                 }
             }
         }
