@@ -46,7 +46,7 @@ public class MazetasticManager : MonoBehaviour
     public AudioClip gameOverClip;
     public AudioClip mazeCompleteClip;
     public AudioClip zestyBarEatClip;
-    bool gameOverSound;
+    bool gameOverSoundPlayed;
     public float gameOverDelay;
 
     public PlayerCamera playerCam;
@@ -222,14 +222,14 @@ public class MazetasticManager : MonoBehaviour
             player.playerHud.SetActive(false);
             mobileHud.SetActive(false);
 
-            if (!gameOverSound)
+            if (!gameOverSoundPlayed)
             {
                 if (nullMazeActive)
                 {
                     gameOverDelay = 2f;
                 }
 
-                gameOverSound = true;
+                gameOverSoundPlayed = true;
 
                 levelAudio.Stop();
 
