@@ -14,17 +14,17 @@ public class BalloonSpecial : MonoBehaviour
     public void Update()
     {
         TargetPlayer();
-        if ((double) Vector3.Distance(transform.position, playerTransform.position) <= 7.0)
+        if (Vector3.Distance(transform.position, playerTransform.position) <= 7f)
         {
             agent.speed = 0.0f;
         }
-        else if ((double) Vector3.Distance(transform.position, playerTransform.position) > 7.0 && (double) Vector3.Distance(transform.position, playerTransform.position) < 50.0)
+        else if (Vector3.Distance(transform.position, playerTransform.position) > 7f && Vector3.Distance(transform.position, playerTransform.position) < 50f)
         {
             agent.speed = 8f;
         }
         else
         {
-            if ((double) Vector3.Distance(transform.position, playerTransform.position) < 50.0)
+            if (Vector3.Distance(transform.position, playerTransform.position) < 50f)
                 return;
             agent.speed = 40f;
         }

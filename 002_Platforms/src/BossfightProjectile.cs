@@ -89,7 +89,7 @@ public class BossfightProjectile : MonoBehaviour
         lifeSpan -= Time.deltaTime;
         // The projectile is destroyed once lifeSpan reaches zero or as soon as either side is
         // defeated, clearing leftover shots.
-        if ((double) lifeSpan > 0.0 && !spinnerBoss.defeated && !playerBossfight.defeated)
+        if (lifeSpan > 0f && !spinnerBoss.defeated && !playerBossfight.defeated)
             return;
         Object.Destroy((Object) gameObject, 0.0f);
     }

@@ -60,7 +60,7 @@ public class CakeEndingManager : MonoBehaviour
         StartCoroutine(ChangeLighting());
         // Pitch drops 0.04 per second, so going from 1 to 0.1 takes about 22.5 seconds. The music
         // is then clamped at exactly 0.1.
-        while ((double) endingAudio.pitch > 0.10000000149011612)
+        while (endingAudio.pitch > 0.1f)
         {
             endingAudio.pitch -= 0.04f * Time.deltaTime;
             yield return null;

@@ -27,15 +27,15 @@ public class CakeScript : MonoBehaviour
     {
         if (!Application.isMobilePlatform)
         {
-            if (Input.GetMouseButtonDown(0) && (double) Time.timeScale != 0.0)
+            if (Input.GetMouseButtonDown(0) && Time.timeScale != 0f)
             {
                 // The ray is cast through the exact screen centre, where a crosshair would sit,
                 // not through the mouse position.
-                if (!Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3((float) (Screen.width / 2), (float) (Screen.height / 2), 0.0f)), out RaycastHit mouseHit) || mouseHit.transform != transform || !(mouseHit.transform.name == "MiniCake") || (double) Vector3.Distance(playerTransform.position, transform.position) > 10.0)
+                if (!Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0.0f)), out RaycastHit mouseHit) || mouseHit.transform != transform || !(mouseHit.transform.name == "MiniCake") || Vector3.Distance(playerTransform.position, transform.position) > 10f)
                     return;
                 // A bite gives 25 stamina below 300 and only 5 at 300 or more. So at 290 a bite
                 // reaches 315, and the next bite adds 5.
-                if ((double) ps.currentStamina >= 300.0)
+                if (ps.currentStamina >= 300f)
                 {
                     ps.currentStamina += 5f;
                 }
@@ -48,12 +48,12 @@ public class CakeScript : MonoBehaviour
             }
             else
             {
-                if (!ps.controllerInteract || (double) Time.timeScale == 0.0 || eatingCakeWithController || !Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3((float) (Screen.width / 2), (float) (Screen.height / 2), 0.0f)), out RaycastHit controllerHit) || controllerHit.transform != transform || !(controllerHit.transform.name == "MiniCake") || (double) Vector3.Distance(playerTransform.position, transform.position) > 10.0)
+                if (!ps.controllerInteract || Time.timeScale == 0f || eatingCakeWithController || !Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0.0f)), out RaycastHit controllerHit) || controllerHit.transform != transform || !(controllerHit.transform.name == "MiniCake") || Vector3.Distance(playerTransform.position, transform.position) > 10f)
                     return;
                 // The flag, cleared by Invoke after 0.25 seconds, stops one held controller press
                 // from taking a bite every frame.
                 eatingCakeWithController = true;
-                if ((double) ps.currentStamina >= 300.0)
+                if (ps.currentStamina >= 300f)
                 {
                     ps.currentStamina += 5f;
                 }
@@ -70,9 +70,9 @@ public class CakeScript : MonoBehaviour
         {
             // Mobile has no debounce, so each frame that isInteracting stays true with the cake in
             // view takes another bite.
-            if (!ps.isInteracting || (double) Time.timeScale == 0.0 || !Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3((float) (Screen.width / 2), (float) (Screen.height / 2), 0.0f)), out RaycastHit touchHit) || touchHit.transform != transform || !(touchHit.transform.name == "MiniCake") || (double) Vector3.Distance(playerTransform.position, transform.position) > 10.0)
+            if (!ps.isInteracting || Time.timeScale == 0f || !Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0.0f)), out RaycastHit touchHit) || touchHit.transform != transform || !(touchHit.transform.name == "MiniCake") || Vector3.Distance(playerTransform.position, transform.position) > 10f)
                 return;
-            if ((double) ps.currentStamina >= 300.0)
+            if (ps.currentStamina >= 300f)
             {
                 ps.currentStamina += 5f;
             }
