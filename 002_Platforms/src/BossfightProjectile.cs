@@ -91,7 +91,7 @@ public class BossfightProjectile : MonoBehaviour
         // defeated, clearing leftover shots.
         if (lifeSpan > 0f && !spinnerBoss.defeated && !playerBossfight.defeated)
             return;
-        Object.Destroy((Object) gameObject, 0.0f);
+        Object.Destroy(gameObject, 0.0f);
     }
 
     private void OnTriggerEnter(Collider other)
@@ -100,11 +100,11 @@ public class BossfightProjectile : MonoBehaviour
         if (other.tag == "SpinnerBoss" && !isSbProjectile)
         {
             spinnerBoss.TakeDamage();
-            Object.Destroy((Object) gameObject, 0.0f);
+            Object.Destroy(gameObject, 0.0f);
         }
         if (!(other.tag == "Player") || !isSbProjectile)
             return;
         playerBossfight.TakeDamage(damageDealed);
-        Object.Destroy((Object) gameObject, 0.0f);
+        Object.Destroy(gameObject, 0.0f);
     }
 }

@@ -104,7 +104,7 @@ public class CakeScript : MonoBehaviour
                 if (cakeBites < 4)
                     break;
                 gc.CheckCakesEaten();
-                Object.Destroy((Object) cakeObject);
+                Object.Destroy(cakeObject);
                 break;
         }
     }
