@@ -86,7 +86,7 @@ public class Balloon : MonoBehaviour
     /// </summary>
     public void ChangeDirection()
     {
-        direction = (Vector3) Random.insideUnitCircle;
+        direction = Random.insideUnitCircle;
         direction.z = direction.y;
         direction.y = 0.0f;
         direction = direction.normalized;
@@ -97,6 +97,6 @@ public class Balloon : MonoBehaviour
         if (!(other.tag == "Player") || !isRedBalloon)
             return;
         // The unlock result is ignored, since no callback is passed.
-        Trophies.TryUnlock(162587, (System.Action<TryUnlockResult>) null);
+        Trophies.TryUnlock(162587, null);
     }
 }
