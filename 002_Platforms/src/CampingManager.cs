@@ -478,7 +478,7 @@ public class CampingManager : MonoBehaviour
             }
             else
             {
-                Scores.Add(scoreAmount, scoreAmount.ToString() + " " + scoreName, "Guest " + Mathf.RoundToInt((float)UnityEngine.Random.Range(1999, 9999)).ToString(), guestTableId);
+                Scores.Add(scoreAmount, scoreAmount.ToString() + " " + scoreName, "Guest " + Mathf.RoundToInt(UnityEngine.Random.Range(1999, 9999)).ToString(), guestTableId);
                 if (achievementManager.playerDataMan.playerData.gjGuestNotifs)
                 {
                     Core.MonoSingleton<GameJolt.UI.GameJoltUI>.Instance.QueueNotification("Your final score of <color=green>" + scoreAmount.ToString() + " Points</color> has been submitted to the leaderboards as a guest!");

@@ -236,7 +236,7 @@ public class FarmingManager : MonoBehaviour
             }
             else
             {
-                Scores.Add(time, time.ToString() + " " + timeName, "Guest " + Mathf.RoundToInt((float)UnityEngine.Random.Range(1999, 9999)).ToString(), guestTableId, "", null);
+                Scores.Add(time, time.ToString() + " " + timeName, "Guest " + Mathf.RoundToInt(UnityEngine.Random.Range(1999, 9999)).ToString(), guestTableId, "", null);
 
                 if(playerDataMan.playerData.gjGuestNotifs == true)
                 {
