@@ -226,27 +226,27 @@ public class CampingManager : MonoBehaviour
             }
         }
     }
-    public void ToggleFirewoods(int amount, bool enabled)
+    public void ToggleFirewoods(int firewoodSet, bool active)
     {
-        if(amount == 1)
+        if(firewoodSet == 1)
         {
             for (int i = 0; i < fireWoodObjects0.Length; i++)
             {
-                fireWoodObjects0[i].SetActive(enabled);
+                fireWoodObjects0[i].SetActive(active);
             }
         }
-        else if (amount == 2)
+        else if (firewoodSet == 2)
         {
             for (int i = 0; i < fireWoodObjects1.Length; i++)
             {
-                fireWoodObjects1[i].SetActive(enabled);
+                fireWoodObjects1[i].SetActive(active);
             }
         }
-        else if (amount == 3)
+        else if (firewoodSet == 3)
         {
             for (int i = 0; i < fireWoodObjects2.Length; i++)
             {
-                fireWoodObjects2[i].SetActive(enabled);
+                fireWoodObjects2[i].SetActive(active);
             }
         }
     }
@@ -342,7 +342,7 @@ public class CampingManager : MonoBehaviour
         StopCoroutine(CorrectAnswer());
         yield break;
     }
-    public IEnumerator AddFire(int amount)
+    public IEnumerator AddFire(int fire)
     {
         started = false;
         player.transform.position = new Vector3(0, 4, -12.5f);
@@ -350,7 +350,7 @@ public class CampingManager : MonoBehaviour
         ToggleFirewoods(1, false);
         ToggleFirewoods(2, false);
         ToggleFirewoods(3, false);
-        campfireObjects[amount].SetActive(true);
+        campfireObjects[fire].SetActive(true);
         pickedUpFirewood = false;
         firewoodImage.SetActive(false);
         baldiAudio.PlayOneShot(campingAudioClips[1]);
