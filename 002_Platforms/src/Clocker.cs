@@ -145,9 +145,9 @@ public class Clocker : MonoBehaviour
 	}
 	public void RunToLocation()
 	{
-		int num = Mathf.RoundToInt(Random.Range(0f, wanderer.clockerWarps.Length - 1f));
+		int warp = Mathf.RoundToInt(Random.Range(0f, wanderer.clockerWarps.Length - 1f));
 		agent.speed = 35f;
-		agent.SetDestination(wanderer.clockerWarps[num].position);
+		agent.SetDestination(wanderer.clockerWarps[warp].position);
 		coolDown = 6;
 	}
 }
