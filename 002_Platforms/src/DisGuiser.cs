@@ -72,11 +72,11 @@ public class DisGuiser : MonoBehaviour
 
         dgAudio.PlayOneShot(dgTimeToHide);
 
-        var tempInt = Random.Range(0, locsToHideAt.Length);
+        var spot = Random.Range(0, locsToHideAt.Length);
         // Only x and z come from the spot; the current height is kept.
-        transform.position = new Vector3(locsToHideAt[tempInt].position.x, transform.position.y,
-            locsToHideAt[tempInt].position.z);
-        locsToHideAt[tempInt].gameObject.SetActive(false);
+        transform.position = new Vector3(locsToHideAt[spot].position.x, transform.position.y,
+            locsToHideAt[spot].position.z);
+        locsToHideAt[spot].gameObject.SetActive(false);
 
         dgPlant.SetActive(true);
         dgNormal.SetActive(false);
@@ -103,14 +103,14 @@ public class DisGuiser : MonoBehaviour
     {
         if (dgCooldown <= 0f)
         {
-            var tempPos = playerTransform.position - transform.position;
+            var toPlayer = playerTransform.position - transform.position;
 
             RaycastHit hit;
 
             // Counts as seen only when a ray from two units above the enemy, ignoring triggers,
             // first hits a Player-tagged object and the plant sprite is being rendered by some
             // camera.
-            if (Physics.Raycast(transform.position + Vector3.up * 2f, tempPos, out hit, Mathf.Infinity, 3, QueryTriggerInteraction.Ignore) && hit.transform.tag == "Player"
+            if (Physics.Raycast(transform.position + Vector3.up * 2f, toPlayer, out hit, Mathf.Infinity, 3, QueryTriggerInteraction.Ignore) && hit.transform.tag == "Player"
                 && dgPlant.GetComponent<SpriteRenderer>().isVisible)
             {
                 if (agent.enabled)
@@ -290,25 +290,25 @@ public class DisGuiser : MonoBehaviour
     public void TakeAnItem()
     {
         // Rounding a float from 0 to 4 gives a slot index from 0 to 4.
-        var tempInt = Mathf.RoundToInt(Random.Range(0f, 4f));
+        var slot = Mathf.RoundToInt(Random.Range(0f, 4f));
 
         // Keeps rolling until it lands on a filled slot. It ends because OnTriggerEnter calls this
         // only after finding at least one non-zero slot.
-        while (gc.item[tempInt] == 0)
+        while (gc.item[slot] == 0)
         {
-            tempInt = Mathf.RoundToInt(Random.Range(0f, 4f));
+            slot = Mathf.RoundToInt(Random.Range(0f, 4f));
         }
 
         // When playingAsHacker is set, nothing is taken, played or unlocked, though GotYouPlayer
         // still runs its full reset.
         if (!gc.playerDataMan.playerData.playingAsHacker)
         {
-            if (gc.item[tempInt] == 13) // Apple
+            if (gc.item[slot] == 13) // Apple
             {
                 // Taking item 13 also clears playerHasApple on gc.baldi.
                 gc.baldi.playerHasApple = false;
             }
-            gc.LoseItem(tempInt);
+            gc.LoseItem(slot);
             dgAudio.PlayOneShot(dgTakeItem);
             gc.UnlockGamejoltTrophy(167086, true, false);
         }
