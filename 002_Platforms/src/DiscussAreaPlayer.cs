@@ -161,8 +161,8 @@ public class DiscussAreaPlayer : MonoBehaviour
     {
         transform.rotation = playerRotation;
 
-        var tempPos = new Vector3(0f, 0f, 0f);
-        var tempPos2 = new Vector3(0f, 0f, 0f);
+        var forwardMove = new Vector3(0f, 0f, 0f);
+        var strafeMove = new Vector3(0f, 0f, 0f);
 
         // Running needs positive stamina; at zero or below the walk speed is used even with the
         // run input held.
@@ -188,29 +188,29 @@ public class DiscussAreaPlayer : MonoBehaviour
             // direction or zero.
             if (Input.GetKey(KeyCode.W))
             {
-                tempPos = transform.forward;
+                forwardMove = transform.forward;
             }
 
             else if (Input.GetKey(KeyCode.S))
             {
-                tempPos = transform.forward * -1f;
+                forwardMove = transform.forward * -1f;
             }
 
             if (Input.GetKey(KeyCode.D))
             {
-                tempPos2 = transform.right;
+                strafeMove = transform.right;
             }
 
             else if (Input.GetKey(KeyCode.A))
             {
-                tempPos2 = transform.right * -1f;
+                strafeMove = transform.right * -1f;
             }
         }
 
         else
         {
-            tempPos = transform.forward * mobileInput.GetAxis("Forward");
-            tempPos2 = transform.right * mobileInput.GetAxis("Strafe");
+            forwardMove = transform.forward * mobileInput.GetAxis("Forward");
+            strafeMove = transform.right * mobileInput.GetAxis("Strafe");
         }
 
         if (!sitting)
@@ -219,11 +219,11 @@ public class DiscussAreaPlayer : MonoBehaviour
             {
                 // Normalizing keeps diagonals at one speed: W plus D gives a vector of length
                 // about 1.41, scaled back to 1 before multiplying by currentSpeed.
-                playerRb.velocity = (tempPos + tempPos2).normalized * currentSpeed;
+                playerRb.velocity = (forwardMove + strafeMove).normalized * currentSpeed;
             } else
             {
                 // Stick values are not normalized, so a half-pushed stick gives half speed.
-                playerRb.velocity = (tempPos + tempPos2) * currentSpeed;
+                playerRb.velocity = (forwardMove + strafeMove) * currentSpeed;
             }
         } else
         {
