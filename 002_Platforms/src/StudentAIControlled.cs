@@ -58,14 +58,14 @@ public class StudentAIControlled : MonoBehaviour
 			notebookId = 7;
 			returningToBaldi = true;
 		}
-		int num = Mathf.RoundToInt((float)UnityEngine.Random.Range(0, 2));
+		int num = Mathf.RoundToInt(UnityEngine.Random.Range(0, 2));
 		if (num <= 0)
 		{
-			studentAi.speed = (float)Mathf.RoundToInt(UnityEngine.Random.Range(10f, 12f));
+			studentAi.speed = Mathf.RoundToInt(UnityEngine.Random.Range(10f, 12f));
 		}
 		else if (num >= 1)
 		{
-			studentAi.speed = (float)Mathf.RoundToInt(UnityEngine.Random.Range(15f, 17f));
+			studentAi.speed = Mathf.RoundToInt(UnityEngine.Random.Range(15f, 17f));
 		}
 		currentNotebookId = notebookId;
 		studentAi.SetDestination(notebookTransforms[notebookId].position);
