@@ -58,12 +58,12 @@ public class StudentAIControlled : MonoBehaviour
 			notebookId = 7;
 			returningToBaldi = true;
 		}
-		int num = Mathf.RoundToInt(UnityEngine.Random.Range(0, 2));
-		if (num <= 0)
+		int pace = Mathf.RoundToInt(UnityEngine.Random.Range(0, 2));
+		if (pace <= 0)
 		{
 			studentAi.speed = Mathf.RoundToInt(UnityEngine.Random.Range(10f, 12f));
 		}
-		else if (num >= 1)
+		else if (pace >= 1)
 		{
 			studentAi.speed = Mathf.RoundToInt(UnityEngine.Random.Range(15f, 17f));
 		}
