@@ -46,8 +46,7 @@ public class PlayerDataManager : MonoBehaviour
         {
             using (StreamReader reader = new StreamReader(path))
             {
-                string json = reader.ReadToEnd();
-                return json;
+                return reader.ReadToEnd();
             }
         }else{
             return "";
