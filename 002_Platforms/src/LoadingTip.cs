@@ -81,22 +81,22 @@ public class LoadingTip : MonoBehaviour
             "<color=#5151AD>U" +
             "<color=#0D0DF1>L</color>" +
             "<color=blue>L</color>";
-        int num = UnityEngine.Random.Range(0, 3);
-        if (num == 0)
+        int nullTip = UnityEngine.Random.Range(0, 3);
+        if (nullTip == 0)
         {
             this.loadingTipText.text = "<color=red>NULL NULL NULL NULL NULL NULL NULL NULL NULL</color>";
-        } else if (num == 1)
+        } else if (nullTip == 1)
         {
             this.loadingTipText.text = "<color=red>NULL'S IN THE MAZE NULL'S IN THE MAZE NULL'S IN THE MAZE</color>";
-        } else if (num >= 2)
+        } else if (nullTip >= 2)
         {
             this.loadingTipText.text = "<color=red>FIND NULL 9999999 FIND NULL FIND NULL 9999999 FIND NULL</color>";
         }
         this.backgroundImage.texture = nullTexture;
         this.backgroundImage.color = Color.red;
         this.loadingImage.texture = nullSprite.texture;
-        int nb = UnityEngine.Random.Range(0, nullBeeps.Length);
-        this.nullAudio.PlayOneShot(nullBeeps[nb]);
+        int beep = UnityEngine.Random.Range(0, nullBeeps.Length);
+        this.nullAudio.PlayOneShot(nullBeeps[beep]);
         this.loadingAudio.pitch = UnityEngine.Random.Range(0.25f, 0.4f);
     }
 
