@@ -279,8 +279,8 @@ public class DiscussAreaChat : MonoBehaviourPunCallbacks
 
     public void SpawnPlayer()
     {
-        int randomInt = Mathf.RoundToInt(UnityEngine.Random.Range(0f, 6f));
-        PhotonNetwork.Instantiate(Path.Combine("PhotonPrefabs", "Player"), playerSpawns[randomInt].position, Quaternion.identity);
+        int spawn = Mathf.RoundToInt(UnityEngine.Random.Range(0f, 6f));
+        PhotonNetwork.Instantiate(Path.Combine("PhotonPrefabs", "Player"), playerSpawns[spawn].position, Quaternion.identity);
     }
 
     public void QuitLevel()
