@@ -141,10 +141,10 @@ public class MainMenu : MonoBehaviour
         StartCoroutine(PlayCamAnimDelay(animClipName));
     }
 
-    public IEnumerator PlayCamAnimDelay(string acn)
+    public IEnumerator PlayCamAnimDelay(string animClipName)
     {
         yield return new WaitForSeconds(1f);
-        menuCamAnim.Play(acn);
+        menuCamAnim.Play(animClipName);
     }
 
     public void SetShowDelay(float seconds)
@@ -152,20 +152,20 @@ public class MainMenu : MonoBehaviour
         showDelay = seconds;
     }
 
-    public IEnumerator ShowScreenDelay(int locId)
+    public IEnumerator ShowScreenDelay(int screenId)
     {
         Cursor.visible = false;
         Cursor.lockState = CursorLockMode.Confined;
 
         cursorMan.cursorCon.HideCursor();
         transitionScreen.SetActive(true);
-        if (locId == 2)
+        if (screenId == 2)
         {
             transitionText.text = "GOING TO BALDI CUSTOMIZER";
-        } else if (locId == 3)
+        } else if (screenId == 3)
         {
             transitionText.text = "GOING TO ACHIEVEMENTS";
-        } else if (locId == 4)
+        } else if (screenId == 4)
         {
             transitionText.text = "GOING TO SETTINGS";
         }
@@ -179,7 +179,7 @@ public class MainMenu : MonoBehaviour
         size = 1f;
         transitionImage.transform.localScale = Vector3.one * size;
         mainMenuScreens[0].SetActive(false);
-        mainMenuScreens[locId].SetActive(true);
+        mainMenuScreens[screenId].SetActive(true);
         yield return new WaitForSeconds(this.showDelay + 1f);
         while (size > 0f)
         {
@@ -196,7 +196,7 @@ public class MainMenu : MonoBehaviour
         cursorMan.cursorCon.ShowCursor();
     }
 
-    public IEnumerator ShowScreenDelayAlt(int locId)
+    public IEnumerator ShowScreenDelayAlt(int screenId)
     {
         Cursor.visible = false;
         Cursor.lockState = CursorLockMode.Confined;
@@ -213,7 +213,7 @@ public class MainMenu : MonoBehaviour
         }
         size = 1f;
         transitionImage.transform.localScale = Vector3.one * size;
-        mainMenuScreens[locId].SetActive(false);
+        mainMenuScreens[screenId].SetActive(false);
         mainMenuScreens[0].SetActive(true);
         yield return new WaitForSeconds(this.showDelay + 1f);
         while (size > 0f)
@@ -348,9 +348,9 @@ public class MainMenu : MonoBehaviour
         Application.OpenURL(url);
     }
 
-    public void SetGamemodePage(int num)
+    public void SetGamemodePage(int page)
     {
-        this.gamemodePage = num;
+        this.gamemodePage = page;
     }
 
     public void ToggleClassicMode(bool isOn)
