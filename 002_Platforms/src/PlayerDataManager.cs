@@ -21,8 +21,8 @@ public class PlayerDataManager : MonoBehaviour
         // Starting from a fresh PlayerData means fields absent from the saved JSON keep their
         // initializer defaults.
         playerData = new PlayerData();
-        string s = ReadDataFromFile(file);
-        JsonUtility.FromJsonOverwrite(s, playerData);
+        string json = ReadDataFromFile(file);
+        JsonUtility.FromJsonOverwrite(json, playerData);
     }
 
     private void WriteDataToFile(string filename, string json)
