@@ -110,7 +110,7 @@ public class Elevator : MonoBehaviour
         // 0.025 s, roughly 1 s.
         while (elevatorShutter.transform.position.y > -10f)
         {
-            elevatorShutter.transform.position = elevatorShutter.transform.position -= new Vector3(0f, 0.25f, 0f);
+            elevatorShutter.transform.position -= new Vector3(0f, 0.25f, 0f);
             yield return new WaitForSeconds(0.025f);
         }
 

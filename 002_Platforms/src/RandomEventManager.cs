@@ -207,7 +207,7 @@ public class RandomEventManager : MonoBehaviour
 			eventAudio[0].PlayOneShot(eventAudioClips[3]);
 			while (lockdownDoors[i].transform.position.y > 0f)
 			{
-				lockdownDoors[i].transform.position = lockdownDoors[i].transform.position = lockdownDoors[i].transform.position - new Vector3(0f, 4f, 0f) * Time.deltaTime;
+				lockdownDoors[i].transform.position = lockdownDoors[i].transform.position - new Vector3(0f, 4f, 0f) * Time.deltaTime;
 				yield return null;
 			}
 			eventAudio[0].Stop();
@@ -224,7 +224,7 @@ public class RandomEventManager : MonoBehaviour
 			eventAudio[0].PlayOneShot(eventAudioClips[3]);
 			while (lockdownDoors[i].transform.position.y < 9.9f)
 			{
-				lockdownDoors[i].transform.position = lockdownDoors[i].transform.position = lockdownDoors[i].transform.position + new Vector3(0f, 5f, 0f) * Time.deltaTime;
+				lockdownDoors[i].transform.position = lockdownDoors[i].transform.position + new Vector3(0f, 5f, 0f) * Time.deltaTime;
 				yield return null;
 			}
 			eventAudio[0].Stop();
