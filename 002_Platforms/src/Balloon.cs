@@ -39,7 +39,7 @@ public class Balloon : MonoBehaviour
     public void Update()
     {
         directionTime -= Time.deltaTime;
-        if ((double) directionTime <= 0.0)
+        if (directionTime <= 0f)
         {
             ChangeDirection();
             directionTime = Random.Range(minDirectionTime, maxDirectionTime);
